@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+namespace TELLAVEL.DotNetUtils
+{
+	public static class _ICollection_T_Extensions 
+	{
+		/// <summary>
+		/// Each element is added one at a time through Add, so a collection that rejects duplicates
+		/// or nulls throws partway through.
+		/// </summary>
+		public static void AddRange<T, T2>(this ICollection<T> This, IEnumerable<T2> list) where T2 : T
+		{
+			foreach(var el in list)
+				This.Add(el);
+		}
+	}
+}

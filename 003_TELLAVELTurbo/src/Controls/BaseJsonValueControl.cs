@@ -1,0 +1,35 @@
+using System.IO;
+using TELLAVEL.JSON;
+
+namespace TELLAVEL.Turbo.Controls
+{
+    /// <summary>
+    /// Serializes the value as JSON text. The setter calls DeserializeValue, and a null input will
+    /// throw when the StringReader is built.
+    /// </summary>
+    public abstract class BaseJsonValueControl<T> : BaseComplexValueControl<T> where T : class, IJsonCompatible, new()
+    {
+        protected internal override string SerializedValue
+        {
+            get
+            {
+                string value;
+                using(StringWriter stringWriter = new StringWriter())
+                {
+                    JsonWriter writer = new JsonWriter(stringWriter);
+                    SaveValue(writer);
+                    value = stringWriter.ToString();
+                }
+                return value;
+            }
+            set
+            {
+                using (StringReader stringReader = new StringReader(value))
+                {
+                    JsonReader reader = new JsonReader(stringReader);
+                    DeserializeValue(reader);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace TELLAVEL.Turbo
+{
+	/// <summary>
+	/// Reads lines from upload data by peeking bytes and skipping only what was used, so the stream
+	/// stays at the right byte for binary parts.
+	/// </summary>
+	internal class FileUploadRequestReader : TextReader
+	{
+		internal FileUploadRequestReader(FileUploadRequestStream stream, Encoding encoding)
+		{
+			_stream = stream;
+			_encoding = encoding;
+		}
+
+		public override string ReadLine()
+		{
+			var sb = new StringBuilder();
+
+			string s = null; 
+			string r = null;
+			int i = -1;
+			do
+			{
+				// Each pass decodes at most 1024 bytes. A line longer than that takes several
+				// passes until a break is seen or the data ends.
+				int len = _stream.Peek(_data, 0, _data.Length);
+				if (len == 0)
+				{
+					break;
+				}
+
+				s = _encoding.GetString(_data, 0, len);
+				// A carriage return found anywhere in the chunk is taken before any line feed.
+				i = s.IndexOf('\r');
+				if (i == -1)
+					i = s.IndexOf('\n');
+
+
+				if (i != -1)
+				{
+					r = s.Substring(0, i);					
+				}
+				else
+				{
+					r = s;
+				}
+
+				sb.Append(r);
+
+				var actionByteCount = _encoding.GetByteCount(r);
+				// Skips only the bytes of the text taken, leaving the line break to be handled
+				// after the loop.
+				_stream.Skip(actionByteCount);
+			}
+			while (i == -1);
+
+			if (i != -1)
+			{
+				if (s[r.Length] == '\n')
+				{
+					var actionByteCount = _encoding.GetByteCount("\n");
+					_stream.Skip(actionByteCount);
+				}
+				else if (s[r.Length] == '\r')
+				{
+					// either \r or \r\n
+					if (s.Length == r.Length + 1)
+					{
+						var actionByteCount = _encoding.GetByteCount("\r");
+						_stream.Skip(actionByteCount);	
+					}
+					else
+					{
+						var actionByteCount = _encoding.GetByteCount("\r\n");
+						_stream.Skip(actionByteCount);
+					}
+				}
+			}
+
+			return sb.ToString();
+		}
+
+		FileUploadRequestStream _stream; 
+		Encoding _encoding;
+		private byte[] _data = new byte[1024];
+	}
+}

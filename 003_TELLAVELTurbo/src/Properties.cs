@@ -1,0 +1,12 @@
+using System.Runtime.Versioning;
+using System.Collections.Generic;
+
+namespace TELLAVEL.Turbo
+{
+	/// <summary>
+	/// Property definitions looked up by name.
+	/// </summary>
+	public class Properties : Dictionary<string, BasePropertyDefinition>
+	{
+	}
+}

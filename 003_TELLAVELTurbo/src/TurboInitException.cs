@@ -1,0 +1,12 @@
+namespace TELLAVEL.Turbo
+{
+    public class TurboInitException : TurboException
+    {
+        public TurboInitException()
+        { }
+
+        public TurboInitException(string message)
+            : base(message)
+        { }
+    }
+}
