@@ -404,6 +404,8 @@ using System.Linq;
         }
     }
 }
+// A backport for frameworks before 4.0, whose mscorlib has no System.Tuple.
+#if !NET40_OR_GREATER
 namespace System {
 
 	using TELLAVEL.DotNetUtils;
@@ -661,6 +663,7 @@ namespace System {
 		}
 	}
 }
+#endif
 namespace TELLAVEL.DotNetUtils
 {
     public static class IntEx
