@@ -156,6 +156,13 @@ public static class _StringExtensions {
     }
 
     /// <summary>
+    /// string.Format with this string as the format.
+    /// </summary>
+    public static string FormatWith(this string This, params object[] args) {
+        return string.Format(This, args);
+    }
+
+    /// <summary>
     /// Capitalizes a string - makes its first character uppercase and all the others lowercase.
     /// </summary>
     /// <param name="This">The string to capitalize.</param>
@@ -229,7 +236,7 @@ public static class _StringExtensions {
                 // "ItemSubType" gives "item sub-type".
                 if (c == 'S' && x < This.Length - 3 && This[x + 1] == 'u' && This[x + 2] == 'b' && char.IsUpper(This[x + 3])) {
                     x += 2;
-                    result.Append("sub-");
+                    result.Append(result.Length > 0 ? " sub-" : "sub-");
                     continue;
                 }
 
@@ -362,7 +369,7 @@ public static class _StringExtensions {
                     // Tags opened inside the matched one and never closed are closed here,
                     // innermost first, just before this closing tag. For "<b><i>x</b>" this gives
                     // "<b><i>x</i></b>".
-                    while (!openTags[openTags.Count - 1].Equals(m.Groups[2].Value)) {
+                    while (!openTags[openTags.Count - 1].Equals(m.Groups[2].Value, StringComparison.CurrentCultureIgnoreCase)) {
                         string tag = string.Format("</{0}>", openTags[openTags.Count - 1]);
                         // Each closing tag inserted earlier shifts the later text right, so the
                         // match index is offset by the total length inserted so far.

@@ -47,7 +47,9 @@ namespace TELLAVEL.JSON
 	public enum StringQuoteType
 	{
 		Single,
-		Double
+		Double,
+		// The one of the two that the string holds fewer of, so fewer quotes need escaping.
+		Auto
 	}
 	
 	public static class _StringQuoteType_Extensions

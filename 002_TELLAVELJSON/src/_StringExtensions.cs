@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 
 namespace TELLAVEL.JSON
@@ -12,6 +13,8 @@ namespace TELLAVEL.JSON
 		/// </summary>
 		public static string JsonEscape(this string This, StringQuoteType quoteType)
 		{
+			if (quoteType == StringQuoteType.Auto)
+				quoteType = This.Count(c => c == '"') > This.Count(c => c == '\'') ? StringQuoteType.Single : StringQuoteType.Double;
 			StringBuilder sb = new StringBuilder();
 			sb.Append(quoteType.GetCharacter());
 			for(int x = 0; x < This.Length; x++)

@@ -1,7 +1,6 @@
 using System.Web.UI;
 using TELLAVEL.JSON;
 using TELLAVEL.Turbo.Controls;
-using TELLAVEL.JSON.Common;
 
 namespace TELLAVEL.Turbo
 {

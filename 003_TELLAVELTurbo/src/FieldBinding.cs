@@ -67,10 +67,10 @@ namespace TELLAVEL.Turbo
                     // Incoming "P" replaces the existing property bindings instead of adding to
                     // them.
                     Properties.Clear();
-                    jr.Read(JsonToken.ArrayStart);
+                    jr.Read(JsonToken.StartArray);
                     // Each PropertyBinding.Deserialize must consume its own tokens, or this loop
                     // will not reach ArrayEnd.
-                    while (jr.TokenType != JsonToken.ArrayEnd)
+                    while (jr.TokenType != JsonToken.EndArray)
                     {
                         PropertyBinding pb = new PropertyBinding();
                         pb.Deserialize(jr);

@@ -62,7 +62,7 @@ namespace TELLAVEL.Turbo
         public virtual void Init()
         {
             if (TPage.Current != null)
-                TPage.Current.Includes.Add(Script.Template);
+                TPage.Current.Includes.Add(TELLAVEL.Turbo.Script.Template);
             if (_template != null)
                 _template.InstantiateIn(Container);
         }
@@ -159,7 +159,7 @@ namespace TELLAVEL.Turbo
             // A Format string takes precedence. Text bindings with no Format turn null into "".
             if (!string.IsNullOrEmpty(binding.Format))
                 value = string.Format(binding.Format, value);
-            else if (binding.BindingType == BindType.Text)
+            else if (binding.BindingType == ValidationDataType.String)
                 value = (value ?? "").ToString();
             return value;
         }

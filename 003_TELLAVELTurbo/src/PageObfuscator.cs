@@ -39,7 +39,7 @@ namespace TELLAVEL.Turbo
             get { Flush(); return _swScriptTags.ToString(); }
         }
 
-        public virtual void Append(bool combine, bool optimize, Func<string> getContents, Func<string> getUrl)
+        public virtual void Append(bool combine, bool optimize, Func<string> getContents, Func<string> getUrl = null)
         {
             if (combine && _combineAll)
             {

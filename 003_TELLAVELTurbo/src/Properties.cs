@@ -1,5 +1,6 @@
 using System.Runtime.Versioning;
 using System.Collections.Generic;
+using TELLAVEL.Turbo.Controls;
 
 namespace TELLAVEL.Turbo
 {

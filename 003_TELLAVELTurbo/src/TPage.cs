@@ -427,6 +427,10 @@ for(var i = 0; i < allAnchors.length; ++i)
 			get { return _controlState; }
 		}
 
+		public StateBag GetStateBag() {
+			return _controlState;
+		}
+
 		#endregion
 
 		#region Control State
@@ -438,7 +442,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 				var sb = c.GetStateBag();
 				var o2 = new object[sb.Count];
 				var j = 0;
-				foreach(var key in sb.Keys) {
+				foreach(string key in sb.Keys) {
 					o2[j] = sb[key];
 					j++;
 				}
@@ -462,7 +466,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 				var o2 = (object[])o[i];
 				var sb = c.GetStateBag();
 				var j = 0;
-				foreach(var key in sb.Keys) {
+				foreach(string key in sb.Keys) {
 					sb[key] = o2[j];
 					j++;
 				}
@@ -1148,7 +1152,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 
 		void ProcessRequest_DeterminePostBack() {
 			var nvc = Request.Form;
-			if(CurrentScenario != null && CurrentScenario.HttpVerb == HttpVerb.GET) {
+			if(CurrentScenario != null && CurrentScenario.HttpVerb == HttpVerb.Get) {
 				nvc = Request.QueryString;
 			}
 			if(nvc.Count > 0)
@@ -1179,7 +1183,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 		}
 
 		void ProcessRequest_Load_State_View() {
-			var nvc = CurrentScenario.HttpVerb == HttpVerb.GET ? Request.QueryString : Request.Form;
+			var nvc = CurrentScenario.HttpVerb == HttpVerb.Get ? Request.QueryString : Request.Form;
 			
 			var controls = CurrentScenario.GetAllPostControls();
 

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Design.Serialization;
 using System.Drawing.Design;
-using TELLAVEL.Web.Utils.Design;
 using TELLAVEL.Win.Utils.Design;
 using TELLAVEL.Win.Utils;
 using TELLAVEL.DotNetUtils;

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
-using TELLAVEL.Web.Utils.Design;
+using TELLAVEL.DotNetUtils;
 using TELLAVEL.Web.Utils;
 using TELLAVEL.Win.Utils.Design;
 using TELLAVEL.Win.Utils;
 using System.Collections;
-using TELLAVEL.Turbo.RuleEngine;
 
 namespace TELLAVEL.Turbo
 {

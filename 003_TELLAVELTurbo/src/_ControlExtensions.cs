@@ -23,6 +23,10 @@ namespace TELLAVEL.Turbo {
         #endregion
 
         #region Page
+        /// <summary>
+        /// This method is used to cast the page to an instance of TPage
+        /// </summary>
+        /// <returns></returns>
         public static TPage get_TPage(this Control This) {
             return This.Page as TPage;
         }
@@ -40,7 +44,7 @@ namespace TELLAVEL.Turbo {
                     var boundValue = dataEntry.Eval(c.Data.Field);
                     if (!String.IsNullOrEmpty(c.Data.Format)) {
                         boundValue = String.Format(c.Data.Format, boundValue);
-                    } else if (c.Data.BindingType == BindingType.String) {
+                    } else if (c.Data.BindingType == ValidationDataType.String) {
                         boundValue = (boundValue ?? "").ToString();
                     }
                     c.GenericValue = boundValue;
@@ -51,8 +55,10 @@ namespace TELLAVEL.Turbo {
 
         #region Client-side
         /// <summary>
+        /// This forces the control to render an Id attribute
         /// Controls that do not implement ICanRenderIdAttribute are left unchanged.
         /// </summary>
+        /// <param name="This"></param>
         public static void EnsureIdRendered(this Control This) {
             var rider = This as ICanRenderIdAttribute;
             if (rider != null) {

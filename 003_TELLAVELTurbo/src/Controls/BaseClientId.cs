@@ -28,7 +28,7 @@ namespace TELLAVEL.Turbo.Controls
 			base.OnInit(e);
 			// The client ID is forced to render at init so it stays stable for the script emitted
 			// later; design mode skips this.
-			if (!this.IsDesignMode())
+			if (!this.get_IsDesignMode())
 			{
 				this.EnsureControlIdRendered();
 			}

@@ -31,5 +31,18 @@ namespace TELLAVEL.Turbo.Controls
                 }
             }
         }
+
+        protected override void SaveValue(JsonWriter jw)
+        {
+            jw.Value(Value);
+        }
+
+        protected virtual void DeserializeValue(IJsonReader jr)
+        {
+            var value = new T();
+            jr.Read();
+            value.Deserialize(jr);
+            Value = value;
+        }
     }
 }

@@ -45,7 +45,7 @@ namespace TELLAVEL.Turbo.Controls
 		protected override void OnInit(System.EventArgs e)
 		{
 			base.OnInit(e);
-			if (!this.IsDesignMode())
+			if (!this.get_IsDesignMode())
 			{
 				Page.Load += new System.EventHandler(Page_Load);
 			}

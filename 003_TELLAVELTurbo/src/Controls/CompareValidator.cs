@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using TELLAVEL.Turbo.RuleEngine;
 using TELLAVEL.Web.Utils;
 using System.Web.UI;
 using System.ComponentModel;
@@ -17,7 +16,7 @@ namespace TELLAVEL.Turbo.Controls
         /// defaults here must match the DefaultValue attributes below.
         /// </summary>
         protected static Properties _clientProperties = TControl.Define(BaseValidator._clientProperties, 
-            new PropertyDefinition[] { 
+            new BasePropertyDefinition[] { 
                 new EnumPropertyDefinition<ValidationCompareOperator>("Operator", "O", ValidationCompareOperator.EqualText),
                 new PropertyDefinition<bool>("Negated", "N", false),
                 new EnumPropertyDefinition<ValidationDataType>("Type", "Ty", ValidationDataType.String),

@@ -44,7 +44,7 @@ namespace TELLAVEL.Turbo.Controls
 		{
 			// At design time a hidden field would show nothing, so a labelled placeholder is drawn
 			// in its place.
-			if (this.IsDesignMode())
+			if (this.get_IsDesignMode())
 				writer.Write("<span>[Hidden " + this.ID + "]</span>");
 			else
 				base.RenderControl(writer);

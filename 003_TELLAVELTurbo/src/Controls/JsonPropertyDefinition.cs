@@ -2,7 +2,7 @@ using TELLAVEL.JSON;
 
 namespace TELLAVEL.Turbo.Controls {
 	public class JsonPropertyDefinition<T> : PropertyDefinition<T> where T : class, IJsonCompatible, new() {
-		public JsonPropertyDefinition(string name, string shortName, T defaultValue) : base(name, shortName, defaultValue) { }
+		public JsonPropertyDefinition(string name, string shortName, T defaultValue = null) : base(name, shortName, defaultValue) { }
 		/// <summary>
 		/// Creates, owns and stores a fresh instance on first read, so later changes to it persist
 		/// in state and DefaultValue itself is never handed out.

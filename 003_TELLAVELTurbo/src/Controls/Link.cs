@@ -15,15 +15,15 @@ namespace TELLAVEL.Turbo.Controls
   {
     public static void AddHrefAttribute(HtmlTextWriter writer, Control ctl, DualHref href)
     {
-      if (ctl.IsDesignMode()) return;
-      if (ctl.TPage().JavaScript.GetValueOrDefault() && ctl.TPage().JavaScript != null) {
+      if (ctl.get_IsDesignMode()) return;
+      if (ctl.get_TPage().JavaScript.GetValueOrDefault() && ctl.get_TPage().JavaScript != null) {
         // Must use JS if it's enabled
         if (!string.IsNullOrEmpty(href.JSEnabled))
           writer.AddAttribute(HtmlTextWriterAttribute.Href, href.JSEnabled);
         else if (!string.IsNullOrEmpty(href.Default))
           writer.AddAttribute(HtmlTextWriterAttribute.Href,
                               AddHrefAttribute_ResolveHref(ctl, href.Default));
-      } else if (ctl.TPage().JavaScript == false) { // Do *NOT* use JS if it's disabled
+      } else if (ctl.get_TPage().JavaScript == false) { // Do *NOT* use JS if it's disabled
         if (!string.IsNullOrEmpty(href.Default))
           writer.AddAttribute(HtmlTextWriterAttribute.Href,
                               AddHrefAttribute_ResolveHref(ctl, href.Default));
@@ -56,13 +56,13 @@ namespace TELLAVEL.Turbo.Controls
         string after = hrefJs.Substring(hashPos + 1);
         if (qPos != -1) {
           if (qPos < hashPos) {
-            return before + ctl.TPage().GetReplacementForHashAfterQuestionMark() + after;
+            return before + ctl.get_TPage().GetReplacementForHashAfterQuestionMark() + after;
           }
           else {
-            return before + ctl.TPage().GetReplacementForHash() + after;
+            return before + ctl.get_TPage().GetReplacementForHash() + after;
           }
         }
-        return before + ctl.TPage().GetReplacementForHash() + after;
+        return before + ctl.get_TPage().GetReplacementForHash() + after;
       }
       return hrefJs;
     }
@@ -109,7 +109,7 @@ namespace TELLAVEL.Turbo.Controls
     {
       base.RenderContents(writer);
       writer.Write(HttpUtility.HtmlEncode(Text));
-      if (this.IsDesignMode() && string.IsNullOrEmpty(Text))
+      if (this.get_IsDesignMode() && string.IsNullOrEmpty(Text))
         writer.Write(GetType().Name);
     }
 

@@ -79,7 +79,7 @@ namespace TELLAVEL.Turbo.Controls
 			writer.Write(Text);
 			// Shows the type name in the designer when there is no text, so the control stays
 			// visible.
-			if (this.IsDesignMode() && String.IsNullOrEmpty(Text))
+			if (this.get_IsDesignMode() && String.IsNullOrEmpty(Text))
 			{
 				writer.Write(this.GetType().Name);
 			}

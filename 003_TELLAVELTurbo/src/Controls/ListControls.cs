@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Web.UI;
-using TELLAVEL.Turbo.RuleEngine;
 using TELLAVEL.Web.Utils;
 using System.ComponentModel;
 

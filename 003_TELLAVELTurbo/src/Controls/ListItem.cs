@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Web.UI;
+using TELLAVEL.DotNetUtils;
 using TELLAVEL.JSON;
 
 namespace TELLAVEL.Turbo.Controls
@@ -277,12 +278,12 @@ namespace TELLAVEL.Turbo.Controls
                 case "I":
                     // The parser rejects any "I" that is not an array; the existing children are
                     // replaced, not merged.
-                    if (jr.TokenType != JsonToken.ArrayStart)
+                    if (jr.TokenType != JsonToken.StartArray)
                         throw new Exception();
 
                     jr.Read();
                     Items.Clear();
-                    while (jr.TokenType != JsonToken.ArrayEnd)
+                    while (jr.TokenType != JsonToken.EndArray)
                     {
                         var li = new ListItem();
                         ((IJsonDeserializable)li).Deserialize(jr);
@@ -305,14 +306,14 @@ namespace TELLAVEL.Turbo.Controls
                     Style.Value = (String)jr.Value;
                     break;
                 case "A":
-                    if (jr.TokenType != JsonToken.ObjectStart)
+                    if (jr.TokenType != JsonToken.StartObject)
                         throw new Exception();
 
                     jr.Read();
                     Attributes.Clear();
                     // The attributes are read as key and value token pairs until ObjectEnd; a
                     // missing value token breaks the pairing.
-                    while (jr.TokenType != JsonToken.ObjectEnd)
+                    while (jr.TokenType != JsonToken.EndObject)
                     {
                         string key = (String)jr.Value;
                         jr.Read();

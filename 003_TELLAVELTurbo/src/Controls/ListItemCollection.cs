@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web.UI;
+using TELLAVEL.DotNetUtils;
 using TELLAVEL.JSON;
 using System.ComponentModel.Design;
 using System.Security;
@@ -109,7 +110,7 @@ namespace TELLAVEL.Turbo.Controls
 
 		void IJsonSerializable.SerializeContents(JsonWriter jw) {
 			foreach(var litem in this) {
-				litem.Serialize(jw);
+				((IJsonSerializable)litem).Serialize(jw);
 			}
 		}
 
@@ -123,7 +124,7 @@ namespace TELLAVEL.Turbo.Controls
 		/// </summary>
 		void IJsonDeserializable.DeserializeContent(IJsonReader jr, string propShortName) {
 			var item = new ListItem();
-			item.Deserialize(jr);
+			((IJsonDeserializable)item).Deserialize(jr);
 			this.Add(item);
 		}
 

@@ -179,7 +179,7 @@ namespace TELLAVEL.Turbo.Controls
       base.OnInit(e);
 
       // In design mode there is no current page to register with.
-      if(!IsDesignMode)
+      if(!this.get_IsDesignMode())
       {
         // The manager registers itself on the current page during OnInit.
         TPage.Current.Managers.Add(this);

@@ -256,7 +256,7 @@ namespace TELLAVEL.Turbo.Controls
 
 		protected override void AddAttributesToRender(HtmlTextWriter writer)
 		{
-			if(!this.IsDesignMode())
+			if(!this.get_IsDesignMode())
 			{
 				// IE6 and earlier get absolute positioning; every other browser gets fixed. Design
 				// mode gets no position style.
@@ -295,7 +295,7 @@ namespace TELLAVEL.Turbo.Controls
 				if(CloseButton.Visible)
 				{
 					// The close link gets its click script only outside design mode.
-					if(!this.IsDesignMode())
+					if(!this.get_IsDesignMode())
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, TPage.PrepareScript(GetShowHideScript(false)));
 					}

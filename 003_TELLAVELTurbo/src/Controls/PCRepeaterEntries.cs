@@ -110,7 +110,7 @@ namespace TELLAVEL.Turbo.Controls
         /// </summary>
         private void DoDeserializeEntry_Recursive(IJsonReader jr, IPropertiesContainer entry, ICollection<PropertyPair> fields)
         {
-            jr.Read(JsonToken.BeginObject);
+            jr.Read(JsonToken.StartObject);
             while (jr.TokenType != JsonToken.EndObject)
             {
                 // The property name is captured before Read advances past the PropertyName token.
@@ -119,7 +119,7 @@ namespace TELLAVEL.Turbo.Controls
 
                 // First throws when the JSON holds a property name that no field declares.
                 PropertyPair pp = fields.First(o => string.Equals(o.JSONProperty, propShortName));
-                if (jr.TokenType != JsonToken.ArrayStart)
+                if (jr.TokenType != JsonToken.StartArray)
                 {
                     if (pp.Children.Count == 0)
                     {

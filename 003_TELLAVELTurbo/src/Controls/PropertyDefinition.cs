@@ -6,7 +6,7 @@ namespace TELLAVEL.Turbo.Controls {
 
 		private T _defaultValue;
 
-		public PropertyDefinition(string name, string shortName, T defaultValue) : base(name, shortName) {
+		public PropertyDefinition(string name, string shortName, T defaultValue = default(T)) : base(name, shortName) {
 			_defaultValue = defaultValue;
 		}
 

@@ -123,20 +123,20 @@ namespace TELLAVEL.Turbo.Controls
     private void DoDeserializeEntry_Recursive(IJsonReader jr, object entry, ICollection<PropertyPair> fields)
     {
       // The reader is expected to be positioned on the start of an object.
-      jr.Read(JsonToken.OBJECT_START);
+      jr.Read(JsonToken.StartObject);
 
       object tmp;
 
-      while (jr.TokenType != JsonToken.OBJECT_END)
+      while (jr.TokenType != JsonToken.EndObject)
       {
         // The property name is captured before Read advances the reader past the name token.
         string propShortName = (string)jr.Value;
-        jr.Read(JsonToken.PROPERTY_NAME);
+        jr.Read(JsonToken.PropertyName);
 
         // First throws if the JSON contains a property name that is not among the mapped fields.
         PropertyPair pp = fields.First(p => string.Equals(p.JSONProperty, propShortName));
 
-        if (jr.TokenType != JsonToken.ARRAY_START)
+        if (jr.TokenType != JsonToken.StartArray)
         {
 
           if (pp.Children.Count == 0)
@@ -164,7 +164,7 @@ namespace TELLAVEL.Turbo.Controls
         jr.Read();
       }
 
-      jr.Read(JsonToken.OBJECT_END);
+      jr.Read(JsonToken.EndObject);
     }
   }
 }

@@ -14,9 +14,7 @@ using TELLAVEL.JSON;
 using TELLAVEL.Web.Utils;
 using TELLAVEL.Win.Utils.Design;
 using TELLAVEL.Turbo.Design;
-using TELLAVEL.Turbo.Design.TypeConverters;
-using TELLAVEL.Web.Utils.ClientHandlers;
-using TELLAVEL.Web.Utils.ClientHandlers.JavaScript;
+using Direction = TELLAVEL.DotNetUtils.SortDirection;
 using System.Drawing;
 
 namespace TELLAVEL.Turbo.Controls
@@ -223,7 +221,7 @@ namespace TELLAVEL.Turbo.Controls
         public string GetSorterHref(string sortExpression)
         {
 
-            var tp = new TemplateParser();
+            var tp = new TELLAVEL.DotNetUtils.TemplateParser();
             
             tp.ResolvePlaceholder += (s, e) =>
                 {
@@ -358,7 +356,7 @@ namespace TELLAVEL.Turbo.Controls
                         cloned.Repeater = this;
                         cloned.Clear();
 
-                        cloned.DeserializeContent(jr);
+                        cloned.DeserializeContent(jr, null);
 
                         var e = new RepeaterItemEventArgs { Entry = cloned[0] };
 

@@ -35,6 +35,39 @@ namespace TELLAVEL.Turbo.Controls
 
 
   // *********************************************************************
+  //  Class: RepeaterPageButtonPreviousGroup
+  //
+  public class RepeaterPageButtonPreviousGroup : BaseRepeaterPageButtonGroup
+  {
+    internal RepeaterPageButtonPreviousGroup(Repeater repeater)
+      : base(repeater)
+    {
+    }
+
+    public override PagerElement PagerElement
+    {
+      get { return PagerSettings.PreviousGroup; }
+    }
+
+    public override int Index
+    {
+      // One button group back, clamped to the first page.
+      get { return Math.Max(0, Owner.ActualPageIndex - PagerSettings.ButtonCount); }
+    }
+
+    public override bool Selected
+    {
+      // Hidden when the visible range already starts at the first page.
+      get { return Owner.PagesRange.Start == 0; }
+    }
+
+    public override string CssClass
+    {
+      get { return "previous_group"; }
+    }
+  }
+
+  // *********************************************************************
   //  Class: RepeaterPageButtonNextGroup
   //
   /// <summary>

@@ -47,7 +47,7 @@ namespace TELLAVEL.Turbo.Controls
 
     public void EnsureScenario(PostScenario scenario)
     {
-      if (_c.IsDesignMode()) return;
+      if (_c.get_IsDesignMode()) return;
       PostScenario ps = PostScenario;
       if (ps == null) {
         scenario.ID = _c.ClientID + "_" + _name;

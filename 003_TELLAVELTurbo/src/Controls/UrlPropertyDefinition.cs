@@ -6,7 +6,7 @@ namespace TELLAVEL.Turbo.Controls
 {
 	public class UrlPropertyDefinition : PropertyDefinition<string>
 	{
-		public UrlPropertyDefinition(string name, string shortName, string defaultValue)
+		public UrlPropertyDefinition(string name, string shortName, string defaultValue = null)
 			: base(name, shortName, defaultValue)
 		{
 		}

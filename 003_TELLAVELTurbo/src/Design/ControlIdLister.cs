@@ -1,6 +1,5 @@
 using System.Drawing.Design;
 using System.Web.UI;
-using TELLAVEL.Design.Win.Utils;
 using TELLAVEL.Turbo.Controls;
 using TELLAVEL.Web.Utils;
 

@@ -1,7 +1,8 @@
 namespace TELLAVEL.DotNetUtils
 {
 	/// <summary>
-	/// How a list of items is read: as the items taken, as the items left out, or as a rule over them.
+	/// How a list of items is read: as the items taken, as the items left out, or as a rule over
+	/// them. The names of each meaning that the parts use stand for one value.
 	/// </summary>
 	public enum InclusionMode
 	{
@@ -9,9 +10,9 @@ namespace TELLAVEL.DotNetUtils
 		Exclude,
 		All,
 		AtLeastOne,
-		ExceptThoseListed,
 		Inclusive,
-		OnlyIncluded,
-		AllExceptExcluded
+		OnlyIncluded = Include,
+		AllExceptExcluded = Exclude,
+		ExceptThoseListed = Exclude
 	}
 }

@@ -15,4 +15,15 @@ namespace TELLAVEL.DotNetUtils
         /// </summary>
         Descending
     }
+
+    public static class _SortDirectionExtensions
+    {
+        /// <summary>
+        ///   The other direction
+        /// </summary>
+        public static SortDirection Reverse(this SortDirection direction)
+        {
+            return direction == SortDirection.Ascending ? SortDirection.Descending : SortDirection.Ascending;
+        }
+    }
 }

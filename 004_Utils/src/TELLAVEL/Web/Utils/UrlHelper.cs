@@ -8,7 +8,7 @@ namespace TELLAVEL.Web.Utils
 {
  public static class UrlHelper
  {
-  public static string EnsureParameter(string url, string name, string value)
+  public static string EnsureParameter(this string url, string name, string value)
   {
    // The parameter name is escaped so characters like '.' match literally. The value stops at '&'
    // or '#'.
@@ -30,7 +30,7 @@ namespace TELLAVEL.Web.Utils
    return url + name + "=" + value;
   }
 
-  public static string EnsureNoDefaultPage(string urlPath)
+  public static string EnsureNoDefaultPage(this string urlPath)
   {
    // Case-insensitive, so "/a/Default.aspx" becomes "/a/".
    if (urlPath.EndsWith("default.aspx",StringComparison.CurrentCultureIgnoreCase))
@@ -39,7 +39,7 @@ namespace TELLAVEL.Web.Utils
    return urlPath;
   }
   
-  public static string CreatePathAndQuery(string path, string query)
+  public static string CreatePathAndQuery(this string path, string query)
   {
    if (!string.IsNullOrEmpty(query))
     return path + "?" + query;

@@ -92,7 +92,7 @@ namespace TELLAVEL.Web.Utils
   }
   
   /// <summary>
-  /// Continue skips the children of the matching control. Stop ends the walk. Any other result
+  /// IgnoreSubTree skips the children of the matching control. Stop ends the walk. Any other result
   /// descends into the children.
   /// </summary>
   public static bool ForEachRecursive<T>(this Control cThis, Func<T, RecursiveResult> action)
@@ -103,7 +103,7 @@ namespace TELLAVEL.Web.Utils
     if (child is T)
      switch (action((T)child))
      {
-      case RecursiveResult.Continue:
+      case RecursiveResult.IgnoreSubTree:
        continue;
       case RecursiveResult.Stop:
        return true;
