@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.ComponentModel.Design.Serialization;
 using System.Globalization;
 
 namespace TELLAVEL.Turbo
@@ -21,7 +22,7 @@ namespace TELLAVEL.Turbo
 
 		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
 		{
-			return destinationType == typeof(string) || base.CanConvertTo(context, destinationType);
+			return destinationType == typeof(string) || destinationType == typeof(InstanceDescriptor) || base.CanConvertTo(context, destinationType);
 		}
 
 		/// <summary>
@@ -44,6 +45,9 @@ namespace TELLAVEL.Turbo
 			var list = value as IList<T>;
 			if (destinationType == typeof(string) && list != null)
 				return CreateStringFromCollection(list);
+			// Lets the page compiler write the list as code: new List<T>(new T[] { ... }).
+			if (destinationType == typeof(InstanceDescriptor) && list != null)
+				return new InstanceDescriptor(typeof(List<T>).GetConstructor(new[] { typeof(IEnumerable<T>) }), new object[] { new List<T>(list).ToArray() });
 			return base.ConvertTo(context, culture, value, destinationType);
 		}
 	}

@@ -46,12 +46,12 @@ namespace TELLAVEL.Turbo
 		/// </summary>
 		public string ObfuscateValues(string value, bool optimize)
 		{
-			return value.Split(new[] { " ", "\r", "\n", "\t" }, StringSplitOptions.RemoveEmptyEntries).Select(c => ObfuscateId(c, optimize)).GetJoinedString(" ");
+			return value.Split(new[] { " ", "\r", "\n", "\t" }, StringSplitOptions.RemoveEmptyEntries).Select(c => ObfuscateId(c, optimize)).GetJoinedString(" ", false, s => s);
 		}
 
 		public string ClarifyValues(string value)
 		{
-			return value.Split(new[] { " ", "\r", "\n", "\t" }, StringSplitOptions.RemoveEmptyEntries).Select(c => ClarifyId(c)).GetJoinedString(" ");
+			return value.Split(new[] { " ", "\r", "\n", "\t" }, StringSplitOptions.RemoveEmptyEntries).Select(c => ClarifyId(c)).GetJoinedString(" ", false, s => s);
 		}
 
 		internal override Dictionary<string, string> BracketsDic
@@ -390,7 +390,7 @@ namespace TELLAVEL.Turbo
 			{
 				t = e.Peek(pos);
 				pos++;
-			} while (t.Type == JSObfuscator.TokenType.WhiteSpace);
+			} while (t.Type == JSObfuscator.TokenType.Whitespace);
 			// Literals are renamed only after =, == or != and up to the next ';'; literals inside
 			// parentheses are skipped, e.g. in a function call argument.
 			if (t.Type == JSObfuscator.TokenType.Symbol)
@@ -486,6 +486,19 @@ namespace TELLAVEL.Turbo
 		private void Obfuscate_Obfuscatable(Context c, bool optimize, StringBuilder sb, Token token)
 		{
 			sb.Append(ObfuscateId(token.Text, optimize));
+		}
+
+		public override string Clarify(string obfuscatedContents)
+		{
+			var c = new Context(obfuscatedContents);
+			var sb = new StringBuilder();
+			Token token;
+			while ((token = GetNext(c)) != null)
+			{
+				c.LockPosition(token);
+				sb.Append(token.Type == TokenType.ElementId || token.Type == TokenType.ElementClass ? ClarifyId(token.Text) : token.Text);
+			}
+			return sb.ToString();
 		}
 	}
 }

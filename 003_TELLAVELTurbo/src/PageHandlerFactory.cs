@@ -107,7 +107,7 @@ namespace TELLAVEL.Turbo
 				if (!PageTypes.ContainsKey(url))
 				{
 					// A null compiled type turns into an ApplicationException that names the url.
-					Type t = BuildManager.GetCompiledType(url);
+					Type t = BuildManager.GetCompiledType(_context.Request.FilePath);
 					if (t == null)
 						throw new ApplicationException("Page " + url + " not found");
 
@@ -132,7 +132,7 @@ namespace TELLAVEL.Turbo
 				{
 					// With debugging on, a recompiled page has a new type; its pooled instances
 					// and cached type are dropped so that old code is never reused.
-					if (PageTypes.ContainsKey(url) && (!PageTypes[url].Equals(BuildManager.GetCompiledType(url))))
+					if (PageTypes.ContainsKey(url) && (!PageTypes[url].Equals(BuildManager.GetCompiledType(_context.Request.FilePath))))
 					{
 						Dictionary<BrowserType, Stack<TPage>> oldPages;
 						if (PagePool.TryGetValue(url, out oldPages))

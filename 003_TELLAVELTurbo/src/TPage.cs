@@ -1115,7 +1115,9 @@ for(var i = 0; i < allAnchors.length; ++i)
 			FrameworkInitialize();
 			Base.InitializeThemes.Invoke(this, new object[] { });
 			Base.ApplyMasterPage.Invoke(this, new object[] { });
-			Base._preInitWorkComplete.SetValue(this, true);
+			if(Base.WireupAutomaticEvents != null)
+				Base.WireupAutomaticEvents.Invoke(this, new object[] { });
+			Base._preInitWorkComplete?.SetValue(this, true);
 			Base.OnPreInit.Invoke(this, new object[] { EventArgs.Empty });
 			EventHandler eh;
 			while((eh = AdditionalPreInit) != null) {
@@ -1159,6 +1161,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 				Base._requestValueCollection.SetValue(this, nvc);
 			else
 				Base._requestValueCollection.SetValue(this, null);
+			Base.isPostBack?.SetValue(this, nvc.Count > 0);
 		}
 
 		void ProcessRequest_Load() {
@@ -1635,20 +1638,27 @@ window.onbeforeunload = JSCookie;
 			}
 
 			internal static MethodInfo
-				SetIntrinsics = GetMethod<Page>("SetIntrinsics", typeof(HttpContext)),
-				InitializeThemes = GetMethod<Page>("InitializeThemes"),
+				// Mono's System.Web names some of these otherwise; what it lacks is skipped.
+				SetIntrinsics = GetMethod<Page>("SetIntrinsics", typeof(HttpContext)) ?? GetMethod<Page>("SetContext", typeof(HttpContext)),
+				InitializeThemes = GetMethod<Page>("InitializeThemes") ?? GetMethod<Page>("InitializeTheme"),
+				WireupAutomaticEvents = GetMethod<TemplateControl>("WireupAutomaticEvents"),
 				ApplyMasterPage = GetMethod<Page>("ApplyMasterPage"),
 				OnPreInit = GetMethod<Page>("OnPreInit", typeof(EventArgs)),
-				InitRecursive = GetMethod<Control>("InitRecursive", typeof(TControl));
+				InitRecursive = GetMethod<Control>("InitRecursive", typeof(Control));
 
 			internal static FieldInfo
 				_preInitWorkComplete = GetField<Page>("_preInitWorkComplete"),
-				_fOnFormRenderCalled = GetField<Page>("_fOnFormRenderCalled"),
+				// Set when the form renders; under Mono the flag that keeps the form's script from rendering again.
+				_fOnFormRenderCalled = GetField<Page>("_fOnFormRenderCalled") ?? GetField<Page>("formScriptDeclarationRendered"),
 				_requestValueCollection = GetField<Page>("_requestValueCollection"),
-				_items = GetField<Page>("_items");
+				isPostBack = GetField<Page>("isPostBack"),
+				_items = GetField<Page>("_items") ?? GetField<Page>("items");
+
+			// The state of Mono's Response.End abort, which Microsoft's CancelModuleException stands for.
+			internal static readonly object FlagEnd = typeof(HttpResponse).Assembly.GetType("System.Web.FlagEnd")?.GetField("Value", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
 
 			internal static PropertyInfo
-				ClientState = GetProperty<Page>("ClientState");
+				ClientState = GetProperty<Page>("ClientState") ?? GetProperty<Page>("RawViewState");
 		}
 
 		#endregion
@@ -1713,7 +1723,7 @@ window.onbeforeunload = JSCookie;
 			foreach(var c in _controls.Values) {
 				c.Reset();
 			}
-			Base._fOnFormRenderCalled.SetValue(this, false);
+			Base._fOnFormRenderCalled?.SetValue(this, false);
 
 			// Reset stuff for altered postbacks (e.g., another postback occurs):
 			ResultMain = ResultCustom = ResultHashString = null;
@@ -1747,11 +1757,12 @@ window.onbeforeunload = JSCookie;
 		void ProcessRequest_Handle(ThreadAbortException ex) {
 			// ex.ExceptionState != null => a Response.End happened
 			if(ex.ExceptionState != null &&
-				ex.ExceptionState.GetType().Name.Contains("CancelModuleException") &&
+				(ex.ExceptionState.GetType().Name.Contains("CancelModuleException") || ex.ExceptionState == Base.FlagEnd) &&
 				!String.IsNullOrEmpty(Response.RedirectLocation) &&
 				CurrentScenario != null && CurrentScenario.PostMode == PostMode.Ajax
 			) {
 				Response.StatusCode = 200;
+				Response.ClearContent();
 				Response.Write("#####302");
 				Response.Write(Response.RedirectLocation);
 			}

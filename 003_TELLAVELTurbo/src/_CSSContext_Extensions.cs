@@ -5,7 +5,7 @@ namespace TELLAVEL.Turbo
     internal static BaseObfuscator<CSSObfuscator.TokenType>.Token GetLastExcludingWhitespacesComments(this BaseObfuscator<CSSObfuscator.TokenType>.Context This,
      int position) 
     {
-      return This.GetLast(position, t => t == CSSObfuscator.TokenType.Whitespace || t == CSSObfuscator.TokenType.Comment);
+      return This.GetLast(position, t => t == CSSObfuscator.TokenType.WhiteSpace || t == CSSObfuscator.TokenType.Comment);
     }
   }
 }

@@ -79,6 +79,6 @@ public class CollectionsTests
 		Assert.True(InclusionMode.AllExceptExcluded.IsIncluded(null, "b"));
 		Assert.Equal(new[] { "a", "c" }, InclusionMode.AllExceptExcluded.GetActive(list, new[] { "a", "b", "c" }));
 		Assert.Equal(list, InclusionMode.OnlyIncluded.GetActive(list, new[] { "a" }));
-		Assert.Empty(InclusionMode.Include.GetActive(list, new[] { "a" }));
+		Assert.Empty(InclusionMode.All.GetActive(list, new[] { "a" }));
 	}
 }

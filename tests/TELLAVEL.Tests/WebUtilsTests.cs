@@ -11,7 +11,12 @@ public class WebUtilsTests
 {
 	class NC : Panel, INamingContainer { }
 
-	static WebUtilsTests()
+	static WebUtilsTests() { EnsureHosted(); }
+
+	/// <summary>
+	/// Runs before anything reads ASP.NET's configuration in this process (a page does too).
+	/// </summary>
+	public static void EnsureHosted()
 	{
 		// what Mono's host sets in the app domain: without it WebConfigurationManager reads no web.config
 		System.AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");

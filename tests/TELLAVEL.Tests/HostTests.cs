@@ -1,0 +1,82 @@
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace TELLAVEL.Tests
+{
+	/// <summary>
+	/// The example site in the real host: pages, posts, the resource handler and the pages section.
+	/// </summary>
+	[Collection("Host")]
+	public class HostTests
+	{
+		readonly HostFixture _host;
+
+		public HostTests(HostFixture host) { _host = host; }
+
+		static string WithoutScriptKeys(string html) => Regex.Replace(Regex.Replace(html, @"k=-?\d+", "k="), @"<script[^>]*>\s*//<!\[CDATA\[.*?</script>", "", RegexOptions.Singleline);
+
+		[Fact]
+		public void GetRendersThePageAndThePooledPageRendersTheSame()
+		{
+			Assert.Equal(200, _host.Get("Default.aspx", out var first));
+			Assert.Contains("<input id=\"txtName\" name=\"txtName\" type=\"text\" />", first);
+			Assert.Contains("name=\"btnGreet\" value=\"Greet\" type=\"submit\"", first);
+			Assert.Equal(200, _host.Get("Default.aspx", out var second));
+			Assert.Equal(first, second);
+		}
+
+		[Fact]
+		public void FormPostRaisesTheServerClick()
+		{
+			Assert.Equal(200, _host.Get("Default.aspx", out var page, "txtName=World&btnGreet=Greet"));
+			Assert.Matches("<label[^>]*>Hello, World!</label>", page);
+			Assert.Contains("value=\"World\"", page);
+			_host.Get("Default.aspx", out page, "txtName=&btnGreet=Greet");
+			Assert.Matches("<label[^>]*>Hello, !</label>", page);
+			_host.Get("Default.aspx", out page);
+			Assert.Matches("<label[^>]*></label>", page);
+		}
+
+		[Fact]
+		public void TurboPostAnswersTheControlsAndRedirects()
+		{
+			Assert.Equal(200, _host.Request("Default.aspx", "__T=btnGreet&__N=Click&txtName=Turbo", out var json, out var type));
+			Assert.Equal("{O:[{I:\"lblResult\",V:\"Hello, Turbo!\"}]}", json);
+			Assert.StartsWith("text/json", type);
+			Assert.Equal(200, _host.Get("Redirect.aspx", out var redirect, "__T=btnGo&__N=Click"));
+			Assert.Equal("#####302/Default.aspx", redirect);
+		}
+
+		[Fact]
+		public void ResourceHandlerServesResourcesAndPageContent()
+		{
+			Assert.Equal(200, _host.Request("TurboResource.axd?r=TELLAVEL.Turbo.Res.Img.ComboBoxDownButton.png", null, out var png, out var type));
+			Assert.Equal("image/png", type);
+			Assert.StartsWith("\uFFFDPNG", png);
+			_host.Get("Default.aspx", out var page);
+			var key = Regex.Match(page, @"TurboResource\.axd\?k=(-?\d+)").Groups[1].Value;
+			Assert.Equal(200, _host.Request("TurboResource.axd?k=" + key, null, out var script, out type));
+			Assert.StartsWith("text/javascript", type);
+			Assert.Contains("TELLAVEL.Turbo.Common.PostScenarios={psGreet:", script);
+			Assert.Contains("TELLAVEL.Turbo.Common.Init(\"form1\",\"/\");", script);
+			Assert.Equal(500, _host.Get("TurboResource.axd?k=12345", out var error));
+			Assert.Contains("The specified key wasn&#39;t found.", error);
+			Assert.Equal(500, _host.Get("TurboResource.axd?r=TELLAVEL.Turbo.Res.Img.Nothing.png", out error));
+			Assert.Contains("failed to load", error);
+			Assert.Equal(500, _host.Get("TurboResource.axd", out error));
+			Assert.Contains("Invalid request.", error);
+		}
+
+		[Fact]
+		public void PagesSectionAndPagePropertiesChangeWhatThePageWrites()
+		{
+			_host.Get("Default.aspx", out var debugDefault);
+			Assert.Contains("'psGreet'", debugDefault);
+			_host.Get("Optimized/Default.aspx", out var optimized);
+			Assert.Contains("RaiseClick(event, null, 'P0', null)", optimized);
+			_host.Get("Optimized/PageSetting.aspx", out var pageOverSection);
+			Assert.Contains("'psGreet'", pageOverSection);
+		}
+	}
+}
