@@ -32,9 +32,9 @@ namespace TELLAVEL.Turbo
 		private List<Header> _headers = new List<Header>();
 
 		private NameValueCollection _nvcForm = (NameValueCollection)_ctorHttpValueCollection.Invoke(null);
-		private static readonly Type _tHttpValueCollection = Type.GetType("System.Web.HttpValueCollection, System.Web, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a");
-		private static readonly System.Reflection.ConstructorInfo _ctorHttpValueCollection = _tHttpValueCollection.GetConstructor(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, System.Reflection.CallingConventions.Any, new Type[] { }, null);
-		private static readonly System.Reflection.FieldInfo _f_form = typeof(HttpRequest).GetField("_form", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		private static readonly Type _tHttpValueCollection = Type.GetType("System.Web.HttpValueCollection, System.Web, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a") ?? typeof(HttpRequest).Assembly.GetType("System.Web.WebROCollection");
+		private static readonly System.Reflection.ConstructorInfo _ctorHttpValueCollection = _tHttpValueCollection.GetConstructor(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, System.Reflection.CallingConventions.Any, new Type[] { }, null);
+		private static readonly System.Reflection.FieldInfo _f_form = typeof(HttpRequest).GetField("_form", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance) ?? typeof(HttpRequest).GetField("form", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
 		private List<UploadedFile> _files = new List<UploadedFile>();
 
@@ -199,7 +199,7 @@ namespace TELLAVEL.Turbo
 
 		private int Process_Content_CheckBoundary(byte[] data, int numBytesRead)
 		{
-			int idx = data.IndexOfPartial(0, numBytesRead, _boundaryBytes);
+			int idx = TELLAVEL.DotNetUtils._IEnumerable_T_Extensions.IndexOfPartial(data, 0, numBytesRead, _boundaryBytes);
 			if (idx != -1)
 			{
 				bool matches = true;

@@ -56,11 +56,11 @@ namespace TELLAVEL.Turbo.Controls
             base.RegisterIncludes(includes);
             includes.Add(Script.JsonWriter);
             includes.Add(Script.Element_ClearChildNodes);
-            includes.Add(new ScriptResourceInclude("TA.Turbo.Res.JS.FileUpload.FileUpload.js", typeof(FileUpload)));
-            includes.Add(new ScriptResourceInclude("TA.Turbo.Res.JS.FileUpload.FileUploadContext.js", typeof(FileUpload)));
-            includes.Add(new ScriptResourceInclude("TA.Turbo.Res.JS.FileUpload.FileUploadProgress.js", typeof(FileUpload)));
+            includes.Add(new ScriptResourceInclude("TELLAVEL.Turbo.Res.JS.FileUpload.FileUpload.js", typeof(FileUpload)));
+            includes.Add(new ScriptResourceInclude("TELLAVEL.Turbo.Res.JS.FileUpload.FileUploadContext.js", typeof(FileUpload)));
+            includes.Add(new ScriptResourceInclude("TELLAVEL.Turbo.Res.JS.FileUpload.FileUploadProgress.js", typeof(FileUpload)));
             includes.Add(Script.Turbo);
-            includes.Add(new ScriptResourceInclude("TA.Turbo.Res.JS.FileUpload.TurboFileUpload.js", typeof(FileUpload)));
+            includes.Add(new ScriptResourceInclude("TELLAVEL.Turbo.Res.JS.FileUpload.TurboFileUpload.js", typeof(FileUpload)));
         }
 
         /// <summary>
