@@ -11,7 +11,8 @@ namespace TELLAVEL.JSON
 		TextReader _tr;
 		JsonState _currentState;
 		JsonToken _tokenType;
-		bool _tokenReady;
+		// Starts on the token None, which the first Read() leaves.
+		bool _tokenReady = true;
 		object _value;
 		bool _first;
 		Stack<JsonState> _stack = new Stack<JsonState>();
@@ -49,6 +50,9 @@ namespace TELLAVEL.JSON
 		
 		public void Read()
 		{
+			// A token nobody looked at is still passed over.
+			if (!_tokenReady)
+				ReadToken();
 			_tokenReady = false;
 		}
 		

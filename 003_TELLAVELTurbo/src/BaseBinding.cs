@@ -235,10 +235,14 @@ namespace TELLAVEL.Turbo
           Format = (string)jr.Value;
           break;
 
-        case "T":
+        case "S":
           // JSON numbers arrive as long, so they are unboxed to long and then narrowed to the
           // enum's int.
           StoringType = (ValidationDataType) (int) (long) jr.Value;
+          break;
+
+        case "B":
+          BindingType = (ValidationDataType) (int) (long) jr.Value;
           break;
 
         case "D":

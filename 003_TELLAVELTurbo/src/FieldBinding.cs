@@ -75,6 +75,7 @@ namespace TELLAVEL.Turbo
                         PropertyBinding pb = new PropertyBinding();
                         pb.Deserialize(jr);
                         Properties.Add(pb);
+                        jr.Read();
                     }
                     break;
                 default: base.DeserializeContent(jr, propShortName); break;
