@@ -78,5 +78,14 @@ namespace TELLAVEL.Tests
 			_host.Get("Optimized/PageSetting.aspx", out var pageOverSection);
 			Assert.Contains("'psGreet'", pageOverSection);
 		}
+
+		[Fact]
+		public void OptimizedStylesShortenIdsAndClassesAlikeInMarkupStylesAndScripts()
+		{
+			Assert.Equal(200, _host.Get("Styled.aspx", out var page));
+			Assert.Contains(".a{color:red;}#b .a{font-weight:bold;}", page);
+			Assert.Contains("<div id=\"b\"><span class=\"a\">Hi</span></div>", page);
+			Assert.Contains("$(\"a\");document.getElementById('box').className=\"a\";", page);
+		}
 	}
 }
