@@ -24,9 +24,14 @@ namespace TELLAVEL.Tests
 			_site = Path.Combine(Path.GetTempPath(), "turbo-test-site-" + Guid.NewGuid().ToString("N"));
 			Copy(Path.Combine(repo, "example"), _site);
 			Copy(Path.Combine(repo, "tests/TELLAVEL.Tests/Site"), _site);
-			File.Copy(Path.Combine(_site, "Default.aspx"), Path.Combine(_site, "Optimized/Default.aspx"));
-			File.WriteAllText(Path.Combine(_site, "Optimized/PageSetting.aspx"),
-				File.ReadAllText(Path.Combine(_site, "Default.aspx")).Replace("Inherits=\"TELLAVEL.Turbo.TPage\"", "Inherits=\"TELLAVEL.Turbo.TPage\" OptimizeIDs=\"false\""));
+			// the same pages under a folder whose web.config sets the pages section, and with page properties over it
+			foreach (var folderPage in new[] { "Optimized/Default", "Combined/Scripts" })
+			{
+				var text = File.ReadAllText(Path.Combine(_site, Path.GetFileName(folderPage) + ".aspx"));
+				File.WriteAllText(Path.Combine(_site, folderPage + ".aspx"), text);
+				File.WriteAllText(Path.Combine(_site, folderPage + "PageSetting.aspx"),
+					text.Replace("Inherits=\"TELLAVEL.Turbo.TPage\"", "Inherits=\"TELLAVEL.Turbo.TPage\" OptimizeIDs=\"false\" CombineScripts=\"false\""));
+			}
 			var psi = new ProcessStartInfo("bash", Path.Combine(repo, "start-example.sh") + " 18080") { UseShellExecute = false };
 			psi.EnvironmentVariables["TURBO_SITE"] = _site;
 			psi.EnvironmentVariables["TURBO_NO_BUILD"] = "1";

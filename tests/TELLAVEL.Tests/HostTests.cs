@@ -71,12 +71,24 @@ namespace TELLAVEL.Tests
 		[Fact]
 		public void PagesSectionAndPagePropertiesChangeWhatThePageWrites()
 		{
-			_host.Get("Default.aspx", out var debugDefault);
-			Assert.Contains("'psGreet'", debugDefault);
-			_host.Get("Optimized/Default.aspx", out var optimized);
-			Assert.Contains("RaiseClick(event, null, 'P0', null)", optimized);
-			_host.Get("Optimized/PageSetting.aspx", out var pageOverSection);
-			Assert.Contains("'psGreet'", pageOverSection);
+			// the debug default: nothing combined or optimized
+			_host.Get("Default.aspx", out var page);
+			Assert.Contains("'psGreet'", page);
+			_host.Get("Scripts.aspx", out page);
+			Assert.Contains("src=\"/app.js\"", page);
+			// the section combines the scripts into one served resource and shortens the scenario's id
+			_host.Get("Optimized/Default.aspx", out page);
+			Assert.Contains("RaiseClick(event, null, 'P0', null)", page);
+			_host.Get("Combined/Scripts.aspx", out page);
+			Assert.DoesNotContain("app.js", page);
+			var key = Regex.Match(page, @"TurboResource\.axd\?k=(-?\d+)").Groups[1].Value;
+			_host.Get("TurboResource.axd?k=" + key, out var combined);
+			Assert.StartsWith("function hello(name){return\"Hello, \"+name;}", combined);
+			// page properties over the section
+			_host.Get("Optimized/DefaultPageSetting.aspx", out page);
+			Assert.Contains("'psGreet'", page);
+			_host.Get("Combined/ScriptsPageSetting.aspx", out page);
+			Assert.Contains("src=\"/app.js\"", page);
 		}
 
 		[Fact]

@@ -1,0 +1,4 @@
+function hello(name) {
+  // greets
+  return "Hello, " + name;
+}
