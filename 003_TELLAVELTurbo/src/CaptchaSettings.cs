@@ -66,5 +66,11 @@ namespace TELLAVEL.Turbo
                 ImageSize == that.ImageSize &&
                 CharRanges == that.CharRanges;
         }
+
+        public override int GetHashCode()
+        {
+            // Equal settings must land on the same key in CaptchaManager's maps.
+            return KeyLength ^ ImageSize.GetHashCode() ^ (CharRanges == null ? 0 : CharRanges.GetHashCode());
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Web.UI;
 using TELLAVEL.JSON;
 
 namespace TELLAVEL.Turbo
@@ -32,6 +33,17 @@ namespace TELLAVEL.Turbo
 		public virtual bool IsDirty
 		{
 			get { return !string.IsNullOrEmpty(CssClass) || !string.IsNullOrEmpty(Style) || !Visible; }
+		}
+
+		/// <summary>
+		/// Adds the class and the inline style, where set, to the next tag the writer renders.
+		/// </summary>
+		public void AddAttributes(HtmlTextWriter writer)
+		{
+			if (!string.IsNullOrEmpty(CssClass))
+				writer.AddAttribute(HtmlTextWriterAttribute.Class, CssClass);
+			if (!string.IsNullOrEmpty(Style))
+				writer.AddAttribute(HtmlTextWriterAttribute.Style, Style);
 		}
 
 		public void Serialize(JsonWriter jw)

@@ -6,7 +6,7 @@ namespace TELLAVEL.Turbo.Controls
 {
   public class ControlIdPropertyDefinition : PropertyDefinition<string>
   {
-    public ControlIdPropertyDefinition(string name, string shortName, string defaultValue)
+    public ControlIdPropertyDefinition(string name, string shortName, string defaultValue = null)
       : base(name, shortName, defaultValue) {}
 
     protected override void DoSerializeValue(TControl control, JsonWriter jw)

@@ -1,17 +1,12 @@
+using TELLAVEL.DotNetUtils;
+
 namespace TELLAVEL.Turbo.Controls
 {
 	/// <summary>
 	/// The integers from Start up to, but not including, End.
 	/// </summary>
-	public class IntRange
+	public class IntRange : Range<int>
 	{
-		public IntRange(int start, int end)
-		{
-			Start = start;
-			End = end;
-		}
-
-		public int Start { get; private set; }
-		public int End { get; private set; }
+		public IntRange(int start, int end) : base(start, end) { }
 	}
 }

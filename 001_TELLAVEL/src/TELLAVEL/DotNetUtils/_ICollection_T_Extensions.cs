@@ -13,5 +13,14 @@ namespace TELLAVEL.DotNetUtils
 			foreach(var el in list)
 				This.Add(el);
 		}
+
+		/// <summary>
+		/// Replaces the contents of the collection with the items of list, keeping the collection itself.
+		/// </summary>
+		public static void Assign<T, T2>(this ICollection<T> This, IEnumerable<T2> list) where T2 : T
+		{
+			This.Clear();
+			This.AddRange(list);
+		}
 	}
 }
