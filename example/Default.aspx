@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="TELLAVEL.Turbo.TPage" %>
 <script runat="server">
-	void Page_Load(object sender, EventArgs e)
+	void Page_Init(object sender, EventArgs e)
 	{
 		btnGreet.Click.Server += (s, a) => lblResult.Text = "Hello, " + txtName.Value + "!";
 	}

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" Inherits="TELLAVEL.Turbo.TPage" %>
 <script runat="server">
-	void Page_Load(object sender, EventArgs e)
+	void Page_Init(object sender, EventArgs e)
 	{
 		btnGo.Click.Server += (s, a) => Response.Redirect("Default.aspx");
 	}
