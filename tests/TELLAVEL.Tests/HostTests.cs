@@ -27,6 +27,19 @@ namespace TELLAVEL.Tests
 		}
 
 		[Fact]
+		public void PooledPageStartsEachRequestFromItsFirstState()
+		{
+			// the page's very first request adds an item; later requests start without it
+			static int Options(string html) => Regex.Matches(html, "<option").Count;
+			_host.Get("Pooled.aspx", out var page, "btnAdd=Add");
+			Assert.Equal(2, Options(page));
+			_host.Get("Pooled.aspx", out page, "btnAdd=Add");
+			Assert.Equal(2, Options(page));
+			_host.Get("Pooled.aspx", out page);
+			Assert.Equal(1, Options(page));
+		}
+
+		[Fact]
 		public void FormPostRaisesTheServerClick()
 		{
 			Assert.Equal(200, _host.Get("Default.aspx", out var page, "txtName=World&btnGreet=Greet"));

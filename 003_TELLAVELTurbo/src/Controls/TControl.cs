@@ -282,7 +282,7 @@ namespace TELLAVEL.Turbo.Controls
 		{
 			_stateForReset = new Dictionary<string, object>();
 			foreach (string key in ViewState.Keys)
-				_stateForReset[key] = ViewState[key];
+				_stateForReset[key] = Copy(ViewState[key]);
 			_attributesForReset = new Dictionary<string, string>();
 			foreach (string key in Attributes.Keys)
 				_attributesForReset[key] = Attributes[key];
@@ -296,10 +296,20 @@ namespace TELLAVEL.Turbo.Controls
 				return;
 			ViewState.Clear();
 			foreach (var kvp in _stateForReset)
-				ViewState[kvp.Key] = kvp.Value is ICloneable ? ((ICloneable)kvp.Value).Clone() : kvp.Value;
+				ViewState[kvp.Key] = Copy(kvp.Value);
 			Attributes.Clear();
 			foreach (var kvp in _attributesForReset)
 				Attributes[kvp.Key] = kvp.Value;
+		}
+
+		/// <summary>
+		/// A value kept for reset is a copy where it can be copied, so that what a request changes
+		/// in place (a list's items, say) reaches neither the kept value nor the next request.
+		/// </summary>
+		static object Copy(object value)
+		{
+			var cloneable = value as ICloneable;
+			return cloneable == null ? value : cloneable.Clone();
 		}
 
 		#endregion
