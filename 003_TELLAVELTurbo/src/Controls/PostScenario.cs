@@ -705,6 +705,8 @@ namespace TELLAVEL.Turbo.Controls {
 				jw.EndArray();
 			}
 
+			// The return controls are resolved too, so that they render the ids the answer names them by.
+			GetAllReturnControls();
 			List<BaseControlReference> listBcr = GetAllPostControls();
 			if (listBcr.Count > 0) {
 				jw.PropertyName("W");

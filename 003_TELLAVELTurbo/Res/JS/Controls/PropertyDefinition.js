@@ -1,0 +1,30 @@
+// A client property of a control's class: its name, the short name the server's state uses for it
+// and its default value. The control reads and writes it through get_<name> and set_<name>.
+General.Namespace("TELLAVEL.Turbo.Controls").PropertyDefinition = function PropertyDefinition(name, shortName, defaultValue)
+{
+	this._name = name;
+	this._shortName = shortName;
+	this._defaultValue = defaultValue === undefined ? null : defaultValue;
+};
+TELLAVEL.Turbo.Controls.PropertyDefinition.Inherit(IJsonSerializable);
+TELLAVEL.Turbo.Controls.PropertyDefinition.prototype.get_Name = function() { return this._name; };
+TELLAVEL.Turbo.Controls.PropertyDefinition.prototype.get_ShortName = function() { return this._shortName; };
+TELLAVEL.Turbo.Controls.PropertyDefinition.prototype.get_DefaultValue = function() { return this._defaultValue; };
+TELLAVEL.Turbo.Controls.PropertyDefinition.prototype.GetValue = function(control)
+{
+	return control["get_" + this._name]();
+};
+TELLAVEL.Turbo.Controls.PropertyDefinition.prototype.SetValue = function(control, value)
+{
+	control["set_" + this._name](value);
+};
+// Writes the definition as the server names it: {N: name, S: short name}.
+TELLAVEL.Turbo.Controls.PropertyDefinition.prototype.Serialize = function(jw)
+{
+	jw.StartObject();
+	jw.PropertyName("N");
+	jw.Value(this._name);
+	jw.PropertyName("S");
+	jw.Value(this._shortName);
+	jw.EndObject();
+};

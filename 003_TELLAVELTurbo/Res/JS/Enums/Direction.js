@@ -1,0 +1,2 @@
+// A sort direction.
+var Direction = {Ascending: 0, Descending: 1};

@@ -1,0 +1,2 @@
+// The object that holds the event helpers.
+var Events = {};
