@@ -16,10 +16,13 @@ namespace TELLAVEL.Tests
 	{
 		readonly Process _server;
 		readonly string _site;
-		public readonly string Root = "http://127.0.0.1:18080/";
+		public readonly string Root;
 
-		public HostFixture()
+		public HostFixture() : this(18080) { }
+
+		public HostFixture(int port)
 		{
+			Root = "http://127.0.0.1:" + port + "/";
 			var repo = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(HostFixture).Assembly.Location), "../../../../.."));
 			_site = Path.Combine(Path.GetTempPath(), "turbo-test-site-" + Guid.NewGuid().ToString("N"));
 			Copy(Path.Combine(repo, "example"), _site);
@@ -32,7 +35,7 @@ namespace TELLAVEL.Tests
 				File.WriteAllText(Path.Combine(_site, folderPage + "PageSetting.aspx"),
 					text.Replace("Inherits=\"TELLAVEL.Turbo.TPage\"", "Inherits=\"TELLAVEL.Turbo.TPage\" OptimizeIDs=\"false\" CombineScripts=\"false\""));
 			}
-			var psi = new ProcessStartInfo("bash", Path.Combine(repo, "start-example.sh") + " 18080") { UseShellExecute = false };
+			var psi = new ProcessStartInfo("bash", Path.Combine(repo, "start-example.sh") + " " + port) { UseShellExecute = false };
 			psi.EnvironmentVariables["TURBO_SITE"] = _site;
 			psi.EnvironmentVariables["TURBO_NO_BUILD"] = "1";
 			_server = Process.Start(psi);
