@@ -1,0 +1,2 @@
+// The object that holds the style helpers.
+var CSS = {};

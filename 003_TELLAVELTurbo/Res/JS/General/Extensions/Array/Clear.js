@@ -1,0 +1,5 @@
+// Removes every item.
+Array.prototype.Clear = function()
+{
+	this.length = 0;
+};

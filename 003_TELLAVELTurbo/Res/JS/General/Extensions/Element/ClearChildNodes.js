@@ -1,0 +1,5 @@
+// Removes every child node of the element.
+Element.prototype.ClearChildNodes = function()
+{
+	while(this.firstChild != null) this.removeChild(this.firstChild);
+};
