@@ -58,7 +58,8 @@ namespace TELLAVEL.Turbo.Controls
             {
                 foreach (T e in this)
                 {
-                    DoSerializeEntry(jw, e);
+                    // The nulls that fill the gap before loaded entries are written as nulls.
+                    if (e == null) jw.Value((object)null); else DoSerializeEntry(jw, e);
                 }
             }
             else

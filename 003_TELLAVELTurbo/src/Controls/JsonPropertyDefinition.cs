@@ -14,6 +14,14 @@ namespace TELLAVEL.Turbo.Controls {
 			control._State[Name] = value;
 			return value;
 		}
+		/// <summary>
+		/// The posted value is an object or an array, which the value's type reads.
+		/// </summary>
+		protected override void DoDeserializeValue(TControl control, IJsonReader jr) {
+			var value = new T();
+			value.Deserialize(jr);
+			SetValue(control, value);
+		}
 	}
 
 }

@@ -253,7 +253,7 @@ namespace TELLAVEL.Turbo.Controls
         {
             // The expression passes through PrepareScript so that the client gets it in the same
             // form that the SortExpression property serializer emits.
-            return "$$(\"{0}\").FireCommand(\"Sort\", \"{1}\");".FormatWith(this.ClientID, this.TPage.PrepareScript(sortExpression));
+            return "return $$(\"{0}\").FireCommand(\"Sort\", \"{1}\");".FormatWith(this.ClientID, this.TPage.PrepareScript(sortExpression));
         }
 
         public string GetFilterScript(string expression, RepeaterFilterOperator @operator, bool useUrl)
@@ -340,6 +340,8 @@ namespace TELLAVEL.Turbo.Controls
             {
 
                 var jr = new JsonReader(reader);
+                // The reader starts before the first token.
+                jr.Read();
 
                 switch (name)
                 {
@@ -969,6 +971,8 @@ namespace TELLAVEL.Turbo.Controls
                             }
                         }
                     );
+                    // The scenario registered its scripts before it had this post control.
+                    this.LoadEntries.PostScenario.DoRegisterIncludes();
                 }
 
                 this.Init_FindValueControls();

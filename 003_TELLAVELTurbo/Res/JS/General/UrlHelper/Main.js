@@ -1,0 +1,2 @@
+// The object that holds the URL helpers.
+var UrlHelper = {};

@@ -1,0 +1,5 @@
+// Sets the location's hash (the text after "#").
+UrlHelper.SetHash = function(hash)
+{
+	location.hash = hash.replace(/^#/, "");
+};
