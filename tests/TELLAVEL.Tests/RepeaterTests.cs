@@ -52,5 +52,35 @@ namespace TELLAVEL.Tests
 			_b.Script("$$('rep').set_SerializedValue({N: 0, F: 0, E: []});");
 			Assert.Equal("1|", Text("#rep_P_T span, #rep_C"));
 		}
+
+		[Fact]
+		public void SortsByItsLinksBothWaysFiltersAndKeepsBothInTheHash()
+		{
+			_b.Open("Repeaters/Sorting.aspx");
+			Assert.Equal("Cherry 6|Apple 5|Banana 6", Text("#rep_C p"));
+			_b.Find("#rep_lnkName").Click();
+			Assert.Equal("Apple 5|Banana 6|Cherry 6", Text("#rep_C p"));
+			_b.Find("#rep_lnkName").Click();
+			Assert.Equal("Date 4|Cherry 6|Banana 6", Text("#rep_C p"));
+			_b.Find("#rep_btnNo").Click();
+			Assert.Equal("Date 4|Apple 5|Cherry 6", Text("#rep_C p"));
+			_b.Find("#txt").SendKeys("an\t");
+			Assert.Equal("Banana 6", Text("#rep_C p"));
+			Assert.Equal("#p=1&s=n&d=0&f=N%3A10%3Aan", _b.Script("return location.hash;"));
+			Assert.True(_b.SamePage);
+			_b.Driver.Navigate().Refresh();
+			Assert.True(_b.WaitFor("document.querySelector('#rep_C p').textContent == 'Banana 6'"));
+		}
+
+		[Fact]
+		public void FiltersCompareTextsWithoutCaseAndNumbersAsNumbersAndUrlsKeepTheirOtherParameters()
+		{
+			_b.Open(Page);
+			Assert.Equal("true,true,false,true,false,true,false,true", _b.Script("var e = {A: 'Kiwi', B: 12}; return [" +
+				"[0, 'A', 'kiwi'], [11, 'A', 'KI'], [12, 'A', 'ki'], [12, 'A', 'wi'], [20, 'B', '12'], [21, 'B', '12'], [22, 'B', 'x'], [23, 'B', '12.5']" +
+				"].map(function(f) { return new RepeaterFilter(f[1], f[0], f[2]).Matches(e); }).join();"));
+			Assert.Equal("/a?x=1&p=2#h|/a?p=2|p 1|1 {0} 2{", _b.Script("return [UrlHelper.EnsureParameter('/a?x=1&p=7#h', 'p', 2), " +
+				"UrlHelper.EnsureParameter('/a', 'p', 2), location._GetParam('#x=2&p=p%201', 'p'), String.Format('{0} {{0}} {1}{{', 1, 2)].join('|');"));
+		}
 	}
 }
