@@ -73,6 +73,51 @@ namespace TELLAVEL.Tests
 		}
 
 		[Fact]
+		public void CommandsFromItemsAndCommandColumnsReachTheServerWithTheirItem()
+		{
+			_b.Open("Repeaters/Commands.aspx");
+			_b.Find("#grd_1_buy").Click();
+			Assert.True(_b.WaitFor("$('lbl').textContent == 'Buy {\"N\":\"Banana\",\"R\":false}'"));
+			_b.Find("#grd_0_btnEdit").Click();
+			Assert.Equal("Apple", _b.Script("return $('grd_0_txtName').value;"));
+			_b.Find("#grd_0_txtName").Clear();
+			_b.Find("#grd_0_txtName").SendKeys("Apricot");
+			_b.Find("#grd_0_chkRipe").Click();
+			_b.Find("#grd_0_btnUpdate").Click();
+			Assert.True(_b.WaitFor("$('lbl').textContent == 'Updated Apricot True'"));
+			Assert.Equal("Apricot|True", Text("#grd_0_lblName, #grd_0_lblRipe"));
+			_b.Find("#grd_1_btnDelete").Click();
+			Assert.True(_b.WaitFor("$('lbl').textContent == 'Deleted Banana'"));
+			Assert.Equal("Apricot", Text("#grd_C td:first-child"));
+			Assert.True(_b.SamePage);
+		}
+
+		[Fact]
+		public void GridShowsItsColumnsAndOptionsSortsFiltersAndEditsWithItsValidators()
+		{
+			_b.Open("Repeaters/Grid.aspx");
+			const string cells = "return Array.prototype.map.call($('grd_C').rows[0].cells, function(c) { var i = c.querySelector('input[type=hidden], input[type=text]'); " +
+				"return (i ? i.value : c.textContent) + (c.style.display == 'none' ? '-' : ''); }).join('|');";
+			Assert.Equal("Cherry|False|Ch-||Cancel||Ch", _b.Script(cells));
+			Assert.Equal("head:Name|Ripe|Code||||", _b.Script("var r = document.querySelector('thead tr'); return r.className + ':' + Array.prototype.map.call(r.cells, function(c) { return c.textContent; }).join('|');"));
+			Assert.Equal("foot:TH,TH,TH,TH,TH,TH,TH,TD:grd_grd_FF0", _b.Script("var r = document.querySelector('tfoot tr'); return r.className + ':' + " +
+				"Array.prototype.map.call(r.cells, function(c) { return c.tagName; }) + ':' + r.cells[0].firstChild.id;"));
+			_b.Find("#grd_btnHeaderName").Click();
+			Assert.Equal("apple|Banana|Cherry", Text("#grd_C td:first-child"));
+			_b.Find("#grd_btnHeaderName").Click();
+			Assert.Equal("Cherry|Banana|apple", Text("#grd_C td:first-child"));
+			_b.Find("#grd_grd_HF0").SendKeys("an\t");
+			Assert.Equal("Banana", Text("#grd_C td:first-child"));
+			_b.Find("#grd_grd_HF0").Clear();
+			_b.Find("#grd_grd_HF0").SendKeys("\t");
+			_b.Find("#grd_0_btnEdit").Click();
+			Assert.Equal("Cherry||Ch-||Cancel||", _b.Script(cells));
+			Assert.Equal("grd_0_txtName", _b.Script("return TELLAVEL.Turbo.Common.GetState('grd_0_reqvtxtName').VC;"));
+			_b.Find("#grd_0_btnCancel").Click();
+			Assert.Equal("Cherry|False|Ch-||Cancel||Ch", _b.Script(cells));
+		}
+
+		[Fact]
 		public void FiltersCompareTextsWithoutCaseAndNumbersAsNumbersAndUrlsKeepTheirOtherParameters()
 		{
 			_b.Open(Page);

@@ -42,7 +42,7 @@ namespace TELLAVEL.Turbo.Controls
                     return Click.Client;
 
                 if (!string.IsNullOrEmpty(Command))
-                    return string.Format("this.get_Container().FireCommand('{0}');", Command);
+                    return string.Format("return this.get_Container().FireCommand('{0}');", Command);
 
                 return null;
             }

@@ -150,11 +150,11 @@ namespace TELLAVEL.Turbo.Controls
     /// ********************************************************************/
     public override void CreateFooter(Control container, Grid owner)
     {
+      // The footer's filter gets the "F" prefix and comes before the footer's content, in its cell.
+      var at = container.Controls.Count;
       base.CreateFooter(container, owner);
 
-      // Footer filters get the "F" prefix and are inserted at index 0, so they appear before the
-      // base footer content.
-      CreateFilter("F", c => container.Controls.AddAt(0, c));
+      CreateFilter("F", c => container.Controls.AddAt(at, c));
     }
 
 

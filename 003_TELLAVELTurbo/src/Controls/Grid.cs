@@ -170,7 +170,7 @@ namespace TELLAVEL.Turbo.Controls
 				this.Header.Container.AppendLiteral("</thead>");
 
 				this.CreateItem(
-					this.Header.Container ,
+					_headerContainer ,
 					GridColumnVisibility.Any ,
 					this.HeaderOptions ,
 					"th" ,
@@ -187,7 +187,7 @@ namespace TELLAVEL.Turbo.Controls
 		{
 			Init_Replace(this.Footer.Container, ref _footerContainer);
 
-			_footerContainer.AppendLiteral("</tbody>");
+			this.Footer.Container.AppendLiteral("</tbody>");
 
 			if (this.FooterOptions.Visible)
 			{
@@ -198,7 +198,7 @@ namespace TELLAVEL.Turbo.Controls
 				this.Footer.Container.AppendLiteral("</tfoot>");
 
 				this.CreateItem(
-					this.Footer.Container ,
+					_footerContainer ,
 					GridColumnVisibility.Any ,
 					this.FooterOptions ,
 					"th" ,
@@ -207,7 +207,7 @@ namespace TELLAVEL.Turbo.Controls
 				);
 			}
 
-			_footerContainer.AppendLiteral("</table>");
+			this.Footer.Container.AppendLiteral("</table>");
 		}
 
 

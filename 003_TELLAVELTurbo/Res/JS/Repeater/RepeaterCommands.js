@@ -18,7 +18,7 @@ $Repeater.prototype.FireCommand = function(name, argument, item)
 			this._Replace(item, entry == null);
 			break;
 		case "Update":
-			if(!item.Validate()) break;
+			if(!item.get_IsEdit() || !item.Validate()) break;
 			var isNew = entry == null;
 			if(isNew) entry = item._entry = {};
 			DataTemplate.Store(item.get_Nodes(), entry);

@@ -5,7 +5,7 @@ $Repeater.prototype.Display = function(loaded)
 	var self = this;
 	this._UpdateView();
 	if(!loaded && this._LoadRange(this._GetLoadRange(), function() { self.Display(true); })) return;
-	this.get_ItemsContainer().ClearChildNodes();
+	RepeaterItem.RemoveNodes(Array.prototype.slice.call(this.get_ItemsContainer().childNodes));
 	this._items = [];
 	this._Render(this.get_EntriesRange());
 	for(var i = 0; i < this._pagers.length; ++i) this._pagers[i].Render();

@@ -25,8 +25,17 @@ RepeaterItem.prototype.FireCommand = function(name, argument)
 };
 RepeaterItem.prototype.Remove = function()
 {
-	for(var i = 0; i < this._nodes.length; ++i)
-		if(this._nodes[i].parentNode != null) this._nodes[i].parentNode.removeChild(this._nodes[i]);
+	RepeaterItem.RemoveNodes(this._nodes);
+};
+// Removes the nodes; the validators among them no longer validate the page.
+RepeaterItem.RemoveNodes = function(nodes)
+{
+	for(var i = 0; i < nodes.length; ++i)
+	{
+		if(nodes[i].nodeType == 1 && typeof($BaseValidator) == "function")
+			$(nodes[i]).PerformRecursive(function(e) { delete $BaseValidator.All[e.id]; });
+		if(nodes[i].parentNode != null) nodes[i].parentNode.removeChild(nodes[i]);
+	}
 };
 // Whether the controls among its nodes that validate (validators) find their values valid.
 RepeaterItem.prototype.Validate = function()
