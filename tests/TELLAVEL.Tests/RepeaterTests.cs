@@ -118,6 +118,22 @@ namespace TELLAVEL.Tests
 		}
 
 		[Fact]
+		public void GroupedRepeaterShowsItsGroupsBetweenHeadersAndFootersPagedByEachMode()
+		{
+			_b.Open("Repeaters/Grouped.aspx");
+			const string groups = "return Array.prototype.map.call($('rep_C').children, function(e) { return e.tagName == 'HR' ? '/' : e.textContent; }).join('|');";
+			Assert.Equal("Fruit|red|Apple|;|/|Veg|green|Leek|;|/", _b.Script(groups));
+			_b.Find("#rep_P_T a.next").Click();
+			Assert.Equal("Fruit|green|Pear|;|/|Nut|brown|Almond|;|/", _b.Script(groups));
+			Assert.Equal("rep_G0H_1_k rep_1_n", _b.Script("return $('rep_C').children[5].firstChild.id + ' ' + $('rep_C').children[7].firstChild.id;"));
+			_b.Script("$$('rep').set_GroupedPaging(GroupedPagingMode.GroupThenPageEntries); $$('rep').Display();");
+			Assert.Equal("Veg|green|Leek|Kale|;|/", _b.Script(groups));
+			_b.Script("$$('rep').set_GroupedPaging(GroupedPagingMode.GroupThenPageTopGroups); $$('rep').SetPage(0);");
+			Assert.Equal("Fruit|red|Apple|;|green|Pear|;|/|Veg|green|Leek|Kale|;|/", _b.Script(groups));
+			Assert.Equal("1|2", Text("#rep_P_T span a"));
+		}
+
+		[Fact]
 		public void FiltersCompareTextsWithoutCaseAndNumbersAsNumbersAndUrlsKeepTheirOtherParameters()
 		{
 			_b.Open(Page);

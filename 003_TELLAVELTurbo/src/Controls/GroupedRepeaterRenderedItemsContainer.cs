@@ -21,10 +21,11 @@ public class GroupedRepeaterRenderedItemsContainer : RepeaterRenderedItemsContai
       var grouping = Owner.GetEnabledGroupings().ToArray();
       if (grouping.Any()) {
          var groups = new List<EntryGroup<int>>();
-         var entries = Owner.Value.Entries;
          // Entries are visited in order, so groups and the entries inside them keep first-seen
          // order.
-         for (int iEntry = 0; iEntry < entries.Count; iEntry++) {
+         // Only the page's entries are grouped (GroupedPagingMode.PageEntriesThenGroup).
+         var range = Owner.EnsureEntriesLoaded(Owner.EntriesRange);
+         for (int iEntry = range.Start - Owner.Value.FirstIndex; iEntry < range.End - Owner.Value.FirstIndex; iEntry++) {
             DoGroup(grouping, groups, iEntry, 0);
          }
          // Running count of rendered items, shared across all groups so item IDs stay unique and

@@ -18,10 +18,20 @@ namespace TELLAVEL.Turbo.Controls
         }
 
         /// <summary>
-        /// Empty because the collection is written as an array, not as an object with properties.
+        /// The array's items: each grouping's expression (E), En false when disabled, and its header
+        /// (H) and footer (F) templates, which the client groups by.
         /// </summary>
         public void SerializeContents(JsonWriter jw)
         {
+            foreach (var g in this)
+            {
+                jw.StartObject();
+                jw.PropertyName("E"); jw.Value(g.Expression);
+                if (!g.Enabled) { jw.PropertyName("En"); jw.Value(false); }
+                jw.PropertyName("H"); jw.Value(g.Header);
+                jw.PropertyName("F"); jw.Value(g.Footer);
+                jw.EndObject();
+            }
         }
 
         public void Deserialize(TELLAVEL.JSON.IJsonReader jr)
