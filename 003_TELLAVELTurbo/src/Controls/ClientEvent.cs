@@ -26,10 +26,11 @@ namespace TELLAVEL.Turbo.Controls
 	/// A client event of a control: the control's GetEvent makes it and tells it its owner and
 	/// name, under which it is rendered.
 	/// </summary>
-	public class ClientEvent : SimpleClientEvent
+	public class ClientEvent : SimpleClientEvent, ISubComponent<TControl>
 	{
 		internal TControl _c;
 		internal string _name;
+		TControl ISubComponent<TControl>.Owner { get { return _c; } }
 
 		public void CopyFrom(ClientEvent source)
 		{

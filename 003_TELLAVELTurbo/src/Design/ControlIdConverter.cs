@@ -21,7 +21,7 @@ namespace TELLAVEL.Turbo.Design
            if (subComponent != null)
              owner = subComponent.Owner;
          }
-         if (owner != null)
+         if (owner != null && owner.Page != null)
          {
            string[] controlsInList = new T().GetControlIdList(owner);
            if (controlsInList.Length > 0)

@@ -3,7 +3,7 @@ namespace TELLAVEL.Turbo.Design
 	/// <summary>
 	/// Implements an URL editor.
 	/// </summary>
-	public class ScriptUrlEditor : System.Web.UI.Design.UrlEditor
+	public class ScriptUrlEditor : BaseUrlEditor
 	{
 		/// <summary>
 		/// Gets the caption.

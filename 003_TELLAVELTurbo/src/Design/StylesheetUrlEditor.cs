@@ -3,7 +3,7 @@ namespace TELLAVEL.Turbo.Design
 	/// <summary>
 	/// Implements an URL editor.
 	/// </summary>
-	public class StylesheetUrlEditor : System.Web.UI.Design.UrlEditor
+	public class StylesheetUrlEditor : BaseUrlEditor
 	{
 		/// <summary>
 		/// Gets the caption.
