@@ -902,7 +902,8 @@ for(var i = 0; i < allAnchors.length; ++i)
 					if(IsTurboPost) {
 						var trigger = Request["__T"];
 						if(!String.IsNullOrEmpty(trigger)) {
-							var c = FindControl(trigger);
+							// A PageEvent posts with the page itself as its trigger.
+							var c = trigger == UniqueID ? this : FindControl(trigger);
 							if(c != null && c.Page != null) {
 								_eventTarget = c as IEventHandler;
 							}
@@ -1705,6 +1706,7 @@ window.onbeforeunload = JSCookie;
 
 		void ProcessRequest_DetermineJavaScript() {
 			var js = 1;
+			_javaScript = null;
 			if(Request.Cookies["JS"] != null) {
 				js = Int32.Parse(Request.Cookies["JS"].Value);
 				_javaScript = js > 0;

@@ -20,7 +20,7 @@ namespace TELLAVEL.Tests
 
 		public HostFixture() : this(18080) { }
 
-		public HostFixture(int port)
+		internal HostFixture(int port)
 		{
 			Root = "http://127.0.0.1:" + port + "/";
 			var repo = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(HostFixture).Assembly.Location), "../../../../.."));
@@ -35,6 +35,7 @@ namespace TELLAVEL.Tests
 				File.WriteAllText(Path.Combine(_site, folderPage + "PageSetting.aspx"),
 					text.Replace("Inherits=\"TELLAVEL.Turbo.TPage\"", "Inherits=\"TELLAVEL.Turbo.TPage\" OptimizeIDs=\"false\" CombineScripts=\"false\""));
 			}
+			File.Copy(Path.Combine(_site, "Client.aspx"), Path.Combine(_site, "Scripted/Client.aspx"));
 			var psi = new ProcessStartInfo("bash", Path.Combine(repo, "start-example.sh") + " " + port) { UseShellExecute = false };
 			psi.EnvironmentVariables["TURBO_SITE"] = _site;
 			psi.EnvironmentVariables["TURBO_NO_BUILD"] = "1";

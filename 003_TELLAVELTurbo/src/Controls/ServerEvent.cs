@@ -61,6 +61,8 @@ namespace TELLAVEL.Turbo.Controls
     protected override string DoGetEventScript(object argument)
     {
       if (Active) {
+        // The script posts the element's id or name as the trigger, so the element needs one.
+        _c.EnsureIdRendered();
         string s = GetEventClientScript(argument);
         if (!string.IsNullOrEmpty(s))
           s = string.Format("function() {{ {0} }}", s);
