@@ -1247,7 +1247,8 @@ for(var i = 0; i < allAnchors.length; ++i)
 				var jw = new JsonWriter(sb) { DefaultQuoteType = StringQuoteType.Auto };
 				jw.StartObject();
 				foreach(var c in _controls.Values) {
-					if(c.IsRendered && !c.IsStateRendered && c.IsStateSerialized()) {
+					// Visible, not IsRendered: the field comes before the controls, which render later.
+					if(c.Visible && !c.IsStateRendered && c.IsStateSerialized()) {
 						anySerializedControls = true;
 						jw.PropertyName(c.ClientID);
 						c.SerializeState(jw);

@@ -3,7 +3,7 @@ namespace TELLAVEL.Turbo.Controls
     using System.Linq;
     using System.ComponentModel;
 	/// <summary>
-	/// Marks a field as invalid when its value is null or its text is empty.
+	/// Marks a field as invalid when its value is null or its text is empty or white space.
 	/// </summary>
 	public class RequiredValidator : BaseValidator
 	{
@@ -31,8 +31,9 @@ namespace TELLAVEL.Turbo.Controls
 
         protected override void DoValidate()
         {
+            // White space alone counts as empty, as on the client.
             SetValidStatus(ValidatedControl.GenericValue != null &&
-                           ValidatedControl.GenericValue.ToString() != "");
+                           ValidatedControl.GenericValue.ToString().Trim() != "");
         }
 
         /// <summary>
