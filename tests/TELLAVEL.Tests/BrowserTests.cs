@@ -127,5 +127,26 @@ namespace TELLAVEL.Tests
 			Click("btnChange");
 			Assert.True(_b.WaitFor("window.__started == 1 && btnChange.value == 'Changed'"));
 		}
+
+		[Fact]
+		public void OldInternetExplorerGetsItsVariantsAndPostsTheSame()
+		{
+			var agent = (string)_b.Script("return navigator.userAgent;");
+			UserAgent("Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 6.0)");
+			try
+			{
+				_b.Open("Client.aspx");
+				Assert.Equal(3L, _b.Script("return document.querySelectorAll('script[src*=\"Elements_IE\"], script[src*=\"Events_IE\"], script[src*=\"NamedAnchors\"]').length;"));
+				_b.Script("txt.value = 'ie';");
+				Click("btn");
+				Assert.True(Shows("btn ie from page"));
+			}
+			finally
+			{
+				UserAgent(agent);
+			}
+		}
+
+		void UserAgent(string agent) => _b.Driver.ExecuteCdpCommand("Network.setUserAgentOverride", new System.Collections.Generic.Dictionary<string, object> { ["userAgent"] = agent });
 	}
 }
