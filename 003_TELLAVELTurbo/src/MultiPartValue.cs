@@ -18,7 +18,8 @@ public class MultiPartValue : BaseMultiPartValue<string> {
 		else { foreach (var v in list) { if (object.Equals(v,value)) { return; } } list.Add(value); }
 	}
 	public static bool IsIncluded<T>(InclusionMode mode, IEnumerable<T> list, T value) {
-		foreach (var v in list) if (object.Equals(v, value)) return mode == InclusionMode.Include;
+		// AtLeastOne (a TurboProgress's scenarios: it shows while one of them posts) takes the listed ones.
+		foreach (var v in list) if (object.Equals(v, value)) return mode == InclusionMode.Include || mode == InclusionMode.AtLeastOne;
 		return mode == InclusionMode.Exclude;
 	}
 	/// <summary>

@@ -67,7 +67,7 @@ namespace TELLAVEL.Tests
 		public void PopupButtonsShowAndHideItAndOkClosesItOnTheServer()
 		{
 			_host.Get(Page, out var page);
-			Assert.Contains("<input onclick=\"$$(&quot;pop&quot;).set_Shown(true);\" name=\"btnOpen\"", page);
+			Assert.Contains("<input onclick=\"$$(&quot;pop&quot;).set_Shown(true);return false;\" name=\"btnOpen\"", page);
 			Assert.Contains("<span>Hi</span><a onclick=\"$$(&quot;pop&quot;).set_Shown(false);\">x</a>", page);
 			_host.Get(Page, out var json, "__T=btnOk&__N=Click");
 			Assert.Equal("{O:[{I:\"pop\",S:false}]}", json);

@@ -15,7 +15,11 @@ namespace TELLAVEL.Turbo.Controls
       if (target == null)
         jw.Null();
       else
+      {
+        // The client finds the control by this id, so it must be rendered.
+        target.EnsureIdRendered();
         jw.Value(target.ClientID, false, null);
+      }
     }
   }
 }

@@ -86,7 +86,8 @@ namespace TELLAVEL.Turbo.Controls
                 TPage.CurrentScenario.Ensure(_upd);
                 // The key uses UniqueID so each panel registers its own load call. It is ignored
                 // when the value did not change.
-                TPage.RegisterStartupScript("TELLAVEL.DLP" + this.UniqueID, string.Format(@"$$(""{0}"").window_Load();", ClientID));
+                // The new Content's control gets no state in an Ajax answer, so the script tells it.
+                TPage.RegisterStartupScript("TELLAVEL.DLP" + this.UniqueID, string.Format(@"$$(""{0}"").set_Displayed(true);$$(""{0}"").window_Load();", ClientID));
             }
             }
         } }

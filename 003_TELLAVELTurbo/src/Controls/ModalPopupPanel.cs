@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Web.UI;
 using TELLAVEL.Web.Utils;
@@ -192,6 +193,10 @@ namespace TELLAVEL.Turbo.Controls
 					// runs.
 					cancel.Click.Client = GetShowHideScript(false) + cancel.Click.GetEventClientScript(null);
 				}
+
+				// An open or cancel control with no server event (the page's Init attaches them)
+				// would go on to post the whole form.
+				TPage.Init += (s, a) => { foreach(var c in OpenControls.Concat(CancelControls)) if(!c.Click.Active) c.Click.Client += "return false;"; };
 
 				foreach(var ok in OkControls)
 				{

@@ -41,6 +41,7 @@ TELLAVEL.Turbo.PostScenario.prototype.Post = function(trigger, eventName, argume
 	if(this.get_CausesValidation() && TELLAVEL.Turbo.Validate != null && !TELLAVEL.Turbo.Validate(this.G)) return false;
 	var data = this.GetData(trigger, eventName, argument);
 	if(typeof(JSCookie) == "function") JSCookie();
+	if(TELLAVEL.Turbo.Progress != null) TELLAVEL.Turbo.Progress(this, true);
 	if(this.get_PostMode() == PostMode.Page) TELLAVEL.Turbo.Page.Submit(this, data);
 	else TELLAVEL.Turbo.Ajax.Post(this, data);
 	TELLAVEL.Turbo.RunClientEvent(this.Pe, this, argument);

@@ -7,6 +7,7 @@ TELLAVEL.Turbo.Ajax = {
 	},
 	OnResponse: function(scenario, text, status)
 	{
+		if(TELLAVEL.Turbo.Progress != null) TELLAVEL.Turbo.Progress(scenario, false);
 		if(status != 200)
 		{
 			TELLAVEL.Turbo.Ajax.OnError(scenario, text, status);
