@@ -1198,6 +1198,8 @@ for(var i = 0; i < allAnchors.length; ++i)
 				using(var sr = new StringReader(nvc[StateHiddenFieldUniqueId])) 
 				{
 					var jr = new JsonReader(sr);
+					// The reader starts before the first token.
+					jr.Read();
 					jr.Read(JsonToken.StartObject);
 					while(jr.TokenType == JsonToken.PropertyName) {
 						var clientId = (string)jr.Value;
@@ -1247,7 +1249,8 @@ for(var i = 0; i < allAnchors.length; ++i)
 				var jw = new JsonWriter(sb) { DefaultQuoteType = StringQuoteType.Auto };
 				jw.StartObject();
 				foreach(var c in _controls.Values) {
-					if(c.IsRendered && !c.IsStateRendered && c.IsStateSerialized()) {
+					// Visible, not IsRendered: the field comes before the controls, which render later.
+					if(c.Visible && !c.IsStateRendered && c.IsStateSerialized()) {
 						anySerializedControls = true;
 						jw.PropertyName(c.ClientID);
 						c.SerializeState(jw);

@@ -95,11 +95,11 @@ namespace TELLAVEL.Turbo
                 case Script.TurboAjax: return new[] { Script.Ajax, Script.Function_Bind, Script.AjaxResponse };
                 case Script.TurboCookies: return new[] { Script.Cookies_Add, Script.Cookies_Delete, Script.Cookies_Get, Script.RegExp_Escape, Script.String_Contains };
 
-                case Script.ServerEventSender: return new[] { Script.EventSender, Script.Function_Is, Script.JsonWriter, Script.Array_Any };
+                case Script.ServerEventSender: return new[] { Script.EventSender, Script.Function_Is, Script.JsonWriter, Script.Array_Any, Script.Function_Inherit };
                 case Script.ResponseUpdatePanel: return new[] { Script.ResponseUpdatePanelIncludeCollection };
                 case Script.ResponseUpdatePanelIncludeCollection: return new[] { Script.ResponseUpdatePanelInclude };
 
-                case Script.EventDefinition: return new[] { Script.TurboCommon };
+                case Script.EventDefinition: return new[] { Script.TurboCommon, Script.Namespace };
                 case Script.PropertyDefinition: return new[] { Script.Namespace, Script.IJsonSerializable, Script.Function_Inherit };
                 case Script.BaseControl: return new[] { Script.PropertyDefinition, Script.Function_Inherit };
                 case Script.BaseComplexControl: return new[] { Script.BaseControl, Script.Function_Inherit };

@@ -122,7 +122,7 @@ namespace TELLAVEL.Turbo.Controls
         {
             base.RegisterIncludes(includes);
             includes.Add(Script.String_IsNullOrEmpty);
-            includes.Add(new ScriptResourceInclude("TA.Turbo.Res.JS.Entity.BaseEntityControl.js", typeof(BaseEntityControl<T, C>)));
+            includes.Add(new ScriptResourceInclude("TELLAVEL.Turbo.Res.JS.Entity.BaseEntityControl.js", typeof(BaseEntityControl<T, C>)));
         }
 
         /// <summary>
