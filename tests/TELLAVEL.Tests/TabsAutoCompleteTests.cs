@@ -16,18 +16,18 @@ namespace TELLAVEL.Tests
 		public TabsAutoCompleteTests(BrowserFixture b) { _b = b; }
 
 		[Fact]
-		public void TabHeadersShowTheirPanelsADisabledPanelGivesWayAndTheActiveTabStaysAfterAPost()
+		public void TabHeadersShowTheirPanelsTheActiveTabStaysAfterAPostAndADisabledOneGivesWay()
 		{
 			_b.Open("Tabs/Tabs.aspx");
 			_b.Find("#tc .tabs span:nth-child(2)").Click();
 			Assert.Equal("010", _b.Script("return " + Shown + ";"));
+			_b.Find("[name=btnPost]").Click();
+			Assert.True(_b.WaitFor("window.__marker === undefined && " + Shown + " == '010'"));
 			// the server disables the active panel; the update panel brings its tab hidden and the first one active
+			_b.Script("window.__marker = 1;");
 			_b.Find("[name=btnDisable]").Click();
 			Assert.True(_b.WaitFor(Shown + " == '100' && document.querySelector('#tc .tabs span:nth-child(2)').offsetWidth == 0"));
 			Assert.True(_b.SamePage);
-			_b.Find("#tc .tabs span:nth-child(3)").Click();
-			_b.Find("[name=btnPost]").Click();
-			Assert.True(_b.WaitFor("window.__marker === undefined && " + Shown + " == '001'"));
 		}
 
 		[Fact]

@@ -14,7 +14,9 @@ namespace TELLAVEL.Turbo.Controls
 	public class TabContainer : BaseComplexControl
 	{
 		protected static new Properties _clientProperties = Define(TControl._clientProperties, new BasePropertyDefinition[] {
-			new PropertyDefinition<int>("ActiveTabIndex", "A", 0)
+			// Not in the page's initial state: the rendered panels show it, and an update panel that
+			// renders the container again would otherwise get the first render's index back.
+			new PropertyDefinition<int>("ActiveTabIndex", "A", 0) { IsUsedByClient = false }
 		});
 
 		readonly HtmlGenericControl _tabs = new HtmlGenericControl("div"), _panels = new HtmlGenericControl("div");
@@ -84,6 +86,8 @@ namespace TELLAVEL.Turbo.Controls
 				panel._spanTab.Attributes["style"] = panel.Header.Style;
 				panel.Header.InstantiateIn(panel._spanTab);
 			}
+			// Panels disabled in the markup were set before they had their container.
+			VerifyActiveTab();
 		}
 
 		protected internal override void RegisterIncludes(IncludeCollection includes)
@@ -92,6 +96,14 @@ namespace TELLAVEL.Turbo.Controls
 			includes.Add(Script.Element_AddClass);
 			includes.Add(Script.Element_RemoveClass);
 			includes.Add(new ScriptResourceInclude("TELLAVEL.Turbo.Res.JS.TabContainer.js", typeof(TabContainer)));
+		}
+
+		/// <summary>
+		/// The posted state is keyed by the name, the control's UniqueID.
+		/// </summary>
+		protected override bool IsNameAttributeRendered()
+		{
+			return true;
 		}
 
 		protected override void RenderContents(HtmlTextWriter writer)
