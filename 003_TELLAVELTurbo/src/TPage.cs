@@ -1199,6 +1199,8 @@ for(var i = 0; i < allAnchors.length; ++i)
 				using(var sr = new StringReader(nvc[StateHiddenFieldUniqueId])) 
 				{
 					var jr = new JsonReader(sr);
+					// The reader starts before the first token.
+					jr.Read();
 					jr.Read(JsonToken.StartObject);
 					while(jr.TokenType == JsonToken.PropertyName) {
 						var clientId = (string)jr.Value;
