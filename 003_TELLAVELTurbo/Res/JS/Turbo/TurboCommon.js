@@ -28,7 +28,8 @@ TELLAVEL.Turbo.Common = {
 	{
 		return this._appRoot;
 	},
-	// The state the server wrote for the control with that client id, or null.
+	// The state the server wrote for the control with that client id, or null; handed out once, so
+	// that a control an update panel makes again does not take the first page's state.
 	GetState: function(clientId)
 	{
 		if(this._states == null)
@@ -36,6 +37,8 @@ TELLAVEL.Turbo.Common = {
 			var field = $("_V");
 			this._states = field == null || field.value == "" ? {} : window.eval("(" + field.value + ")");
 		}
-		return this._states[clientId] || null;
+		var state = this._states[clientId] || null;
+		delete this._states[clientId];
+		return state;
 	}
 };
