@@ -83,8 +83,9 @@ namespace TELLAVEL.Tests
 			_b.Open("Client.aspx");
 			_b.Script("txt.value = 'abc'; hid.value = 'hidden'; txtOff.disabled = true; txtOff.value = 'kept';");
 			Click("btnRefs");
-			// txt by reference, hid by the global reference, txtOff's value by the group; txtOff sends back Enabled alone
-			Assert.True(Shows("refs abc|hidden|True"));
+			// txt by reference, hid by the global reference, txtOff's value by the group and its Enabled by
+			// reference; txtOff sends back Enabled alone
+			Assert.True(Shows("refs abc|hidden|False"));
 			Assert.Equal("false kept", _b.Script("return txtOff.disabled + ' ' + txtOff.value;"));
 		}
 

@@ -39,7 +39,7 @@
 			<t:PostScenario ID="psPage" runat="server" PostMode="Page" ValuePostControlIds="txt" />
 			<t:PostScenario ID="psGet" runat="server" HttpVerb="Get" ValuePostControlIds="txt" ValueReturnControlIds="lblOut" />
 			<t:PostScenario ID="psRefs" runat="server" GroupIds="grpRefs">
-				<PostControls><t:ControlReference ControlId="txt" /></PostControls>
+				<PostControls><t:ControlReference ControlId="txt" /><t:ControlReference ControlId="txtOff" Value="false" Properties="Enabled" /></PostControls>
 				<ReturnControls><t:ControlReference ControlId="txtOff" Value="false" Properties="Enabled" /></ReturnControls>
 			</t:PostScenario>
 		</Scenarios>
