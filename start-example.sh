@@ -8,6 +8,8 @@ root=$(pwd)
 port=${1:-${TURBO_PORT:-8080}}
 fcgi_port=$((port + 1000))
 run=$(mktemp -d /tmp/turbo-site.XXXXXX)
+# nginx's workers (nobody, when started by root) keep large request bodies in $run/body
+chmod 755 "$run"
 
 if [ -z "$TURBO_NO_BUILD" ]; then
 	dotnet build 003_TELLAVELTurbo/TELLAVEL.Turbo.csproj -c Release -nologo -v q >/dev/null

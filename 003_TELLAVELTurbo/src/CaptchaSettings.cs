@@ -3,6 +3,7 @@ namespace TELLAVEL.Turbo
     using System;
     using System.Collections;
     using System.Collections.Generic;
+    using System.ComponentModel;
     using System.Diagnostics.CodeAnalysis;
     using System.Drawing;
     using TELLAVEL.DotNetUtils;
@@ -47,6 +48,7 @@ namespace TELLAVEL.Turbo
 
         public Size ImageSize { get; set; }
 
+        [TypeConverter(typeof(CharRangesConverter))]
         public IEnumerable<Range<char>> CharRanges { get; set; }
 
         public override bool Equals(object obj)
@@ -71,6 +73,35 @@ namespace TELLAVEL.Turbo
         {
             // Equal settings must land on the same key in CaptchaManager's maps.
             return KeyLength ^ ImageSize.GetHashCode() ^ (CharRanges == null ? 0 : CharRanges.GetHashCode());
+        }
+    }
+
+    /// <summary>
+    /// Character ranges from markup: "A-Z,0-9"; a part of one character is a range of that one.
+    /// The page compiler writes them as a call of Parse with their text.
+    /// </summary>
+    public class CharRangesConverter : Turbo.BaseMultiPartConverter<Range<char>>
+    {
+        public static List<Range<char>> Parse(string text)
+        {
+            return (List<Range<char>>)new CharRangesConverter().ConvertFrom(text);
+        }
+
+        protected override string CreateStringFromCollection(IList<Range<char>> value)
+        {
+            return string.Join(",", System.Linq.Enumerable.Select(value, r => r.Start + "-" + r.End));
+        }
+
+        protected override Range<char> CreateElementFromString(string part)
+        {
+            return new Range<char>(part[0], part[part.Length - 1]);
+        }
+
+        public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
+        {
+            if (destinationType == typeof(System.ComponentModel.Design.Serialization.InstanceDescriptor) && value is IList<Range<char>>)
+                return new System.ComponentModel.Design.Serialization.InstanceDescriptor(GetType().GetMethod("Parse"), new[] { ConvertTo(value, typeof(string)) });
+            return base.ConvertTo(context, culture, value, destinationType);
         }
     }
 }

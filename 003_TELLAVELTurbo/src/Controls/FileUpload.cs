@@ -65,14 +65,15 @@ namespace TELLAVEL.Turbo.Controls
 
         /// <summary>
         /// Files posted directly under this control's UniqueID take the place of the value the base
-        /// class loaded; only the first match is used.
+        /// class loaded; only the first match with a file name is used.
         /// </summary>
         protected override void LoadStateValue(NameValueCollection nvc)
         {
             base.LoadStateValue(nvc);
             foreach (UploadedFile file in _HttpContextExtensions.get_Files(HttpContext.Current))
             {
-                if (String.Equals(file.ControlUniqueID, this.UniqueID))
+                // A file input left empty posts a part with no file name: no file.
+                if (String.Equals(file.ControlUniqueID, this.UniqueID) && file.Name.Length > 0)
                 {
                     Value = file;
                     break;
