@@ -1,3 +1,4 @@
+// Captcha and FileUpload: browser tests (Site/Upload) and multipart posts without JavaScript.
 using System;
 using System.IO;
 using System.Linq;
@@ -66,8 +67,8 @@ namespace TELLAVEL.Tests
 			_b.Open("Upload/Upload.aspx");
 			_b.Open("Upload/Upload.aspx");
 			var file = Path.Combine(Path.GetTempPath(), "upload-test.bin");
-			File.WriteAllBytes(file, Enumerable.Range(0, 3000).Select(i => (byte)i).ToArray());
-			// a slow line: the frame posts a second after the file is chosen
+			File.WriteAllBytes(file, Enumerable.Range(0, 20000).Select(i => (byte)i).ToArray());
+			// a slow line: the frame posts a second after the file is chosen (more than nginx keeps in memory)
 			Assert.True(_b.WaitFor("document.querySelector('#fu iframe').contentWindow.document.forms[0]"));
 			_b.Script("var f = document.querySelector('#fu iframe').contentWindow.document.forms[0];"
 				+ "f.submit = function() { setTimeout(function() { HTMLFormElement.prototype.submit.call(f); }, 1000); };");
@@ -78,7 +79,7 @@ namespace TELLAVEL.Tests
 			_b.Find("#txt").SendKeys("typed");
 			_b.Find("[name=btnSend]").Click();
 			Assert.True(_b.WaitFor("document.getElementById('lblResult').innerHTML != ''"));
-			Assert.Equal("upload-test.bin:3000:" + UploadHostTests.Md5(File.ReadAllBytes(file)) + ":typed", _b.Script("return document.getElementById('lblResult').innerHTML;"));
+			Assert.Equal("upload-test.bin:20000:" + UploadHostTests.Md5(File.ReadAllBytes(file)) + ":typed", _b.Script("return document.getElementById('lblResult').innerHTML;"));
 			Assert.Equal("upload-test.bin 100%", _b.Script("return document.querySelector('#fu span').textContent;"));
 			Assert.True(_b.SamePage);
 		}

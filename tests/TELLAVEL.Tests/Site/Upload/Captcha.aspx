@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="TELLAVEL.Turbo.TPage" %>
+<%-- A captcha whose markup settings make its key five "Q"s (200x60 image); Check shows its Value. --%>
 <script runat="server">
 	void Page_Init(object sender, EventArgs e)
 	{

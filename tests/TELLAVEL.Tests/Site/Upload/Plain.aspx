@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="TELLAVEL.Turbo.TPage" %>
+<%-- Upload.aspx with a RegexValidator on the file name, for posts without JavaScript. --%>
 <script runat="server">
 	void Page_Init(object sender, EventArgs e)
 	{

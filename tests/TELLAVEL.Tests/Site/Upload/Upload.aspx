@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="TELLAVEL.Turbo.TPage" %>
+<%-- A FileUpload and a text box posted by Send, which shows the file (name, size, MD5 of the temporary file) and the text. --%>
 <script runat="server">
 	void Page_Init(object sender, EventArgs e)
 	{
