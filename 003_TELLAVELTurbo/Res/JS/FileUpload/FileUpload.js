@@ -8,6 +8,7 @@ function $FileUpload(id)
 	this._frame = this._element.getElementsByTagName("iframe")[0] || null;
 	this._context = null;
 	this._progress = null;
+	this._fileName = null;
 }
 $FileUpload.Inherit($BaseComplexValueControl);
 $FileUpload.prototype.Init = function()
@@ -37,9 +38,16 @@ $FileUpload.prototype.Upload = function(input)
 	this._context = new FileUploadContext(this._frame.src, function(progress) { self.ShowProgress(progress); });
 	this._frame.style.display = "none";
 	this._progress = this._progress || this._element.appendChild(document.createElement("span"));
-	this.ShowProgress(new FileUploadProgress().Deserialize({A: 0, B: 0, N: input.value.replace(/^.*[\\\/]/, "")}));
+	this._fileName = input.value.replace(/^.*[\\\/]/, "");
+	this.ShowProgress(new FileUploadProgress().Deserialize({A: 0, B: 0, N: this._fileName}));
 	this._context.Begin();
 	input.form.submit();
+};
+// The chosen file's name: the one uploaded through the frame, else the plain input's.
+$FileUpload.prototype.get_FileName = function()
+{
+	var input = this._element.getElementsByTagName("input")[0];
+	return this._fileName || (input != null && input.type == "file" ? input.value.replace(/^.*[\\\/]/, "") : "");
 };
 $FileUpload.prototype.ShowProgress = function(progress)
 {

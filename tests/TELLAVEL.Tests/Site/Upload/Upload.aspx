@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="TELLAVEL.Turbo.TPage" %>
-<%-- A FileUpload and a text box posted by Send, which shows the file (name, size, MD5 of the temporary file) and the text. --%>
+<%-- A FileUpload (whose file name a RegexValidator checks) and a text box posted by Send, which shows the file (name, size, MD5 of the temporary file) and the text. --%>
 <script runat="server">
 	void Page_Init(object sender, EventArgs e)
 	{
@@ -13,4 +13,5 @@
 	<t:TextBox ID="txt" runat="server" />
 	<t:Button ID="btnSend" runat="server" Text="Send" Click-PostScenarioId="psSend" />
 	<t:Label ID="lblResult" runat="server" />
+	<t:RegexValidator ID="valName" runat="server" ValidatedControlId="fu" Regex="\.bin$" InlineMessage="not a .bin file" />
 </form></body></html>
