@@ -1247,7 +1247,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 				var jw = new JsonWriter(sb) { DefaultQuoteType = StringQuoteType.Auto };
 				jw.StartObject();
 				foreach(var c in _controls.Values) {
-					if(c.IsRendered && !c.IsStateRendered && c.IsStateSerialized()) {
+					if(c.Visible && !c.IsStateRendered && c.IsStateSerialized()) {
 						anySerializedControls = true;
 						jw.PropertyName(c.ClientID);
 						c.SerializeState(jw);

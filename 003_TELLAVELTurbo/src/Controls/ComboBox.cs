@@ -58,7 +58,7 @@ namespace TELLAVEL.Turbo.Controls
 			writer.RenderEndTag();
 
 			// Render dropdown button control part
-            writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, string.Format("url({0})", Page.ClientScript.GetWebResourceUrl(typeof(ComboBox), "TELLAVEL.Turbo.Res.Img.ComboBoxDownButton.png")));
+            writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, Page.ClientScript.GetWebResourceUrl(typeof(ComboBox), "TELLAVEL.Turbo.Res.Img.ComboBoxDownButton.png"));
             writer.AddAttribute(HtmlTextWriterAttribute.Class, "button");
 			writer.RenderBeginTag(HtmlTextWriterTag.Div);
 			writer.RenderEndTag();

@@ -180,7 +180,7 @@ namespace TELLAVEL.Turbo.Controls
                     !Visible ||
                     Items.Count > 0 ||
                     !string.IsNullOrEmpty(Text) ||
-                    !string.IsNullOrEmpty(Value) ||
+                    !string.IsNullOrEmpty(Value) || _value != null ||
                     Style.Count > 0 || 
                     Attributes.Count > 0 ||
                     !string.IsNullOrEmpty(CssClass);
@@ -226,8 +226,8 @@ namespace TELLAVEL.Turbo.Controls
             }
 
             // A derived Value (taken from the text) is written as V too, so it comes back as an
-            // explicit value.
-            if (!string.IsNullOrEmpty(Value))
+            // explicit value; an empty value set on purpose is written too, else it comes back as the text.
+            if (!string.IsNullOrEmpty(Value) || _value != null)
             {
                 jw.PropertyName("V");
                 jw.Value(Value);

@@ -58,6 +58,7 @@ $SimpleControl.GetClass = function(element)
 	if(type == "radiogroup") names.unshift("$RadioGroup");
 	if(tag == "img") names.unshift("$ImageControl");
 	if(tag == "a") names.unshift("$LinkControl");
+	if(tag == "select") names.unshift("$SelectControl");
 	for(var i = 0; i < names.length; ++i)
 		if(typeof(window[names[i]]) == "function") return window[names[i]];
 	return $SimpleControl;

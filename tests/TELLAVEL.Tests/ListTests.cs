@@ -1,0 +1,74 @@
+using OpenQA.Selenium;
+using Xunit;
+
+namespace TELLAVEL.Tests
+{
+	/// <summary>
+	/// The list controls in headless Chromium against the host (Site/Lists): DropDownList, ListBox,
+	/// CheckBoxList and ComboBox post their values, raise their events and show what the server changed.
+	/// </summary>
+	[Collection("Browser")]
+	public class ListTests
+	{
+		readonly BrowserFixture _b;
+
+		public ListTests(BrowserFixture b) { _b = b; }
+
+		string Js(string expression) => (string)_b.Script("return String(" + expression + ");");
+
+		string Options(string id) => Js("Array.prototype.map.call($('" + id + "').options, function(o) { return (o.parentNode.label || '') + ':' + o.value + '=' + o.text; }).join(' ')");
+
+		[Fact]
+		public void DropDownListAndListBoxPostTheirValuesAndShowItemsChangedOnTheServer()
+		{
+			_b.Open("Lists/Lists.aspx");
+			// items and groups from markup; DataBind's first items, categories with their first items, plain items
+			Assert.Equal(":a=A G:g1=G1", Options("ddl"));
+			Assert.Equal(":=(none) Odd:=-- Odd:1=One Odd:3=Three :2=Two", Options("ddlData"));
+			Assert.Equal("true,4", Js("[$('lb').multiple, $('lb').size]"));
+			_b.Find("#lb option[value=a]").Click();
+			_b.Find("#lb option[value=c]").Click();
+			_b.Find("#ddl option[value=g1]").Click();
+			Assert.True(_b.WaitFor("$('lbl').innerHTML == 'g1|a,c'"));
+			// the server added D and set "b;d" and 3; ddlData's items came back, the empty value kept
+			Assert.Equal(":a=A :b=B :c=C :d=D", Options("lb"));
+			Assert.Equal("b,d,3,", Js("[$$('lb').get_SerializedValue(), $$('ddlData').get_SerializedValue(), $('ddlData').options[0].value]"));
+			Assert.True(_b.SamePage);
+		}
+
+		[Fact]
+		public void CheckBoxListPostsItsCheckedValuesAndTheyComeBack()
+		{
+			_b.Open("Lists/Lists.aspx");
+			_b.Find("#cbl input[value=x]").Click();
+			_b.Find("#cbl input[value=y]").Click();
+			_b.Find("[name=btn]").Click();
+			Assert.True(_b.WaitFor("$('lbl').innerHTML == 'x,y|'"));
+			// the server added Z and checked y and z; laid out vertically, a line break after each
+			Assert.Equal("y,z,3", Js("[$$('cbl').get_SerializedValue(), $('cbl').getElementsByTagName('br').length]"));
+		}
+
+		[Fact]
+		public void ComboBoxPicksByMouseAndKeyboardAndTheEditableOneTakesText()
+		{
+			_b.Open("Lists/Lists.aspx");
+			var input = _b.Find("#cb input");
+			input.SendKeys("typed");
+			Assert.Equal("", input.GetAttribute("value"));
+			_b.Find("#cb .button").Click();
+			Assert.True(_b.Find("#cb .list").Displayed);
+			_b.Find("#cb .option[value=q]").Click();
+			Assert.True(_b.WaitFor("$('lbl').innerHTML == 'cb=q'"));
+			Assert.False(_b.Find("#cb .list").Displayed);
+			// Down opens the list on Q, Up moves to P, Enter picks it
+			input.SendKeys(Keys.Down + Keys.Up + Keys.Enter);
+			Assert.True(_b.WaitFor("$('lbl').innerHTML == 'cb=p'"));
+			Assert.Equal("P", input.GetAttribute("value"));
+			_b.Find("#cbe input").SendKeys("Hello");
+			_b.Find("[name=btn]").Click();
+			Assert.True(_b.WaitFor("$('lbl').innerHTML == '|Hello'"));
+			// the button's image comes through WebResource.axd
+			Assert.Equal("200,image/png", Js("(function(x) { x.open('GET', getComputedStyle(document.querySelector('#cb .button')).backgroundImage.slice(5, -2), false); x.send(); return [x.status, x.getResponseHeader('Content-Type')]; })(new XMLHttpRequest())"));
+		}
+	}
+}
