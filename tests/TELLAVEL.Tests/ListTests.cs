@@ -39,13 +39,13 @@ namespace TELLAVEL.Tests
 		[Fact]
 		public void CheckBoxListPostsItsCheckedValuesAndTheyComeBack()
 		{
-			_b.Open("Lists/Lists.aspx");
+			_b.Open("Lists/CheckBoxList.aspx");
 			_b.Find("#cbl input[value=x]").Click();
+			// the server added an item named after the posted value and checked it; vertical: a line break after each
+			Assert.True(_b.WaitFor("$('cbl').getElementsByTagName('label').length == 3"));
+			Assert.Equal("x,n2|x|3", Js("$$('cbl').get_SerializedValue() + '|' + $('cbl').getElementsByTagName('label')[2].textContent + '|' + $('cbl').getElementsByTagName('br').length"));
 			_b.Find("#cbl input[value=y]").Click();
-			_b.Find("[name=btn]").Click();
-			Assert.True(_b.WaitFor("$('lbl').innerHTML == 'x,y|'"));
-			// the server added Z and checked y and z; laid out vertically, a line break after each
-			Assert.Equal("y,z,3", Js("[$$('cbl').get_SerializedValue(), $('cbl').getElementsByTagName('br').length]"));
+			Assert.True(_b.WaitFor("$('cbl').getElementsByTagName('label')[2].textContent == 'x,y,n2'"));
 		}
 
 		[Fact]
@@ -66,7 +66,7 @@ namespace TELLAVEL.Tests
 			Assert.Equal("P", input.GetAttribute("value"));
 			_b.Find("#cbe input").SendKeys("Hello");
 			_b.Find("[name=btn]").Click();
-			Assert.True(_b.WaitFor("$('lbl').innerHTML == '|Hello'"));
+			Assert.True(_b.WaitFor("$('lbl').innerHTML == 'cbe=Hello'"));
 			// the button's image comes through WebResource.axd
 			Assert.Equal("200,image/png", Js("(function(x) { x.open('GET', getComputedStyle(document.querySelector('#cb .button')).backgroundImage.slice(5, -2), false); x.send(); return [x.status, x.getResponseHeader('Content-Type')]; })(new XMLHttpRequest())"));
 		}

@@ -72,6 +72,8 @@ namespace TELLAVEL.Turbo.Controls
 
         internal static void RegisterIncludes(IComplexInputListControl listControl, IncludeCollection includes)
         {
+            // The inputs' onchange (RenderItemOption) calls $SimpleControl.RaiseValueChanged.
+            SimpleControlCommon.RegisterIncludes(null, includes);
             includes.Add(Script.TEnums_Orientation);
             includes.Add(Script.Element_PerformRecursive);
 

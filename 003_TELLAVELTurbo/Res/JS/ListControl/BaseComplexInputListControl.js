@@ -1,6 +1,5 @@
-// $BaseComplexInputListControl: a list of inputs (CheckBoxList), laid out by RepeatDirection (RD):
-// each option a label holding the input (RenderItemOptionInternal) and the text, a line break after
-// it when vertical; groups in a span or div "list_group". An input the script renders raises ValueChanged.
+// $BaseComplexInputListControl: a list of inputs laid out by RepeatDirection (RD): each a label holding the input
+// (RenderItemOptionInternal) and the text; groups in a span or div "list_group". Inputs it renders raise ValueChanged.
 function $BaseComplexInputListControl(id)
 {
 	$BaseComplexListControl.call(this, id);

@@ -1,6 +1,5 @@
-// $BaseComplexListControl: a list control with a script object of its own (CheckBoxList, ComboBox).
-// A group renders as a label with the group's text, then the tag of RenderItemGroupBeginTag holding
-// the children; the class renders the options (RenderItemOption).
+// $BaseComplexListControl: a list control with a script object of its own (CheckBoxList, ComboBox); a group renders
+// as a label with its text, then the tag of the class's RenderItemGroupBeginTag holding the children.
 function $BaseComplexListControl(id)
 {
 	$BaseComplexValueControl.call(this, id);
@@ -12,6 +11,7 @@ $BaseControl.Define($BaseComplexListControl, [
 	new TELLAVEL.Turbo.Controls.PropertyDefinition("ItemCssClass", "IC", null),
 	new TELLAVEL.Turbo.Controls.PropertyDefinition("GroupCssClass", "GC", null)
 ]);
+$BaseComplexListControl.prototype.SetState = function(state) { this.SetListState($BaseComplexValueControl.prototype.SetState, state); };
 $BaseComplexListControl.prototype.get_ItemsElement = function() { return this._element; };
 $BaseComplexListControl.prototype.RenderItemGroup = function(parent, item)
 {

@@ -1,6 +1,5 @@
-// $BaseListControl: what every list control shares (ListControlCommon), taken in with
-// $BaseListControl.Extend(Class) after Class.Inherit(...): Items (It), ItemCssClass (IC), GroupCssClass (GC); setting
-// the items renders them into get_ItemsElement() through the class's RenderItemGroup/RenderItemOption.
+// $BaseListControl: what the list controls share (ListControlCommon), taken in by $BaseListControl.Extend(Class):
+// Items (It), ItemCssClass (IC), GroupCssClass (GC); items render through the class's RenderItemGroup/RenderItemOption.
 function $BaseListControl()
 {
 }
@@ -22,6 +21,15 @@ $BaseListControl.prototype.get_ItemCssClass = function() { return this._itemCssC
 $BaseListControl.prototype.set_ItemCssClass = function(value) { this._itemCssClass = value; };
 $BaseListControl.prototype.get_GroupCssClass = function() { return this._groupCssClass || null; };
 $BaseListControl.prototype.set_GroupCssClass = function(value) { this._groupCssClass = value; };
+// Applies a state with the class's SetState: the items (It) and then the value (V) last, so that
+// the items render with the other properties set.
+$BaseListControl.prototype.SetListState = function(setState, state)
+{
+	var first = {}, last = {};
+	for(var key in state) (key == "It" || key == "V" ? last : first)[key] = state[key];
+	setState.call(this, first);
+	setState.call(this, last);
+};
 // Hidden items are left out; an item with children is a group.
 $BaseListControl.prototype.RenderItems = function(parent, items)
 {

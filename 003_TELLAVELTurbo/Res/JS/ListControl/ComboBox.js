@@ -1,7 +1,5 @@
-// $ComboBox: a text input, a button and a list of options (div "option" with the value and text
-// attributes; groups are div "group"). The button (or the input when not Editable, Ed) opens the list
-// (class "open"); a click, or Up/Down and Enter, picks an option; Escape closes. An editable one takes
-// typed text as its value, unless the text is the picked option's.
+// $ComboBox: a text input, a button and a list of "option" divs; the button (or a non-Editable one's input) opens the
+// list, a click or Up/Down and Enter picks, Escape closes. An editable one's value is typed text unless it is the pick's.
 function $ComboBox(id)
 {
 	$BaseComplexListControl.call(this, id);

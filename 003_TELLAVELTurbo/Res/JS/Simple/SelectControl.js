@@ -7,6 +7,7 @@ function $SelectControl(element)
 $SelectControl.Inherit($SimpleControl);
 $BaseListControl.Extend($SelectControl);
 $SelectControl.prototype._shortNames = {C: "CssClass", En: "Enabled", D: "Data", It: "Items", IC: "ItemCssClass", GC: "GroupCssClass"};
+$SelectControl.prototype.SetState = function(state) { this.SetListState($SimpleControl.prototype.SetState, state); };
 $SelectControl.prototype.get_ItemsElement = function() { return this._element; };
 $SelectControl.prototype.get_SerializedValue = function()
 {
