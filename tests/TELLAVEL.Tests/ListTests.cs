@@ -39,6 +39,8 @@ namespace TELLAVEL.Tests
 		[Fact]
 		public void CheckBoxListPostsItsCheckedValuesAndTheyComeBack()
 		{
+			// the second time the page knows that scripts run: the server renders the inputs, not the script
+			_b.Open("Lists/CheckBoxList.aspx");
 			_b.Open("Lists/CheckBoxList.aspx");
 			_b.Find("#cbl input[value=x]").Click();
 			// the server added an item named after the posted value and checked it; vertical: a line break after each
