@@ -1,7 +1,11 @@
-// Character tests.
+// Tests of one character (a string of length one).
 var Char = {
 	IsWhiteSpace: function(c)
 	{
-		return c == " " || c == "\t" || c == "\r" || c == "\n";
+		return /^\s$/.test(c);
+	},
+	IsLetterOrDigit: function(c)
+	{
+		return c.toLowerCase() != c.toUpperCase() || (c >= "0" && c <= "9");
 	}
 };
