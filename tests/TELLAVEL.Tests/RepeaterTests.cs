@@ -112,7 +112,9 @@ namespace TELLAVEL.Tests
 			_b.Find("#grd_grd_HF0").SendKeys("\t");
 			_b.Find("#grd_0_btnEdit").Click();
 			Assert.Equal("Cherry||Ch-||Cancel||", _b.Script(cells));
-			Assert.Equal("grd_0_txtName", _b.Script("return TELLAVEL.Turbo.Common.GetState('grd_0_reqvtxtName').VC;"));
+			_b.Find("#grd_0_txtName").Clear();
+			Assert.Equal("grd_0_txtName:false:visible", _b.Script("var v = $$('grd_0_reqvtxtName'); return v.get_ValidatedControlId() + ':' + " +
+				"$('grd_0_txtName').get_Container().Validate() + ':' + getComputedStyle(v.get_Element()).visibility;"));
 			_b.Find("#grd_0_btnCancel").Click();
 			Assert.Equal("Cherry|False|Ch-||Cancel||Ch", _b.Script(cells));
 		}

@@ -1,5 +1,5 @@
-// A template whose controls show an entry's data: after Instantiate, each control that the page's
-// state gives a binding (D) shows the fields it names; Store puts the values back into an entry.
+// A template whose controls show an entry's data: after Instantiate, each control whose state
+// gives a binding (D) shows the fields it names; Store puts the values back into an entry.
 function DataTemplate(name)
 {
 	Template.call(this, name);
@@ -12,8 +12,7 @@ DataTemplate.GetBindings = function(nodes)
 	for(var i = 0; i < nodes.length; ++i)
 		if(nodes[i].nodeType == 1) $(nodes[i]).PerformRecursive(function(e)
 		{
-			var state = e.id == "" ? null : TELLAVEL.Turbo.Common.GetState(e.id);
-			if(state != null && state.D != null) list.push([$$(e), TELLAVEL.Turbo.FieldBinding.From(state.D)]);
+			if(e._state != null && e._state.D != null) list.push([$$(e), TELLAVEL.Turbo.FieldBinding.From(e._state.D)]);
 		});
 	return list;
 };

@@ -32,7 +32,7 @@ $Repeater.prototype._ParseRenderedItems = function()
 	for(i = 0; count > 0 && i * count < nodes.length; ++i)
 	{
 		var itemNodes = nodes.slice(i * count, (i + 1) * count);
-		Template.CopyStates(itemNodes, this._GetReplacements(template.get_Name(), i));
+		Template.Adopt(itemNodes, this._GetReplacements(template.get_Name(), i));
 		items.push(new RepeaterItem(this, this._GetEntry(start + i), i, itemNodes, edit));
 	}
 	return items;
