@@ -38,15 +38,17 @@ namespace TELLAVEL.Tests
 		[Fact]
 		public void PagerMovesBetweenPagesLoadingTheirEntriesAndAnEmptyListShowsNone()
 		{
-			_b.Open(Page);
-			Click("#rep_P_T a.next", "Date 4");
-			Click("#rep_P_T a.last", "Grape 7");
-			Click("#rep_P_T a.previous", "Date 4");
+			_b.Open(Page + "?pg=3");
+			Assert.Equal("Grape 7", Text("#rep_C p"));
 			Click("#rep_P_T a.first", "Apple 1");
 			Click("#rep_P_T a.next_group", "Grape 7");
 			Assert.Equal("...|2|3|...", Text("#rep_P_T a.previous_group, #rep_P_T span a, #rep_P_T a.next_group"));
 			Click("#rep_P_T a.previous_group", "Apple 1");
 			Click("#rep_P_T span a:nth-child(2)", "Date 4");
+			Click("#rep_P_T a.last", "Grape 7");
+			Click("#rep_P_T a.previous", "Date 4");
+			Click("#rep_P_T a.next", "Grape 7");
+			Assert.Equal("#pg=3", _b.Script("return location.hash;"));
 			Assert.Equal(7, (long)_b.Script("return $$('rep').get_Value().get_Entries().length;"));
 			Assert.True(_b.SamePage);
 			_b.Script("$$('rep').set_SerializedValue({N: 0, F: 0, E: []});");

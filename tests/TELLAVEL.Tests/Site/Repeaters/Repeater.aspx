@@ -25,7 +25,7 @@
 </script>
 <html><head runat="server"></head><body><form runat="server">
 	<t:Manager runat="server"><Scenarios><t:PostScenario ID="psLoad" runat="server" /></Scenarios></t:Manager>
-	<t:Repeater ID="rep" runat="server" LoadEntries-PostScenarioId="psLoad">
+	<t:Repeater ID="rep" runat="server" LoadEntries-PostScenarioId="psLoad" PageUrlParam="pg">
 		<Pager Size="3" ButtonCount="2" />
 		<ViewItem><p><t:Label ID="n" runat="server" Data-Field="Name" /> <t:Label ID="no" runat="server" Data-Field="No" /></p></ViewItem>
 	</t:Repeater>
