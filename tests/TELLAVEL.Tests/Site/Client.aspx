@@ -32,7 +32,7 @@
 	<t:Manager runat="server" AssignedClientIds="lblPanel">
 		<Scenarios>
 			<t:PostScenario ID="psMain" runat="server" ValuePostControlIds="txt,hid,chk,grp" ValueReturnControlIds="lblOut,lblJs"
-				Posting-Client="log('Pi')" Posted-Client="log('Pe')" Response-Client="log('R')" ResponseProcessed-Client="log('D')" Error-Client="log('O')" />
+				Posting-Client="log('Pi')" Posted-Client="log('Pe')" Response-Client="log('R')" ResponseProcessed-Client="log('D')" Error-Client="function(scenario, error) { log(error.Status == 500 ? 'O' : '?'); }" />
 			<t:PostScenario ID="psChange" runat="server" ValuePostControlIds="hid" ValueReturnControlIds="hid,chkOut" UpdatePanelIds="upd" ReturnHashString="true">
 				<ReturnControls><t:ControlReference ControlId="txtOff" Value="false" Properties="Enabled" /><t:ControlReference ControlId="btnChange" /></ReturnControls>
 			</t:PostScenario>

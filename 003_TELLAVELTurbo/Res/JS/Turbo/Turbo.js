@@ -1,6 +1,6 @@
 // Raising server events through post scenarios, and running the scripts the server gives.
-// A client event of a scenario is a script: an expression run as it is, or the name of a function,
-// which is called with the scenario and the event's argument.
+// A client event of a scenario is a script: an expression run as it is, or a function (its name, or
+// the function written out), which is called with the scenario and the event's argument.
 TELLAVEL.Turbo.GetScenario = function(id)
 {
 	var scenarios = TELLAVEL.Turbo.Common.PostScenarios, s = scenarios[id];
@@ -35,6 +35,7 @@ TELLAVEL.Turbo.RunScript = function(script)
 TELLAVEL.Turbo.RunClientEvent = function(script, scenario, argument)
 {
 	if(String(script || "").Replace(" ", "") == "") return undefined;
-	var result = TELLAVEL.Turbo.RunScript(script);
+	// A function written out ("function(s, a) {...}") is an expression only in parentheses.
+	var result = TELLAVEL.Turbo.RunScript(/^\s*function\b/.test(script) ? "(" + script + ")" : script);
 	return typeof(result) == "function" ? result.call(scenario, scenario, argument) : result;
 };
