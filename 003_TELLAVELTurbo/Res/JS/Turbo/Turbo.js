@@ -36,6 +36,6 @@ TELLAVEL.Turbo.RunClientEvent = function(script, scenario, argument)
 {
 	if(String(script || "").Replace(" ", "") == "") return undefined;
 	// A function written out ("function(s, a) {...}") is an expression only in parentheses.
-	var result = TELLAVEL.Turbo.RunScript(/^\s*function\b/.test(script) ? "(" + script + ")" : script);
+	var result = TELLAVEL.Turbo.RunScript(typeof(script) == "string" && /^\s*function\b/.test(script) ? "(" + script + ")" : script);
 	return typeof(result) == "function" ? result.call(scenario, scenario, argument) : result;
 };
