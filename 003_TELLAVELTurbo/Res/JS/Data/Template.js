@@ -44,7 +44,7 @@ Template.Adopt = function(nodes, replacements)
 			var state = e.id == "" ? null : Template.States[Template.Rename(e.id, back)];
 			if(state == null) return;
 			e._state = window.eval("(" + Template.Rename(JsonWriter.Serialize(state), replacements) + ")");
-			TELLAVEL.Turbo.Common._states[e.id] = e._state;
+			TELLAVEL.Turbo.Common.SetState(e.id, e._state);
 		});
 };
 // Puts the nodes before "before" (at the end of the container with none) and gives them.

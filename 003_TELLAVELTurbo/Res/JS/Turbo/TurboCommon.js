@@ -28,17 +28,28 @@ TELLAVEL.Turbo.Common = {
 	{
 		return this._appRoot;
 	},
-	// The state the server wrote for the control with that client id, or null; handed out once, so
-	// that a control an update panel makes again does not take the first page's state.
-	GetState: function(clientId)
+	// The states the server wrote into "_V", read when first asked for.
+	_GetStates: function()
 	{
 		if(this._states == null)
 		{
 			var field = $("_V");
 			this._states = field == null || field.value == "" ? {} : window.eval("(" + field.value + ")");
 		}
-		var state = this._states[clientId] || null;
-		delete this._states[clientId];
+		return this._states;
+	},
+	// The state the server wrote for the control with that client id, or null; handed out once, so
+	// that a control an update panel makes again does not take the first page's state.
+	GetState: function(clientId)
+	{
+		var states = this._GetStates(), state = states[clientId] || null;
+		delete states[clientId];
 		return state;
+	},
+	// Gives the control with that client id a state to take when it starts (a control made from a
+	// template, say).
+	SetState: function(clientId, state)
+	{
+		this._GetStates()[clientId] = state;
 	}
 };

@@ -2,7 +2,7 @@
 String.prototype.EndsWith = function(value, comparison)
 {
 	var s = this, v = value;
-	if(comparison == StringComparison.CurrentCultureIgnoreCase || comparison == StringComparison.InvariantCultureIgnoreCase || comparison == StringComparison.OrdinalIgnoreCase)
+	if(StringComparison.IgnoresCase(comparison))
 	{
 		s = s.toLowerCase();
 		v = v.toLowerCase();
