@@ -7,7 +7,7 @@ using GE = System.Collections.Generic._IEnumerable_T_Extensions;
 
 public class CollectionsTests
 {
-	class Person { public string Name { get; set; } public Person Boss { get; set; } }
+	class Person { public string Name { get; set; } public Person Boss { get; set; } public int? Age { get; set; } }
 	class Bag : Dictionary<string, object>, IPropertiesContainer
 	{
 		public object GetValue(string name) { return this[name]; }
@@ -48,6 +48,11 @@ public class CollectionsTests
 		Assert.Null(p.Eval("Boss.Boss.Name"));
 		p.Store("Boss.Name", "c");
 		Assert.Equal("c", p.Boss.Name);
+		p.Store("Age", 40L);
+		Assert.Equal(40, p.Age);
+		p.Store("Boss.Age", null);
+		Assert.Null(p.Boss.Age);
+		Assert.Throws<FormatException>(() => p.Store("Age", "forty"));
 		Assert.Throws<ArgumentException>(() => p.Eval("Nope"));
 		Assert.Throws<ArgumentException>(() => p.Store("Boss.Nope", 1));
 		var bag = new Bag { { "P", p } };

@@ -79,15 +79,17 @@ namespace TELLAVEL.Tests
 		{
 			_b.Open("Repeaters/Commands.aspx");
 			_b.Find("#grd_1_buy").Click();
-			Assert.True(_b.WaitFor("$('lbl').textContent == 'Buy {\"N\":\"Banana\",\"R\":false}'"));
+			Assert.True(_b.WaitFor("$('lbl').textContent == 'Buy {\"N\":\"Banana\",\"R\":false,\"W\":6}'"));
 			_b.Find("#grd_0_btnEdit").Click();
 			Assert.Equal("Apple", _b.Script("return $('grd_0_txtName').value;"));
 			_b.Find("#grd_0_txtName").Clear();
 			_b.Find("#grd_0_txtName").SendKeys("Apricot");
 			_b.Find("#grd_0_chkRipe").Click();
+			_b.Find("#grd_0_txtWeight").Clear();
+			_b.Find("#grd_0_txtWeight").SendKeys("150");
 			_b.Find("#grd_0_btnUpdate").Click();
-			Assert.True(_b.WaitFor("$('lbl').textContent == 'Updated Apricot True'"));
-			Assert.Equal("Apricot|True", Text("#grd_0_lblName, #grd_0_lblRipe"));
+			Assert.True(_b.WaitFor("$('lbl').textContent == 'Updated Apricot True 150'"));
+			Assert.Equal("Apricot|True|150", Text("#grd_0_lblName, #grd_0_lblRipe, #grd_0_lblWeight"));
 			_b.Find("#grd_1_btnDelete").Click();
 			Assert.True(_b.WaitFor("$('lbl').textContent == 'Deleted Banana'"));
 			Assert.Equal("Apricot", Text("#grd_C td:first-child"));

@@ -147,6 +147,10 @@ using System.Linq;
                 PropertyInfo pi = objectOwner.GetType().GetProperty(propertyName);
                 if (pi == null)
                     throw new ArgumentException("Property '" + propertyName + "' not found.");
+                // A value of another simple type is converted to the property's, e.g. a JSON
+                // number (long) or a text to an int or an int?.
+                if (value is IConvertible && !pi.PropertyType.IsInstanceOfType(value))
+                    value = Convert.ChangeType(value, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
                 pi.SetValue(objectOwner, value, new object[] { });
             }
         }

@@ -1,15 +1,15 @@
 <%@ Page Language="C#" Inherits="TELLAVEL.Turbo.TPage" %>
 <script runat="server">
 	// Command columns and an item's own button; the server handlers show what reached them.
-	public class Fruit { public string Name { get; set; } public bool Ripe { get; set; } }
+	public class Fruit { public string Name { get; set; } public bool Ripe { get; set; } public int Weight { get; set; } }
 	void Page_Init(object sender, EventArgs e)
 	{
 		var list = new TELLAVEL.Turbo.Controls.ReflectionRepeaterEntries();
-		foreach (var n in new[] { "Apple", "Banana" }) list.Add(new Fruit { Name = n });
+		foreach (var n in new[] { "Apple", "Banana" }) list.Add(new Fruit { Name = n, Weight = n.Length });
 		grd.Value.Entries = list;
 		grd.CreateEntry += (s, a) => a.Entry = new Fruit();
 		grd.Command.Server += (s, a) => lbl.Text = a.Command + " " + a.Argument;
-		grd.ItemUpdated.Server += (s, a) => lbl.Text = "Updated " + ((Fruit)a.Entry).Name + " " + ((Fruit)a.Entry).Ripe;
+		grd.ItemUpdated.Server += (s, a) => lbl.Text = "Updated " + ((Fruit)a.Entry).Name + " " + ((Fruit)a.Entry).Ripe + " " + ((Fruit)a.Entry).Weight;
 		grd.ItemDeleted.Server += (s, a) => lbl.Text = "Deleted " + ((Fruit)a.Entry).Name;
 	}
 </script>
@@ -20,6 +20,7 @@
 		<Columns>
 			<t:TextBoxColumn><Data Field="Name" /></t:TextBoxColumn>
 			<t:CheckBoxColumn><Data Field="Ripe" /></t:CheckBoxColumn>
+			<t:TextBoxColumn><Data Field="Weight" /></t:TextBoxColumn>
 			<t:ButtonColumn Command="Edit" Text="Edit" />
 			<t:LinkButtonColumn Command="Update" Text="Save" />
 			<t:ImageButtonColumn Command="Delete" Src="x.png" />
