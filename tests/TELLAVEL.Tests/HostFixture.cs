@@ -36,6 +36,7 @@ namespace TELLAVEL.Tests
 					text.Replace("Inherits=\"TELLAVEL.Turbo.TPage\"", "Inherits=\"TELLAVEL.Turbo.TPage\" OptimizeIDs=\"false\" CombineScripts=\"false\""));
 			}
 			File.Copy(Path.Combine(_site, "Client.aspx"), Path.Combine(_site, "Scripted/Client.aspx"));
+			File.Copy(Path.Combine(_site, "Validators/Required.aspx"), Path.Combine(_site, "AllSettings/Required.aspx"));
 			var psi = new ProcessStartInfo("bash", Path.Combine(repo, "start-example.sh") + " " + port) { UseShellExecute = false };
 			psi.EnvironmentVariables["TURBO_SITE"] = _site;
 			psi.EnvironmentVariables["TURBO_NO_BUILD"] = "1";

@@ -36,10 +36,13 @@ namespace TELLAVEL.Tests
 
 		bool LabelBecomes(string text) => _b.WaitFor("document.getElementById('lbl').innerHTML == '" + text + "'");
 
-		[Fact]
-		public void RequiredBlocksABlankPostAndShowsItsMessage()
+		// AllSettings: combined scripts with optimized styles (and every other pages setting)
+		[Theory]
+		[InlineData("Validators")]
+		[InlineData("AllSettings")]
+		public void RequiredBlocksABlankPostAndShowsItsMessage(string folder)
 		{
-			_b.Open("Validators/Required.aspx");
+			_b.Open(folder + "/Required.aspx");
 			Type("txt", "  ");
 			Click("btn");
 			Assert.True(Shown("rv"));
@@ -48,6 +51,7 @@ namespace TELLAVEL.Tests
 			Click("btn");
 			Assert.True(LabelBecomes("Posted abc"));
 			Assert.False(Shown("rv"));
+			Assert.True(_b.SamePage);
 		}
 
 		[Fact]

@@ -15,7 +15,7 @@ var NamedAnchors = {
 	{
 		var target = $(name) || Elements.GetByName(name)[0];
 		if(target != null) target.scrollIntoView();
-		var frame = $("__NA");
+		var frame = document.getElementById("__NA"); // not $(), as "_V" in TurboCommon
 		if(frame != null) frame.src = "javascript:'<html><body>" + name + "</body></html>'";
 	}
 };

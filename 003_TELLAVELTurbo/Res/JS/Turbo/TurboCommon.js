@@ -33,7 +33,8 @@ TELLAVEL.Turbo.Common = {
 	{
 		if(this._states == null)
 		{
-			var field = $("_V");
+			// Not through $(): a literal there is a style name, which optimizeStyles renames in combined scripts.
+			var field = document.getElementById("_V");
 			this._states = field == null || field.value == "" ? {} : window.eval("(" + field.value + ")");
 		}
 		return this._states;
