@@ -38,7 +38,7 @@ namespace TELLAVEL.Tests
 			Click("btn");
 			Assert.True(Shows("btn abc from page"));
 			Click("lnk");
-			Assert.True(Shows("lnk abc"));
+			Assert.True(Shows("lnk abc +Click"));
 			Click("img");
 			Assert.True(Shows("img abc"));
 			_b.Find("#txt").SendKeys("d" + Keys.Tab);

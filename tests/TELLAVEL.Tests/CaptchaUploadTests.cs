@@ -61,6 +61,15 @@ namespace TELLAVEL.Tests
 		}
 
 		[Fact]
+		public void CaptchasOwnSizeKeyLengthAndCharactersShapeItsImageAndKey()
+		{
+			_b.Open("Upload/OwnCaptcha.aspx");
+			Assert.True(_b.WaitFor("document.getElementById('cap_I').naturalWidth == 120 && document.getElementById('cap_I').naturalHeight == 40"));
+			Assert.Equal("False", Check("ZZZ"));
+			Assert.Equal("True", Check("ZZZZ"));
+		}
+
+		[Fact]
 		public void ChosenFileUploadsThroughTheFrameAndThePostCarriesIt()
 		{
 			// the second view knows that JavaScript is on: the upload frame

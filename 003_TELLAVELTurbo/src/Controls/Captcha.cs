@@ -62,6 +62,10 @@ namespace TELLAVEL.Turbo.Controls
 		}
 		protected override void RenderContents(HtmlTextWriter writer)
 		{
+			// The control's own size, key length and characters, where set, go into Settings.
+			if (!ImageSize.IsEmpty) Settings.ImageSize = ImageSize;
+			if (KeyLength > 0) Settings.KeyLength = KeyLength;
+			if (CharRanges.Count > 0) Settings.CharRanges = CharRanges;
 			// The image URL carries the settings key so the handler can find these settings.
 			var hash = CaptchaManager.GetSettingsKey(Settings);
 			writer.AddAttribute(HtmlTextWriterAttribute.Class, "captcha");

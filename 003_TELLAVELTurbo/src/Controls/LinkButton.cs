@@ -84,12 +84,12 @@ namespace TELLAVEL.Turbo.Controls
 				writer.Write(this.GetType().Name);
 			}
 		}
+		/// <summary>
+		/// Raises Click, whose server handlers include ServerClick's from Init (OnInit).
+		/// </summary>
 		protected override void OnClick(EventArgs e)
 		{
-			if (ServerClick != null)
-			{
-				ServerClick(this, e);
-			}
+			base.OnClick(e);
 		}
 	}
 }

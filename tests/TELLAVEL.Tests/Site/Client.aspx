@@ -10,6 +10,7 @@
 	void Page_Init(object sender, EventArgs e)
 	{
 		btn.Click.Server += (s, a) => Show("btn " + txt.Value + " " + hid.Value);
+		lnk.Click.Server += (s, a) => lblOut.Text += " +Click";
 		img.Click.Server += (s, a) => Show("img " + txt.Value);
 		txt.ValueChanged.Server += (s, a) => Show("txt " + txt.Value);
 		chk.ValueChanged.Server += (s, a) => Show("chk " + chk.Value);
