@@ -84,12 +84,5 @@ namespace TELLAVEL.Turbo.Controls
 				writer.Write(this.GetType().Name);
 			}
 		}
-		/// <summary>
-		/// Raises Click, whose server handlers include ServerClick's from Init (OnInit).
-		/// </summary>
-		protected override void OnClick(EventArgs e)
-		{
-			base.OnClick(e);
-		}
 	}
 }
