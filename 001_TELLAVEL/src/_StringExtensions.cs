@@ -141,7 +141,7 @@ public static class _StringExtensions {
                 return This.Substring(0, This.Length - 1) + "ies";
         }
 
-        if (last == 'h' || last == 's') {
+        if (char.ToLower(last) == 'h' || char.ToLower(last) == 's') {
             if (char.IsUpper(last))
                 return This + "ES";
             else
@@ -191,7 +191,8 @@ public static class _StringExtensions {
         for (int x = 0; x <= This.Length; x++) {
             if (x == This.Length || char.IsWhiteSpace(This[x])) {
                 if (word.Length > 0) {
-                    if (result.Length + word.Length <= max) {
+                    // The separating space counts towards max.
+                    if (result.Length + (result.Length > 0 ? 1 : 0) + word.Length <= max) {
                         if (result.Length > 0)
                             result.Append(" ");
 

@@ -41,6 +41,13 @@ public class CollectionsTests
 	}
 
 	[Fact]
+	public void IndexOf_FindsAMatchBegunInsideAFailedOne()
+	{
+		Assert.Equal(2, GE.IndexOf(new[] { 1, 2, 1, 2, 1, 3 }, new[] { 1, 2, 1, 3 }));
+		Assert.Equal(1, E.IndexOf(new[] { 1, 1, 1, 2 }, new[] { 1, 1, 2 }));
+	}
+
+	[Fact]
 	public void EvalStore_PropertyPaths()
 	{
 		var p = new Person { Name = "a", Boss = new Person { Name = "b" } };

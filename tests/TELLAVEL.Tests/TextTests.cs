@@ -59,6 +59,12 @@ public class TextTests
 	}
 
 	[Fact]
+	public void CombinePath_JoinsPartsWithoutDelimitersBySlash()
+	{
+		Assert.Equal("a/b", DirectoryUtility.CombinePath("a", "b"));
+	}
+
+	[Fact]
 	public void RegexHelper_BuildsWorkingPatterns()
 	{
 		string word = RegexHelper.Group(RegexHelper.OneOrMore(RegexHelper.LetterOrDigit), "w");

@@ -340,7 +340,7 @@ using System.Linq;
                 throw new ArgumentException("Path list has to contain at least 2 parameters.");
             //	1. Get delimiters for all paths
             char[] delimiters = new char[paths.Length];
-            // Stays '\0' when no part contains a delimiter.
+            // Stays '\0' when no part contains a delimiter, and the parts are then joined by '/'.
             char totalDelimiter = '\0';
             for (int i = 0; i < paths.Length; i++)
             {
@@ -361,13 +361,15 @@ using System.Linq;
                 }
             }
             //	*. Join and remove other delimiters
+            if (totalDelimiter == '\0')
+                totalDelimiter = PossibleDelimiters[0];
             string res = string.Join(totalDelimiter.ToString(), paths);
             string duplicatePath = totalDelimiter.ToString() + totalDelimiter.ToString();
             // Searching from index 1 leaves the first character alone, so a leading pair such as
             // the start of "\\server\share" survives. The loop is needed because one Replace pass
             // shrinks "///" only to "//": CombinePath("a/", "/b") joins to "a///b", then becomes
             // "a//b", then "a/b".
-            while (res.IndexOf(duplicatePath, 1) != -1)
+            while (res.IndexOf(duplicatePath, 1, StringComparison.Ordinal) != -1)
             {
                 res = res[0].ToString() + res.Substring(1).Replace(duplicatePath, totalDelimiter.ToString());
             }
@@ -510,7 +512,8 @@ namespace System {
 		/// return the string representation of this object
 		/// </summary>
 		public override string ToString() {
-			return Item1.ToString() + ", " + Item2.ToString();
+			// A null item shows as empty, e.g. "a, ".
+			return Item1 + ", " + Item2;
 		}
 
 		/// <summary>
@@ -575,7 +578,7 @@ namespace System {
 		/// return the string representation of this object
 		/// </summary>
 		public override string ToString() {
-			return base.ToString() + ", " + Item3.ToString();
+			return base.ToString() + ", " + Item3;
 		}
 
 		/// <summary>
@@ -640,7 +643,7 @@ namespace System {
 		/// return the string representation of this object
 		/// </summary>
 		public override string ToString() {
-			return base.ToString() + ", " + Item4.ToString();
+			return base.ToString() + ", " + Item4;
 		}
 
 		/// <summary>

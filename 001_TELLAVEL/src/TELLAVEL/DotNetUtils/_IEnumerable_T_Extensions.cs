@@ -71,13 +71,19 @@ namespace TELLAVEL.DotNetUtils
                     i++;
                     continue;
                 }
-                // On a mismatch, matching restarts with only the current element tried as a first
-                // element.
-                j = 0;
-                if (Object.Equals(t, search[j]))
+                // On a mismatch the elements just matched equal search[0..j), so the match may have
+                // begun inside them: it goes on from the longest prefix of search that ends them
+                // and is followed by the current element, or from nothing.
+                int matched = j;
+                for (j = matched - 1; j >= 0; j--)
                 {
-                    j++;
+                    bool fits = Object.Equals(t, search[j]);
+                    for (int k = 0; fits && k < j; k++)
+                        fits = Object.Equals(search[k], search[matched - j + k]);
+                    if (fits)
+                        break;
                 }
+                j++;
                 i++;
             }
             return -1;

@@ -71,13 +71,19 @@ namespace System.Collections.Generic
                 }
                 else
                 {
-                    right = 0;
-                    // After a reset, the current item is checked again as a possible start of the
-                    // match.
-                    if (object.Equals(item, search[right]))
+                    // The items just matched equal search[0..right), so the match may have begun
+                    // inside them: it goes on from the longest prefix of search that ends them and
+                    // is followed by the current item, or from nothing.
+                    int matched = right;
+                    for (right = matched - 1; right >= 0; right--)
                     {
-                        right++;
+                        bool fits = object.Equals(item, search[right]);
+                        for (int k = 0; fits && k < right; k++)
+                            fits = object.Equals(search[k], search[matched - right + k]);
+                        if (fits)
+                            break;
                     }
+                    right++;
                 }
                 index++;
             }
