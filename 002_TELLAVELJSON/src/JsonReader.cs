@@ -106,7 +106,7 @@ namespace TELLAVEL.JSON
 			{
 				nextStep = false;
 				// Peek returns -1 at end of input, which the cast turns into a character that no
-				// case matches.
+				// case matches; the token is then None.
 				char c = (char)_tr.Peek();
 				switch(c)
 				{
@@ -154,6 +154,15 @@ namespace TELLAVEL.JSON
 							case 'n': sb.Append('\n'); break;
 							case 't': sb.Append('\t'); break;
 							case '\\': sb.Append('\\'); break;
+							case '/': sb.Append('/'); break;
+							case 'u':
+								// Four hex digits give the character's code, e.g. "\u0009" is a tab.
+								char[] hex = new char[4];
+								int code;
+								if (_tr.ReadBlock(hex, 0, 4) < 4 || !int.TryParse(new string(hex), System.Globalization.NumberStyles.AllowHexSpecifier, null, out code))
+									throw new JsonException("bad unicode escape '\\u" + new string(hex) + "'.");
+								sb.Append((char)code);
+								break;
 							case '\'': case '"':
 								// An escaped quote is accepted only when it matches the delimiter,
 								// mirroring JsonEscape.
@@ -284,7 +293,23 @@ namespace TELLAVEL.JSON
 								_value = num;
 								_tokenType = JsonToken.Integer;
 							}
+							// read in the exponent, e.g. "1.5e3" gives 1500 and "2E-2" gives 0.02
+							char ec = (char)_tr.Peek();
+							if (ec == 'e' || ec == 'E')
+							{
+								_tr.Read();
+								bool negativeExp = (char)_tr.Peek() == '-';
+								if (negativeExp || (char)_tr.Peek() == '+')
+									_tr.Read();
+								double pow = Math.Pow(10, ReadNumber());
+								_value = negativeExp ? Convert.ToDouble(_value) / pow : Convert.ToDouble(_value) * pow;
+								_tokenType = JsonToken.Float;
+							}
 						}
+						else if (_tr.Peek() == -1)
+							_tokenType = JsonToken.None;
+						else
+							throw new JsonException("unexpected character '" + c + "'.");
 					}
 					break;
 				}

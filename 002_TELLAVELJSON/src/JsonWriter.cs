@@ -33,8 +33,6 @@ namespace TELLAVEL.JSON
 		{
 			_tw = tw;
 			_write = WriteTW;
-			// The StringBuilder constructor leaves these unset, so there ExternalStringsVariable
-			// is null and DefaultQuoteType is Single, the enum's zero value.
 			ExternalStringsVariable = "__JE";
 			DefaultQuoteType = StringQuoteType.Double;
 		}
@@ -42,6 +40,8 @@ namespace TELLAVEL.JSON
 		{
 			_sb = sb;
 			_write = WriteSB;
+			ExternalStringsVariable = "__JE";
+			DefaultQuoteType = StringQuoteType.Double;
 		}
 		
 		/// <summary>

@@ -35,7 +35,11 @@ namespace TELLAVEL.JSON
 					sb.Append(This[x]);
 					break;
 				default:
-					sb.Append(This[x]);
+					// Other control characters take the \u form, e.g. "\u0001".
+					if (This[x] < ' ')
+						sb.Append("\\u").Append(((int)This[x]).ToString("x4"));
+					else
+						sb.Append(This[x]);
 					break;
 				}
 			}

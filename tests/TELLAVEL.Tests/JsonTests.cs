@@ -67,6 +67,32 @@ public class JsonTests
 		Assert.Equal(JsonToken.EndObject, t[30]);
 	}
 
+	[Fact]
+	public void Reader_ReadsSlashAndUnicodeEscapes()
+	{
+		Assert.Equal(new object[] { JsonToken.StartArray, JsonToken.String, "a/b\tc", JsonToken.EndArray }, Tokens("[\"a\\/b\\u0009c\"]"));
+	}
+
+	[Fact]
+	public void Reader_ReadsExponents()
+	{
+		var t = Tokens("[1.5e3,2E-2]");
+		Assert.Equal(new object[] { JsonToken.StartArray, JsonToken.Float }, t.GetRange(0, 2));
+		Assert.Equal(1500.0, (double)t[2], 12);
+		Assert.Equal(0.02, (double)t[4], 12);
+	}
+
+	[Fact]
+	public void Reader_EndsOnNoneAndRejectsAnUnknownCharacter()
+	{
+		var jr = new JsonReader(new StringReader("[1]"));
+		for (var i = 0; i < 4; i++) jr.Read();
+		Assert.Equal(JsonToken.None, jr.TokenType);
+		jr = new JsonReader(new StringReader("[1;2]"));
+		jr.Read(); jr.Read(); jr.Read();
+		Assert.Throws<JsonException>(() => jr.TokenType);
+	}
+
 	[Theory]
 	[InlineData("\"abc")]             // unterminated string
 	[InlineData("\"a\\qb\"")]         // bad escape
