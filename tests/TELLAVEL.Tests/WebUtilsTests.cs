@@ -43,6 +43,12 @@ public class WebUtilsTests
 	}
 
 	[Fact]
+	public void Header_CompleteValueWithoutAttributesIsTheValue()
+	{
+		Assert.Equal("text/plain", Header.FromString("Content-Type: text/plain").CompleteValue);
+	}
+
+	[Fact]
 	public void FormsAuthentication_SignInAndOutWithinOneRequest()
 	{
 		NewRequest();

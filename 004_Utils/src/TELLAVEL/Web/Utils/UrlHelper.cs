@@ -67,7 +67,7 @@ namespace TELLAVEL.Web.Utils
     throw new ArgumentNullException("header");
    Match m = _rgxHeader.Match(header);
    if (!m.Success)
-    throw new ArithmeticException("Header string invalid.");
+    throw new ArgumentException("Header string invalid.", "header");
    return new Header(m.Groups["Name"].Value)
    {
     CompleteValue = m.Groups["CompleteValue"].Value
@@ -94,7 +94,9 @@ namespace TELLAVEL.Web.Utils
    get
    {
     // The separator is "; " after the main value but plain ";" between attributes. For example, a
-    // value of "text" with {a=1, b=2} gives "text; a=1;b=2".
+    // value of "text" with {a=1, b=2} gives "text; a=1;b=2", and with no attributes just "text".
+    if (Additional.Count == 0)
+     return Value;
     return string.Format("{0}; {1}", Value, 
      Additional.GetJoinedString(";", false, "{0}={1}", kv=>kv.Key,kv=>kv.Value) );
    }
