@@ -24,7 +24,7 @@ namespace TELLAVEL.Turbo
 		public bool Value {
 			get;
 			set;
-		}
+		} = true;
 		/// <summary>
 		/// Gets or sets the properties to be transferred to or from the control. The items in this list are in combination with the <see cref="PropertiesMode"/>, and to see whether transferring properties is at all enabled, look at the <see cref="AnyProperties"/> property.
 		/// </summary>
@@ -83,7 +83,7 @@ namespace TELLAVEL.Turbo
 		public object Clone() {
 			// MemberwiseClone shares the _properties list, so the clone and the original see each
 			// other's changes to Properties.
-			var res = (ControlReference) this.MemberwiseClone();
+			var res = (ControlTransferOptions) this.MemberwiseClone();
 			return res;
 		}
 	}

@@ -74,10 +74,14 @@ namespace TELLAVEL.Turbo
 		{
 			get
 			{
-				// This check-then-set is not under a lock, so two first requests can each create a
-				// dictionary and one may overwrite the other.
+				// Checked again under the application's lock, so two first requests share one dictionary.
 				if (_context.Application[PagePoolKey] == null)
-					_context.Application[PagePoolKey] = new Dictionary<string, Dictionary<BrowserType, Stack<TPage>>>();
+				{
+					_context.Application.Lock();
+					if (_context.Application[PagePoolKey] == null)
+						_context.Application[PagePoolKey] = new Dictionary<string, Dictionary<BrowserType, Stack<TPage>>>();
+					_context.Application.UnLock();
+				}
 				return _context.Application[PagePoolKey] as Dictionary<string, Dictionary<BrowserType, Stack<TPage>>>;
 			}
 		}
@@ -90,7 +94,12 @@ namespace TELLAVEL.Turbo
 			get
 			{
 				if (_context.Application[PageTypesKey] == null)
-					_context.Application[PageTypesKey] = new Dictionary<string, Type>();
+				{
+					_context.Application.Lock();
+					if (_context.Application[PageTypesKey] == null)
+						_context.Application[PageTypesKey] = new Dictionary<string, Type>();
+					_context.Application.UnLock();
+				}
 				return _context.Application[PageTypesKey] as Dictionary<string, Type>;
 			}
 		}

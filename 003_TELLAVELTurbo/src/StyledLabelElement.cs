@@ -85,7 +85,7 @@ namespace TELLAVEL.Turbo
 			LiteralControl litctrl = null;
 			if(string.IsNullOrEmpty(ImageSrc) == false) {
 				imgctrl = new Image() {
-					Src = ImageSrc
+					Src = ImageSrc, Alt = ImageAlt
 				};
 			}
 			if(string.IsNullOrEmpty(Text) == false) {

@@ -440,11 +440,12 @@ for(var i = 0; i < allAnchors.length; ++i)
 			for(var i = 0; i < _controlsRequiringControlState.Count; i++) {
 				var c = _controlsRequiringControlState[i];
 				var sb = c.GetStateBag();
-				var o2 = new object[sb.Count];
+				// Each value goes with its key, so that keys added later take no other key's value.
+				var o2 = new object[sb.Count * 2];
 				var j = 0;
 				foreach(string key in sb.Keys) {
-					o2[j] = sb[key];
-					j++;
+					o2[j++] = key;
+					o2[j++] = sb[key];
 				}
 				o[i] = o2;
 			}
@@ -465,11 +466,8 @@ for(var i = 0; i < allAnchors.length; ++i)
 				var c = _controlsRequiringControlState[i];
 				var o2 = (object[])o[i];
 				var sb = c.GetStateBag();
-				var j = 0;
-				foreach(string key in sb.Keys) {
-					sb[key] = o2[j];
-					j++;
-				}
+				for(var j = 0; j < o2.Length; j += 2)
+					sb[(string)o2[j]] = o2[j + 1];
 			}
 		}
 
@@ -1194,7 +1192,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 			if(nvc[StateHiddenFieldUniqueId] != null) {
 				var dict = new Dictionary<string, BaseControlReference>();
 				foreach(var control in controls) {
-					dict[control.Control.UniqueID] = control;
+					dict[control.Control.ClientID] = control;
 				}
 				using(var sr = new StringReader(nvc[StateHiddenFieldUniqueId])) 
 				{
@@ -1204,11 +1202,18 @@ for(var i = 0; i < allAnchors.length; ++i)
 					jr.Read(JsonToken.StartObject);
 					while(jr.TokenType == JsonToken.PropertyName) {
 						var clientId = (string)jr.Value;
-						var control = dict[clientId];
+						BaseControlReference control;
+						dict.TryGetValue(clientId, out control);
 
-						var baseControl = control.Control as TControl;
-						if(baseControl == null)
+						var baseControl = control == null ? null : control.Control as TControl;
+						if(baseControl == null) {
+							// Passes over the entry (a control the scenario does not post, as a form
+							// post sends the whole field): its name, then its value's tokens.
+							var depth = jr.Depth;
+							do jr.Read(); while(jr.TokenType != JsonToken.None && jr.Depth >= depth);
+							jr.Read();
 							continue;
+						}
 						baseControl.LoadState(control, jr);
 					}
 					jr.Read(JsonToken.EndObject);
@@ -1301,6 +1306,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 		void Init_SpecialControls_ViewState() {
 			_hidState.Attributes["type"] = "hidden";
 			_hidState.Attributes["id"] = StateHiddenFieldUniqueId;
+			_hidState.Attributes["name"] = StateHiddenFieldUniqueId;
 			this.ForFirstRecursive<HtmlForm>(form => form.Controls.AddAt(0, _hidState));
 		}
 
@@ -1740,6 +1746,7 @@ window.onbeforeunload = JSCookie;
 			_eventTarget = null;
 			_eventName = null;
 			_startupScripts = new Dictionary<string, string>();
+			_uniqueCookies.Clear();
 			if(_currentScenario != null) {
 				// Assigned dynamically, we need to make sure this control leaves no thrash behind
 				_currentScenario.Parent.Controls.Remove(_currentScenario);

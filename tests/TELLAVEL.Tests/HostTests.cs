@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -37,6 +38,21 @@ namespace TELLAVEL.Tests
 			Assert.Equal(2, Options(page));
 			_host.Get("Pooled.aspx", out page);
 			Assert.Equal(1, Options(page));
+		}
+
+		[Fact]
+		public void TheStateFieldTravelsWithAFormPostAndAnEntryOfAnotherControlIsPassedOver()
+		{
+			// a validator whose control is not there and a radio group with no scenario leave the page working
+			Assert.Equal(200, _host.Get("State.aspx", out var page));
+			// a post without scripts sends the form's fields: the state field brings the button's text back
+			var fields = Regex.Matches(page, "<input type=\"hidden\"[^>]*? name=\"(\\w+)\"[^>]*? value=\"([^\"]*)\"").Cast<Match>()
+				.Select(m => m.Groups[1].Value + "=" + WebUtility.UrlEncode(WebUtility.HtmlDecode(m.Groups[2].Value)));
+			_host.Get("State.aspx", out page, string.Join("&", fields) + "&btn=Post");
+			Assert.Matches("<label[^>]*>was first visit</label>", page);
+			// the state a scenario posts for a control that is not the library's is passed over
+			_host.Get("State.aspx", out var json, "__T=btn&__N=Click&_V=" + WebUtility.UrlEncode("{plain:{V:{a:[1]}},btnOther:{Tx:\"sent\"}}"));
+			Assert.Equal("{O:[{I:\"lblOut\",V:\"was sent\"}]}", json);
 		}
 
 		[Fact]

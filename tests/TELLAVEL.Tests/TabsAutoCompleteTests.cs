@@ -31,6 +31,18 @@ namespace TELLAVEL.Tests
 		}
 
 		[Fact]
+		public void AUserControlHandsThePostedActiveTabDownToTheContainerItHolds()
+		{
+			_b.Open("Tabs/Nested.aspx");
+			// the user control is not posted itself; the container's state goes under its client id
+			Assert.Equal("uc_tc", _b.Script("return TELLAVEL.Turbo.Common.PostScenarios.psPost.W.map(function(w) { return w.I; }).join(',');"));
+			_b.Find("#uc_tc .tabs span:nth-child(2)").Click();
+			_b.Find("[name=btnPost]").Click();
+			Assert.True(_b.WaitFor("document.getElementById('lbl').innerHTML == 'tab 1'"));
+			Assert.True(_b.SamePage);
+		}
+
+		[Fact]
 		public void TypingListsTheServersSuggestionsTheArrowsMoveAndEnterPicks()
 		{
 			_b.Open("Tabs/AutoComplete.aspx");

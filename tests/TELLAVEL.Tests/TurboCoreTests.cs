@@ -58,6 +58,13 @@ namespace TELLAVEL.Tests
 			Assert.Equal("a,c,d", value.Value);
 		}
 
+		[Fact]
+		public void AReferenceClonesAsItsOwnKind()
+		{
+			var clone = (GlobalControlReference)new GlobalControlReference { ControlId = "txt", Value = false }.Clone();
+			Assert.Equal(new object[] { "txt", false }, new object[] { clone.ControlId, clone.Value });
+		}
+
 		static T RoundTrip<T>(T value) where T : IJsonCompatible, new()
 		{
 			var sb = new StringBuilder();
@@ -86,10 +93,10 @@ namespace TELLAVEL.Tests
 			var li = RoundTrip(item);
 			Assert.Equal(new object[] { "One", "1", false, "c", "y", "Sub", "1.1" }, new object[] { li.Text, li.Value, li.Enabled, li.CssClass, li.Attributes["data-x"], li.Items[0].Text, li.Items[0].Value });
 
-			var binding = new FieldBinding { Field = "Name", Format = "{0:d}", BindingType = ValidationDataType.Date };
+			var binding = new FieldBinding { Field = "Name", Format = "{0:d}", BindingType = ValidationDataType.Date, StoringType = ValidationDataType.Integer };
 			binding.Properties.Add(new PropertyBinding { Field = "Title", PropertyName = "Text" });
 			var fb = RoundTrip(binding);
-			Assert.Equal(new object[] { "Name", "{0:d}", ValidationDataType.Date, "Title", "Text" }, new object[] { fb.Field, fb.Format, fb.BindingType, fb.Properties[0].Field, fb.Properties[0].PropertyName });
+			Assert.Equal(new object[] { "Name", "{0:d}", ValidationDataType.Date, ValidationDataType.Integer, "Title", "Text" }, new object[] { fb.Field, fb.Format, fb.BindingType, fb.StoringType, fb.Properties[0].Field, fb.Properties[0].PropertyName });
 
 			var pager = new PagerSettings { Size = 25, ButtonCount = 5 };
 			pager.Next.Text = "more";

@@ -9,12 +9,11 @@ namespace TELLAVEL.Turbo.Config
 	{
 
 		/// <summary>
-		/// The two combine properties are registered as bool with a null default, while their
-		/// accessors read them as bool?, so an unset attribute must come back as null for the cast
-		/// to succeed.
+		/// The two combine properties are registered as bool? with a null default, as their
+		/// accessors read them, so an unset attribute comes back as null (a bool would give false).
 		/// </summary>
-		private static readonly ConfigurationProperty  _propCombineScripts          = new ConfigurationProperty("combineScripts",          typeof(bool), null);
-		private static readonly ConfigurationProperty  _propCombineStyles           = new ConfigurationProperty("combineStyles",           typeof(bool), null);
+		private static readonly ConfigurationProperty  _propCombineScripts          = new ConfigurationProperty("combineScripts",          typeof(bool?), null);
+		private static readonly ConfigurationProperty  _propCombineStyles           = new ConfigurationProperty("combineStyles",           typeof(bool?), null);
 		/// <summary>
 		/// Nullable settings keep "not set" apart from false, so a null can leave the choice to
 		/// whatever reads the section.

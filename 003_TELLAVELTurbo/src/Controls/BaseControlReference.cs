@@ -19,7 +19,6 @@ namespace TELLAVEL.Turbo.Controls
 		{
 			ControlId = "";
 			SendAs = "";
-			Value = true;
 		}
 
 		[DefaultValue("")]

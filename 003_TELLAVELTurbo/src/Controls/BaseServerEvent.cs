@@ -64,7 +64,7 @@ namespace TELLAVEL.Turbo.Controls
 			}
 			set
 			{
-				_postScenarioId = value.UniqueID;
+				_postScenarioId = value == null ? "" : value.UniqueID;
 				_postScenario = value;
 			}
 		}

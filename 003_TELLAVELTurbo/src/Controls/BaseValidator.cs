@@ -160,7 +160,7 @@ namespace TELLAVEL.Turbo.Controls
             if (!IsDesignMode)
             {
                 // Must run before the null check below: it may retarget the id to a field inside a
-                // container, or remove this validator from the page.
+                // container, or hide this validator.
                 ResolveValidatedControl();
 
                 if (ValidatedControl != null)
@@ -220,7 +220,8 @@ namespace TELLAVEL.Turbo.Controls
         /// <summary>
         /// Turns an id that points at a value container into the id of the field the container
         /// marks as validatable, then resolves again. If the id names neither kind of control, this
-        /// validator removes itself from its parent.
+        /// validator hides itself, out of validation and rendering (its parent's controls, being
+        /// initialised, can't lose it now).
         /// </summary>
         protected virtual void ResolveValidatedControl()
         {
@@ -232,13 +233,13 @@ namespace TELLAVEL.Turbo.Controls
                     {
                         ValidatedControlId = ValidatedValueControlContainer.Validatable.UniqueID;
                         // The recursion ends because the new id names a BaseValueControl, or names
-                        // no container, which ends in removal.
+                        // no container, which ends in hiding it.
                         ResolveValidatedControl();
                     }
                 }
                 else
                 {
-                    Parent.Controls.Remove(this);
+                    Visible = false;
                 }
             }
         }

@@ -32,7 +32,7 @@ namespace TELLAVEL.Turbo.Controls
 			set { ViewState["Href"] = value; }
 		}
 
-		[DefaultValue(HtmlTextWriterTag.Unknown)]
+		[DefaultValue(HtmlTextWriterTag.A)]
 		public override HtmlTextWriterTag Tag
 		{
 			get { return base.Tag; }

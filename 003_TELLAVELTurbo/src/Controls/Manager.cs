@@ -54,7 +54,7 @@ namespace TELLAVEL.Turbo.Controls
 
       ClientScriptVariablePrefix = "";
       // Each manager gets a default ID from the shared counter. Markup can replace it later.
-      ID = "M" + (++_idCounter);
+      ID = "M" + System.Threading.Interlocked.Increment(ref _idCounter);
     }
 
 

@@ -547,7 +547,7 @@ namespace TELLAVEL.Turbo.Controls {
 			// properties are handed on to its children, and its own list is emptied.
 			if (tc == null) {
 				propertiesToTransfer.AddRange(ctlRef.AllPropertiesList);
-				ctlRef.PropertiesMode = InclusionMode.ExceptThoseListed;
+				ctlRef.PropertiesMode = InclusionMode.OnlyIncluded;
 				ctlRef.Properties.Clear();
 			} else {
 				// The names are copied to an array first, because RemoveValue changes the property

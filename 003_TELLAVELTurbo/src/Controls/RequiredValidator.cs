@@ -75,7 +75,7 @@ namespace TELLAVEL.Turbo.Controls
                 }
                 else
                 {
-                    Parent.Controls.Remove(this);
+                    Visible = false;
                 }
             }
         }

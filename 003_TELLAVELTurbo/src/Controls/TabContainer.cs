@@ -98,14 +98,6 @@ namespace TELLAVEL.Turbo.Controls
 			includes.Add(new ScriptResourceInclude("TELLAVEL.Turbo.Res.JS.TabContainer.js", typeof(TabContainer)));
 		}
 
-		/// <summary>
-		/// The posted state is keyed by the name, the control's UniqueID.
-		/// </summary>
-		protected override bool IsNameAttributeRendered()
-		{
-			return true;
-		}
-
 		protected override void RenderContents(HtmlTextWriter writer)
 		{
 			var panels = Panels;

@@ -23,7 +23,7 @@ namespace TELLAVEL.Turbo.Design
 			var ctrlCollection = value as IEnumerable<Control>;
 			if(ctrlCollection != null)
 			{
-				return ctrlCollection.Select(c => c.ID).ToArray();
+				return ctrlCollection.Where(c => c != null).Select(c => c.ID).ToArray();
 			}
 
 			return base.GetStringList(context, provider, value);

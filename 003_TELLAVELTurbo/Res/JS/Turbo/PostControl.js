@@ -19,6 +19,6 @@ TELLAVEL.Turbo.PostControl.prototype.Collect = function(data, state)
 		else if(element.name || this.S) data[this.S || element.name] = element.value;
 	}
 	if(this.P.length == 0 || control.GetState == null) return false;
-	state[TELLAVEL.Turbo.GetTriggerId(element)] = control.GetState(this.P);
+	state[this.I] = control.GetState(this.P);
 	return true;
 };

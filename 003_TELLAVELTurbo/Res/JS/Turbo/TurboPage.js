@@ -1,5 +1,6 @@
 // Posting a scenario in Page mode: the whole form is submitted, with the scenario's values that
-// the form does not post itself added as hidden fields.
+// the form does not post itself added as hidden fields; a hidden field it posts (the page's state
+// field "_V") takes the scenario's value.
 TELLAVEL.Turbo.Page = {
 	Submit: function(scenario, data)
 	{
@@ -7,8 +8,8 @@ TELLAVEL.Turbo.Page = {
 		for(var name in data)
 		{
 			var field = form.elements[name];
-			if(field != null && (field.name == name || field.length != null) && !field._turbo) continue;
-			if(field == null || !field._turbo)
+			if(field != null && (field.name == name || field.length != null) && !field._turbo && field.type != "hidden") continue;
+			if(field == null || !(field._turbo || field.name == name))
 			{
 				field = document.createElement("input");
 				field.type = "hidden";
