@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Web;
 using System.Web.UI;
 namespace TELLAVEL.Turbo.Controls
 {
@@ -76,7 +77,7 @@ namespace TELLAVEL.Turbo.Controls
         public void RenderItemGroup(HtmlTextWriter writer, ListItem item)
         {
             writer.RenderBeginTag(HtmlTextWriterTag.Label);
-            writer.Write(item.Text);
+            writer.Write(HttpUtility.HtmlEncode(item.Text));
             writer.RenderEndTag();
 
             // Begin List Group

@@ -1,3 +1,4 @@
+using System.Web;
 using System.Web.UI;
 namespace TELLAVEL.Turbo.Controls
 {
@@ -85,7 +86,7 @@ namespace TELLAVEL.Turbo.Controls
 			writer.AddAttribute("text", item.Text);
 			item.AddAttributes(writer);
 			writer.RenderBeginTag(HtmlTextWriterTag.Div);
-			writer.Write(item.Text);
+			writer.Write(HttpUtility.HtmlEncode(item.Text));
 			writer.RenderEndTag();
 		}
 	}

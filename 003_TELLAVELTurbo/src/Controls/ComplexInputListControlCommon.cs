@@ -1,3 +1,4 @@
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using TELLAVEL.Web.Utils;
@@ -39,7 +40,7 @@ namespace TELLAVEL.Turbo.Controls
 
             // item.Text is rendered outside so that the page source is more human readable
             // and so that developers can work with the rendered HTML when they need to
-            writer.Write(item.Text);
+            writer.Write(HttpUtility.HtmlEncode(item.Text));
             writer.RenderEndTag();
 
             if (listControl.RepeatDirection == Orientation.Vertical)

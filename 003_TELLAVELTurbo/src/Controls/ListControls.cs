@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Web;
 using System.Web.UI;
 using TELLAVEL.Web.Utils;
 using System.ComponentModel;
@@ -192,8 +193,8 @@ namespace TELLAVEL.Turbo.Controls
                 writer.AddAttribute(HtmlTextWriterAttribute.Selected, "selected");
             }
             writer.RenderBeginTag(HtmlTextWriterTag.Option);
-            // Item text is written as is, so any markup in it reaches the page unchanged.
-            writer.Write(item.Text);
+            // Item text is HTML-encoded, so markup in it shows as text.
+            writer.Write(HttpUtility.HtmlEncode(item.Text));
             writer.RenderEndTag();
         }
     }

@@ -28,6 +28,6 @@ $BaseComplexInputListControl.prototype.RenderItemOption = function(parent, item)
 	var input = this.RenderItemOptionInternal(label, item);
 	input.name = this._element.getAttribute("name");
 	Events.Add(input, "change", function() { self.OnValueChanged(); });
-	label.insertAdjacentHTML("beforeend", item.get_Text());
+	label.insertAdjacentText("beforeend", item.get_Text());
 	if(this.get_RepeatDirection() == Orientation.Vertical) parent.appendChild(document.createElement("br"));
 };

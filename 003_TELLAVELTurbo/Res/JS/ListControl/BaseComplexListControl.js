@@ -17,7 +17,7 @@ $BaseComplexListControl.prototype.RenderItemGroup = function(parent, item)
 {
 	var label = document.createElement("label");
 	this.AddItemAttributes(label, item);
-	label.innerHTML = item.get_Text();
+	label.textContent = item.get_Text();
 	parent.appendChild(label);
 	this.RenderItems(this.RenderItemGroupBeginTag(parent, item), item.get_Items());
 };

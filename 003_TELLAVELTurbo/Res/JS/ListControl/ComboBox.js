@@ -126,6 +126,6 @@ $ComboBox.prototype.RenderItemOption = function(parent, item)
 	$(option).AddClass("option");
 	option.setAttribute("value", item.get_Value());
 	option.setAttribute("text", item.get_Text());
-	option.innerHTML = item.get_Text();
+	option.textContent = item.get_Text();
 	parent.appendChild(option);
 };

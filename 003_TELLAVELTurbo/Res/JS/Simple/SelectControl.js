@@ -46,6 +46,6 @@ $SelectControl.prototype.RenderItemOption = function(parent, item)
 	var option = document.createElement("option");
 	this.AddItemAttributes(option, item);
 	option.value = item.get_Value();
-	option.innerHTML = item.get_Text();
+	option.textContent = item.get_Text();
 	parent.appendChild(option);
 };
