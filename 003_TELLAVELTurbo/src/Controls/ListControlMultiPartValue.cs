@@ -23,13 +23,15 @@ namespace TELLAVEL.Turbo.Controls
             get
             {
                 // Built lazily from the current raw value and cached until NullifyLists clears it.
-                // A value with no matching item adds whatever FindByValue returns for it.
+                // A value with no matching item adds nothing.
                 if (_selectedItems == null)
                 {
                     _selectedItems = new List<ListItem>();
                     foreach(string val in GetValueList(_value))
                     {
-                        _selectedItems.Add(_listControl.Items.FindByValue(val));
+                        ListItem item = _listControl.Items.FindByValue(val);
+                        if (item != null)
+                            _selectedItems.Add(item);
                     }
                 }
 

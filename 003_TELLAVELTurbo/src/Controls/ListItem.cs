@@ -38,8 +38,8 @@ namespace TELLAVEL.Turbo.Controls
         {
             CssClass = li.CssClass;
             Enabled = li.Enabled;
-            Text = li.Text;
-            Value = li.Value;
+            _text = li._text;
+            _value = li._value;
             Visible = li.Visible;
 
             foreach (string key in li.Attributes.Keys)
@@ -68,9 +68,10 @@ namespace TELLAVEL.Turbo.Controls
                 if (value == null)
                     throw new ArgumentNullException("value");
 
-                // Keeps the owner's by-value index in step: the old key goes before the new one is
-                // stored. The same value on two items leaves the last one indexed.
-                if (_value != null && Owner != null && Owner.Items._itemsByValue.ContainsKey(_value))
+                // Keeps the owner's by-value index in step: the old key goes, if it still points to
+                // this item, before the new one is stored. The same value on two items leaves the
+                // last one indexed.
+                if (_value != null && Owner != null && Owner.Items.FindByValue(_value) == this)
                     Owner.Items._itemsByValue.Remove(_value);
 
                 _value = value;
@@ -116,7 +117,7 @@ namespace TELLAVEL.Turbo.Controls
                     throw new ArgumentNullException("value");
 
                 // Same index upkeep as Value, for the owner's by-text index.
-                if (_text != null && Owner != null && Owner.Items._itemsByText.ContainsKey(_text))
+                if (_text != null && Owner != null && Owner.Items.FindByText(_text) == this)
                     Owner.Items._itemsByText.Remove(_text);
 
                 _text = value;

@@ -84,13 +84,13 @@ namespace TELLAVEL.Turbo.Controls
 		/// <inheritdoc/>
 		protected override void OnItemRemoved(ListItem item) {
 			base.OnItemRemoved(item);
-			// Removes the key even when it maps to another item with the same text. Changes to an
-			// item's Text or Value after it was added are never picked up, so the tables can go
-			// stale.
-			if(string.IsNullOrEmpty(item.Text) == false && _itemsByText.ContainsKey(item.Text)) {
+			// Removes a key only while it maps to this item, so another item with the same text
+			// stays found. Changes to an item's Text or Value after it was added are never picked
+			// up, so the tables can go stale.
+			if(string.IsNullOrEmpty(item.Text) == false && FindByText(item.Text) == item) {
 				_itemsByText.Remove(item.Text);
 			}
-			if(string.IsNullOrEmpty(item.Value) == false && _itemsByValue.ContainsKey(item.Value)) {
+			if(string.IsNullOrEmpty(item.Value) == false && FindByValue(item.Value) == item) {
 				_itemsByValue.Remove(item.Value);
 			}
 		}
