@@ -12,6 +12,7 @@ namespace TELLAVEL.Turbo.Controls
 		public Grid()
 		{
 			this.ClientUrlSorting = true;
+			this.ClientUrlFiltering = true;
 			this.AutoSetHeaderText = true;
 			this.AutoSetSortExpression = true;
 			this.AutoSetFilterExpression = true;

@@ -31,7 +31,7 @@ public class GroupedRepeaterRenderedItemsContainer : RepeaterRenderedItemsContai
          // Running count of rendered items, shared across all groups so item IDs stay unique and
          // sequential over the whole repeater.
          int dummy = 0;
-         DoRender(grouping, writer, t, groups, 0, ref dummy);
+         DoRender(grouping, writer, t, groups, 0, ref dummy, new int[grouping.Length]);
       }
       else {
          // no grouping
@@ -75,19 +75,20 @@ public class GroupedRepeaterRenderedItemsContainer : RepeaterRenderedItemsContai
    }
 
    /// <summary>
-   /// Header and footer IDs take the group index within its own list as a suffix, so sibling groups
-   /// differ but groups at different nesting levels can repeat the same suffix.
+   /// Header and footer IDs take as a suffix the group's number among all groups of its grouping,
+   /// counted in nGroups, so groups under different parents differ too.
    /// </summary>
-   private void DoRender(RepeaterGrouping[] groupings, HtmlTextWriter writer, MultipleInstanceTemplate itemTemplate, List<EntryGroup<int>> groups, int iGrouping, ref int nEntries) {
+   private void DoRender(RepeaterGrouping[] groupings, HtmlTextWriter writer, MultipleInstanceTemplate itemTemplate, List<EntryGroup<int>> groups, int iGrouping, ref int nEntries, int[] nGroups) {
       var g = groupings[iGrouping];
       for (int iGrp = 0; iGrp < groups.Count; iGrp++) {
          var grp = groups[iGrp];
+         int nGroup = nGroups[iGrouping]++;
          // Binding must happen before the header renders so the header shows this group's data.
          g.DoBind(Entries, iGrp, grp);
-         g.Header.Render(writer, g.Header.Container.ID + "$" + iGrp);
+         g.Header.Render(writer, g.Header.Container.ID + "$" + nGroup);
 
          if (iGrouping < groupings.Length - 1) {
-            DoRender(groupings, writer, itemTemplate, grp.SubGroups, iGrouping + 1, ref nEntries);
+            DoRender(groupings, writer, itemTemplate, grp.SubGroups, iGrouping + 1, ref nEntries, nGroups);
          }
          else {
             foreach (int iEntry in grp.Entries) {
@@ -98,7 +99,7 @@ public class GroupedRepeaterRenderedItemsContainer : RepeaterRenderedItemsContai
                nEntries++;
             }
          }
-         g.Footer.Render(writer, g.Footer.Container.ID + "$" + iGrp);
+         g.Footer.Render(writer, g.Footer.Container.ID + "$" + nGroup);
       }
    }
 }

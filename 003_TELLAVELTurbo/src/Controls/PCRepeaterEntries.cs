@@ -134,7 +134,7 @@ namespace TELLAVEL.Turbo.Controls
                 // Moves past the value so the loop sees the next property name or EndObject.
                 jr.Read();
             }
-            jr.Read(JsonToken.EndObject);
+            jr.Expect(JsonToken.EndObject);
         }
     }
 }

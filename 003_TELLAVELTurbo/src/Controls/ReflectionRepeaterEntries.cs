@@ -164,7 +164,7 @@ namespace TELLAVEL.Turbo.Controls
         jr.Read();
       }
 
-      jr.Read(JsonToken.EndObject);
+      jr.Expect(JsonToken.EndObject);
     }
   }
 }

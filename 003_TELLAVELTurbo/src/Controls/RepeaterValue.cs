@@ -29,6 +29,7 @@ namespace TELLAVEL.Turbo.Controls
             Entries = (IRepeaterEntries)((ICloneable)v.Entries).Clone();
             FirstIndex = v.FirstIndex;
             NumEntries = v.NumEntries;
+            NumVisibleEntries = v.NumVisibleEntries;
         }
 
         #region properties

@@ -78,15 +78,17 @@ $GroupedRepeater.prototype._Render = function(range)
 	this._RenderGroups(groups, {Number: 0});
 };
 // Each group's header, its sub-groups or its entries' items (numbered on across the groups), and
-// its footer; the header's and footer's ids take the group's index.
+// its footer; the header's and footer's ids take the group's number among all groups of its
+// grouping (numbered on across the parents, like the items).
 $GroupedRepeater.prototype._RenderGroups = function(groups, counter)
 {
 	var container = this.get_ItemsContainer(), uid = this._element.getAttribute("name") || this._id, id = this._id, edit = this.get_DisplayEdit();
 	for(var i = 0; i < groups.length; ++i)
 	{
 		var g = groups[i], first = g.get_Entries()[0], templates = [g.get_Grouping().get_Header(), g.get_Grouping().get_Footer()];
+		var n = counter[templates[0].get_Name()] = (counter[templates[0].get_Name()] || 0) + 1;
 		var evaluate = function(path) { return TELLAVEL.Turbo.Data.GetValue(first, TELLAVEL.Turbo.Data.GetParts(path).slice(1).join(".")); };
-		var rename = function(name) { return [[id + "_" + name + "_", id + "_" + name + "_" + i + "_"], [uid + "$" + name + "$", uid + "$" + name + "$" + i + "$"]]; };
+		var rename = function(name) { return [[id + "_" + name + "_", id + "_" + name + "_" + (n - 1) + "_"], [uid + "$" + name + "$", uid + "$" + name + "$" + (n - 1) + "$"]]; };
 		templates[0].Instantiate(container, rename(templates[0].get_Name()), null, evaluate);
 		if(g.get_Groups().length > 0) this._RenderGroups(g.get_Groups(), counter);
 		else for(var j = 0; j < g.get_Entries().length; ++j) this._items.push(this._CreateItem(g.get_Entries()[j], counter.Number++, edit));
