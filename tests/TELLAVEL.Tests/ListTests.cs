@@ -1,4 +1,5 @@
 using OpenQA.Selenium;
+using TELLAVEL.Turbo.Controls;
 using Xunit;
 
 namespace TELLAVEL.Tests
@@ -71,6 +72,43 @@ namespace TELLAVEL.Tests
 			Assert.True(_b.WaitFor("$('lbl').innerHTML == 'cbe=Hello'"));
 			// the button's image comes through WebResource.axd
 			Assert.Equal("200,image/png", Js("(function(x) { x.open('GET', getComputedStyle(document.querySelector('#cb .button')).backgroundImage.slice(5, -2), false); x.send(); return [x.status, x.getResponseHeader('Content-Type')]; })(new XMLHttpRequest())"));
+		}
+
+		[Fact]
+		public void TextsWithMarkupShowAsTextFromTheServerAndFromTheClient()
+		{
+			_b.Open("Lists/Markup.aspx");
+			const string texts = "[$('ddl').options[0].text, $('ddl').getElementsByTagName('optgroup')[0].label, $('cbl').textContent.trim(), $('cb').querySelector('.option').textContent.trim(), document.querySelectorAll('form i').length]";
+			Assert.Equal("<i>One</i>,<i>G</i>,<i>G</i><i>One</i>,<i>One</i>,0", Js(texts));
+			// the items come back and the client renders them again
+			const string old = "[$('ddl').options[0], $('cbl').getElementsByTagName('label')[0], $('cb').querySelector('.option')]";
+			_b.Script(old + ".forEach(function(e) { e.__old = 1; });");
+			_b.Find("[name=btn]").Click();
+			Assert.True(_b.WaitFor(old + ".every(function(e) { return e && !e.__old; })"));
+			Assert.Equal("<i>One</i>,<i>G</i>,<i>G</i><i>One</i>,<i>One</i>,0", Js(texts));
+			Assert.True(_b.SamePage);
+		}
+	}
+
+	public class ListValueTests
+	{
+		[Fact]
+		public void DataBindCopiesAnEmptyFirstItem()
+		{
+			var ddl = new DropDownList();
+			ddl.FirstItems.Add(new ListItem());
+			ddl.DataBind(new[] { new { V = "1", T = "One" } }, "V", "T", null);
+			Assert.Equal(new[] { null, "1" }, new[] { ddl.Items[0].Value, ddl.Items[1].Value });
+		}
+
+		[Fact]
+		public void SelectedItemsLeaveOutAValueWithNoItem()
+		{
+			var lb = new ListBox();
+			lb.Items.Add(new ListItem { Value = "a" });
+			lb.Value = "a,gone";
+			Assert.Single(lb.SelectedItems);
+			Assert.Equal("a", lb.Value);
 		}
 	}
 }

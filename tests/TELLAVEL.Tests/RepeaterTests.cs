@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using TELLAVEL.DotNetUtils;
+using TELLAVEL.Turbo.Controls;
 using Xunit;
 
 namespace TELLAVEL.Tests
@@ -140,6 +144,17 @@ namespace TELLAVEL.Tests
 		}
 
 		[Fact]
+		public void GroupedRepeaterGivesSubGroupsUnderOtherParentsOtherIds()
+		{
+			_b.Open("Repeaters/Grouped.aspx");
+			const string ids = "return Array.prototype.map.call(arguments[0].querySelectorAll('#rep_C h4 [id]'), function(e) { return e.id; }).join(' ');";
+			// the server's rendering (the page fetched again), then the client's
+			Assert.Equal("rep_G1H_0_c rep_G1H_1_c", _b.Script("var x = new XMLHttpRequest(); x.open('GET', location.href, false); x.send(); " +
+				"var d = document.createElement('div'); d.innerHTML = x.responseText; return (function() { " + ids + " })(d);"));
+			Assert.Equal("rep_G1H_0_c rep_G1H_1_c", _b.Script(ids, _b.Find("body")));
+		}
+
+		[Fact]
 		public void FiltersCompareTextsWithoutCaseAndNumbersAsNumbersAndUrlsKeepTheirOtherParameters()
 		{
 			_b.Open(Page);
@@ -148,6 +163,40 @@ namespace TELLAVEL.Tests
 				"].map(function(f) { return new RepeaterFilter(f[1], f[0], f[2]).Matches(e); }).join();"));
 			Assert.Equal("/a?x=1&p=2#h|/a?p=2|p 1|1 {0} 2{", _b.Script("return [UrlHelper.EnsureParameter('/a?x=1&p=7#h', 'p', 2), " +
 				"UrlHelper.EnsureParameter('/a', 'p', 2), location._GetParam('#x=2&p=p%201', 'p'), String.Format('{0} {{0}} {1}{{', 1, 2)].join('|');"));
+		}
+	}
+
+	public class RepeaterEntriesTests
+	{
+		public class Boss { public string Name { get; set; } }
+		public class Person { public Boss Boss { get; set; } = new Boss(); public string Name { get; set; } }
+		class Bag : Dictionary<string, object>, IPropertiesContainer
+		{
+			public object GetValue(string name) { return this[name]; }
+			public void SetValue(string name, object value) { this[name] = value; }
+		}
+
+		/// <summary>What the ItemUpdated handler sees of the posted entry, read through the fields Boss.Name and Name.</summary>
+		static string Updated(IRepeaterEntries entries, Func<object> create, Func<object, string> show)
+		{
+			var rep = new Repeater();
+			rep.Value.Entries = entries;
+			var boss = new PropertyPair("Boss", "B");
+			boss.Children.Add(new PropertyPair("Name", "N"));
+			rep.Fields.Add(boss);
+			rep.Fields.Add(new PropertyPair("Name", "N"));
+			rep.CreateEntry += (s, a) => a.Entry = create();
+			string shown = null;
+			rep.ItemUpdated.Server += (s, a) => shown = show(a.Entry);
+			rep.RaiseEvent("ItemUpdated", "{B:{N:\"Bob\"},N:\"Ann\"}");
+			return shown;
+		}
+
+		[Fact]
+		public void AnEntryIsReadOnPastANestedObject()
+		{
+			Assert.Equal("Ann/Bob", Updated(new ReflectionRepeaterEntries(), () => new Person(), e => ((Person)e).Name + "/" + ((Person)e).Boss.Name));
+			Assert.Equal("Ann/Bob", Updated(new PCRepeaterEntries(), () => new Bag { { "Boss", new Bag() } }, e => ((Bag)e)["Name"] + "/" + ((Bag)((Bag)e)["Boss"])["Name"]));
 		}
 	}
 }
