@@ -40,7 +40,9 @@ namespace TELLAVEL.Turbo
 			{
 				if (_controls == null)
 				{
-					_controls = new List<T>();
+					// Filled aside and kept only once every id resolved, so a failed lookup leaves
+					// the ids as they were.
+					var controls = new List<T>();
 					if (_ids != null)
 					{
 						foreach (string id in _ids)
@@ -55,12 +57,13 @@ namespace TELLAVEL.Turbo
 								throw new TurboException(string.Format("Control '{0}' found (looking from '{1}'), but it was a '{2}', instead of needed '{3}'.", id, _owner.UniqueID, ctrl.GetType().Name, typeof(T).Name));
 							// Clearing the ids after resolution makes the control list the only
 							// copy, so the same ids are never resolved twice.
-							_controls.Add((T)tc);
+							controls.Add((T)tc);
 						}
 						// Once the ids are resolved they are dropped, so any later edits are made
 						// on the control list only.
 						_ids = null;
 					}
+					_controls = controls;
 				}
 				return _controls;
 			}
