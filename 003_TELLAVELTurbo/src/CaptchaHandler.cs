@@ -38,7 +38,9 @@ namespace TELLAVEL.Turbo
                     // with 10px to spare on each axis. When nothing fits, the size stays at 10.
                     for (int i = 60; i > 0; i--)
                     {
-                        SizeF textSize = gfx.MeasureString(data, new Font("Times New Roman", i));
+                        SizeF textSize;
+                        using (Font font = new Font("Times New Roman", i))
+                            textSize = gfx.MeasureString(data, font);
                         if (textSize.Width < settings.ImageSize.Width - 10)
                         {
                             if (textSize.Height < settings.ImageSize.Height - 10)
@@ -69,6 +71,9 @@ namespace TELLAVEL.Turbo
                         // overlap. For example, a 20px-wide glyph advances x by 10.
                         x += (int)textSize.Width / 2;
                     }
+                    f.Dispose();
+                    White.Dispose();
+                    Black.Dispose();
                 }
 
                 image.Save(context.Response.OutputStream, System.Drawing.Imaging.ImageFormat.Gif);

@@ -49,6 +49,7 @@ namespace TELLAVEL.Turbo.Controls
 
         internal static readonly Random _rnd = new SecureRandom();
         private const int SettingsKeyLength = 20;
+        private static readonly TimeSpan KeyLifetime = TimeSpan.FromMinutes(20);
 
         public static int NumKeysPerIPAddress { get; set; }
 
@@ -57,6 +58,8 @@ namespace TELLAVEL.Turbo.Controls
         /// each new address.
         /// </summary>
         private static readonly Dictionary<IPAddress, Dictionary<string, Key>> _keysByIPAddresses = new Dictionary<IPAddress, Dictionary<string, Key>>();
+
+        private static readonly Dictionary<IPAddress, int> _failuresByIPAddresses = new Dictionary<IPAddress, int>();
 
         private static readonly Dictionary<string, CaptchaSettings> _settingsBySettingKeys = new Dictionary<string, CaptchaSettings>();
         private static readonly Dictionary<CaptchaSettings, string> _settingKeysBySettings = new Dictionary<CaptchaSettings, string>();
@@ -77,9 +80,25 @@ namespace TELLAVEL.Turbo.Controls
                 if (!_keysByIPAddresses.TryGetValue(clientIPAddress, out keys)) return false;
                 lock (keys)
                 {
-                    if (!keys.ContainsKey(key)) return false;
+                    Key found;
+                    // A key validates only while it is fresh. Wrong guesses are counted, and as many
+                    // as the keys a client may hold remove all its keys, so a client cannot guess on
+                    // without drawing new images.
+                    if (!keys.TryGetValue(key, out found) || DateTime.Now - found.CreateDT > KeyLifetime)
+                    {
+                        int failures;
+                        _failuresByIPAddresses.TryGetValue(clientIPAddress, out failures);
+                        if (++failures >= NumKeysPerIPAddress)
+                        {
+                            keys.Clear();
+                            failures = 0;
+                        }
+                        _failuresByIPAddresses[clientIPAddress] = failures;
+                        return false;
+                    }
                     // A key is removed on success, so each key validates at most once.
                     keys.Remove(key);
+                    _failuresByIPAddresses.Remove(clientIPAddress);
                     return true;
                 }
             }
@@ -137,8 +156,11 @@ namespace TELLAVEL.Turbo.Controls
 
         public static CaptchaSettings GetSettingsByKey(String settingsKey)
         {
-            // Read without the lock; an unknown key throws KeyNotFoundException.
-            return _settingsBySettingKeys[settingsKey];
+            // Read under the lock GetSettingsKey writes under; an unknown key throws KeyNotFoundException.
+            lock (_settingsSynchro)
+            {
+                return _settingsBySettingKeys[settingsKey];
+            }
         }
     }      
 
