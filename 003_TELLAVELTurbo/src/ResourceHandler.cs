@@ -97,13 +97,14 @@ namespace TELLAVEL.Turbo
 			byte[] binaryResult = null;
 
 			// If not cached.
-			if (HttpContext.Current.Cache[cacheKey] == null)
+			object cached = HttpContext.Current.Cache[cacheKey];
+			if (cached == null)
 			{
 				// Load resource.
-				foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+				foreach (Assembly asm in new[] { typeof(ResourceHandler).Assembly })
 				{
-					// Every loaded assembly is searched, and the first one that has the resource
-					// wins.
+					// Only this library's own resources are served, not those of other loaded
+					// assemblies.
 					try
 					{
 						Stream stream = asm.GetManifestResourceStream(resource);
@@ -171,9 +172,12 @@ namespace TELLAVEL.Turbo
 					HttpContext.Current.Cache[cacheKey] = binaryResult;
 			}
 
-			// Obtain cached value.
-			textResult = HttpContext.Current.Cache[cacheKey] as string;
-			binaryResult = HttpContext.Current.Cache[cacheKey] as byte[];
+			// Obtain the cached value, read once, or keep the one just loaded.
+			if (cached != null)
+			{
+				textResult = cached as string;
+				binaryResult = cached as byte[];
+			}
 
 			// Set mime-type
 			context.Response.ContentType = mimeType;

@@ -77,6 +77,9 @@ namespace TELLAVEL.Tests
 			Assert.Contains("The specified key wasn&#39;t found.", error);
 			Assert.Equal(500, _host.Get("TurboResource.axd?r=TELLAVEL.Turbo.Res.Img.Nothing.png", out error));
 			Assert.Contains("failed to load", error);
+			// a resource of another assembly (System.Web's) is not served
+			Assert.Equal(500, _host.Get("TurboResource.axd?r=folder.gif", out error));
+			Assert.Contains("failed to load", error);
 			Assert.Equal(500, _host.Get("TurboResource.axd", out error));
 			Assert.Contains("Invalid request.", error);
 		}

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web;
 using TELLAVEL.JSON;
 using TELLAVEL.Turbo;
@@ -38,6 +40,25 @@ namespace TELLAVEL.Tests
 				foreach (var i in optional.Value.Where(includes.Contains))
 					includes.EnsureIncludeOrder(i, optional.Key);
 				Assert.Equal(new[] { "General.Extensions.Array.IndexOf.js", "General.Extensions.Array.Remove.js", "General.Json.JsonCompatibleCollection.js" }, Resources(includes));
+			}
+			finally { HttpContext.Current = null; }
+		}
+
+		[Fact]
+		public void IncludesWriteResolvedUrls()
+		{
+			WebUtilsTests.EnsureHosted();
+			HttpContext.Current = new HttpContext(new System.Web.Hosting.SimpleWorkerRequest("", "", TextWriter.Null)) { Handler = new TPage { OptimizeScripts = true, AppRelativeVirtualPath = "~/a.aspx" } };
+			try
+			{
+				// a quoted url with spaces inside its parentheses
+				var resolve = typeof(BaseResourceInclude).GetMethod("ResolveResourceReferences", BindingFlags.Instance | BindingFlags.NonPublic);
+				Assert.Equal("a { background: url( '/TurboResource.axd?r=TELLAVEL.Turbo.Res.CSS.x.png' ); }",
+					resolve.Invoke(new StyleResourceInclude("TELLAVEL.Turbo.Res.CSS.Captcha.css", null), new object[] { "a { background: url( 'x.png' ); }" }));
+				// an optimized script file: the handler's URL resolved, the file's name encoded
+				File.WriteAllText(Path.Combine((string)System.AppDomain.CurrentDomain.GetData(".appPath"), "a b.js"), "var a = 1;");
+				Assert.Matches(@"^/TurboResource\.axd\?k=-?\d+&filename=" + Regex.Escape(HttpUtility.UrlEncode("~/a b.js")) + "$",
+					new ScriptFileInclude { Src = "~/a b.js", Optimize = true }.GetClientUrl());
 			}
 			finally { HttpContext.Current = null; }
 		}

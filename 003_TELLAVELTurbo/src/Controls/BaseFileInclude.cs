@@ -27,9 +27,13 @@ namespace TELLAVEL.Turbo.Controls {
 					// memoized.
 					if (HttpContext.Current.IsDebuggingEnabled) return File.ReadAllText(path);
 					var lastWriteTime = File.GetLastWriteTime(path);
-					// Re-read only when the file on disk is newer than the cached copy.
-					if (!CachedFileContents.ContainsKey(path) || CachedFileContents[path].LastWriteTime < lastWriteTime) CachedFileContents[path] = new CachedFileContent(lastWriteTime, File.ReadAllText(path));
-					_content = CachedFileContents[path].Content;
+					// Re-read only when the file on disk is newer than the cached copy; the shared
+					// dictionary is read and written under its own lock.
+					var contents = CachedFileContents;
+					lock (contents) {
+						if (!contents.ContainsKey(path) || contents[path].LastWriteTime < lastWriteTime) contents[path] = new CachedFileContent(lastWriteTime, File.ReadAllText(path));
+						_content = contents[path].Content;
+					}
 				}
 				return _content;
 			}

@@ -100,9 +100,10 @@ namespace TELLAVEL.Turbo.Controls
 				// Keyed by assembly and resource name so equal resource names in different
 				// assemblies do not share a cache entry.
 				var key = cacheKeyPrefix + Type.Assembly.FullName + Resource;
-				if (HttpContext.Current.Cache[key] == null)
+				// Read once, so an entry evicted after the check cannot make the result null.
+				var jsContent = (string)HttpContext.Current.Cache[key];
+				if (jsContent == null)
 				{
-					string jsContent;
 					using (var s = Type.Assembly.GetManifestResourceStream(Resource))
 					{
 						if (s != null)
@@ -120,7 +121,7 @@ namespace TELLAVEL.Turbo.Controls
 					jsContent = ResolveResourceReferences(jsContent);
 					HttpContext.Current.Cache[key] = jsContent;
 				}
-				return (string)HttpContext.Current.Cache[key];
+				return jsContent;
 			}
 			return null;
 		}

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Drawing.Design;
+using System.Web;
 using TELLAVEL.Turbo.Design;
 using TELLAVEL.Web.Utils;
 
@@ -38,7 +39,7 @@ namespace TELLAVEL.Turbo.Controls
 				string content = this.Content;
 				content = TPage.Current.JSObfuscator.Obfuscate(content, TPage.Current.OptimizeScripts);
 				CombinedContent c = CombinedContent.Get(content, "text/javascript");
-				return string.Format("~/TurboResource.axd?k={0}&filename={1}", c.Key, this.Src);
+				return TPage.DoResolveUrl(string.Format("~/TurboResource.axd?k={0}&filename={1}", c.Key, HttpUtility.UrlEncode(this.Src)));
 			}
 			else
 			{

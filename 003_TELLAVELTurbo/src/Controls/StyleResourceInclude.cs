@@ -14,16 +14,16 @@ namespace TELLAVEL.Turbo.Controls
 	{
 		/// <summary>
 		/// Matches url( 'x' ) or url(x): "Value" is the inner path and "Replaced" is the whole
-		/// argument, quotes included.
+		/// argument, quotes included and the spaces around it left out.
 		/// </summary>
 		private static readonly Regex _rgxUrls = new Regex(
-			RegexHelper.Text("url") + RegexHelper.ZeroOrMore(@"\s") + RegexHelper.Text("(") +
+			RegexHelper.Text("url") + RegexHelper.ZeroOrMore(@"\s") + RegexHelper.Text("(") + RegexHelper.ZeroOrMore(@"\s") +
 			RegexHelper.Group(
 			RegexHelper.OR(
 			"'" + RegexHelper.Group(RegexHelper.OneOrMore("[^']"), "Value") + "'",
 			RegexHelper.Group(RegexHelper.OneOrMore("[^)]"), "Value")
 			), "Replaced")
-			+ RegexHelper.Text(")")
+			+ RegexHelper.ZeroOrMore(@"\s") + RegexHelper.Text(")")
 			);
 
 		/// <summary>
