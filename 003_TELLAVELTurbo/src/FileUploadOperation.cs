@@ -128,8 +128,6 @@ namespace TELLAVEL.Turbo
 			}
 			catch (RequestCancelException)
 			{ }
-			catch (Exception)
-			{ }
 		}
 
 		private void Process_BoundaryAndHeaders()
@@ -287,6 +285,7 @@ namespace TELLAVEL.Turbo
 				catch
 				{
 					File.Delete(tempFile);
+					throw;
 				}
 				{
 					TimeSpan duration = DateTime.Now.Subtract(_progress.FileStartDT);
@@ -301,16 +300,17 @@ namespace TELLAVEL.Turbo
 
 		private void Process_FormField()
 		{
-			StringBuilder sbValue = new StringBuilder();
+			MemoryStream msValue = new MemoryStream();
 			
 			this.Process_Content(
 			    delegate(byte[] data, int numBytes)
 			    {
-			        sbValue.Append(_context.Request.ContentEncoding.GetString(data, 0, numBytes));
+			        msValue.Write(data, 0, numBytes);
 			    }
 			);
 
-			_nvcForm.Add(_headers[0].Additional["name"], sbValue.ToString());
+			// Decoded once, so a character whose bytes span two chunks stays whole.
+			_nvcForm.Add(_headers[0].Additional["name"], _context.Request.ContentEncoding.GetString(msValue.ToArray()));
 		}
 	}
 }

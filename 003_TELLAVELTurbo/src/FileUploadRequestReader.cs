@@ -35,10 +35,8 @@ namespace TELLAVEL.Turbo
 				}
 
 				s = _encoding.GetString(_data, 0, len);
-				// A carriage return found anywhere in the chunk is taken before any line feed.
-				i = s.IndexOf('\r');
-				if (i == -1)
-					i = s.IndexOf('\n');
+				// The first carriage return or line feed in the chunk ends the line.
+				i = s.IndexOfAny(new[] { '\r', '\n' });
 
 
 				if (i != -1)
@@ -69,7 +67,7 @@ namespace TELLAVEL.Turbo
 				else if (s[r.Length] == '\r')
 				{
 					// either \r or \r\n
-					if (s.Length == r.Length + 1)
+					if (s.Length == r.Length + 1 || s[r.Length + 1] != '\n')
 					{
 						var actionByteCount = _encoding.GetByteCount("\r");
 						_stream.Skip(actionByteCount);	

@@ -117,7 +117,8 @@ namespace TELLAVEL.Turbo.Controls
             {
                 // The random t parameter makes each frame URL different, so the browser does not
                 // reuse a cached frame.
-                var str = _rnd.Next(0,Int32.MaxValue).ToString();
+                string str;
+                lock (_rnd) str = _rnd.Next(0,Int32.MaxValue).ToString();
                 var url = ResolveUrl(String.Format("~/TurboFileUpload.axd?i={0}&t={1}", this.ClientID ,str));
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Width, "220px");
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "26px");
@@ -141,8 +142,7 @@ namespace TELLAVEL.Turbo.Controls
         }
 
         /// <summary>
-        /// Shared by all requests; System.Random is not thread-safe, and here it only adds variety
-        /// to the URL.
+        /// Shared by all requests; System.Random is not thread-safe, so it is used under a lock.
         /// </summary>
         private static readonly Random _rnd = new Random();
     }
