@@ -40,7 +40,8 @@ namespace TELLAVEL.Turbo {
             }
 
             public override Int32 GetHashCode() {
-                return Text.GetHashCode();
+                // Equal tokens may differ in Text (a null Text matches any), so only Type is hashed.
+                return Type.GetHashCode();
             }
 
             public bool Equals(Token that) {

@@ -218,12 +218,10 @@ namespace TELLAVEL.Turbo
 					{
 						c = (char)_charCode;
 						sb.Append(c);
-						if (c == '*')
+						if (c == '*' && context.Reader.Peek() == '/')
 						{
-							c = (char)context.Reader.Read();
-							sb.Append(c);
-							if (c == '/')
-								break;
+							sb.Append((char)context.Reader.Read());
+							break;
 						}
 					}
 					return new Token(TokenType.Comment, sb.ToString());
@@ -391,8 +389,9 @@ namespace TELLAVEL.Turbo
 				t = e.Peek(pos);
 				pos++;
 			} while (t.Type == JSObfuscator.TokenType.Whitespace);
-			// Literals are renamed only after =, == or != and up to the next ';'; literals inside
-			// parentheses are skipped, e.g. in a function call argument.
+			// Literals are renamed only after =, == or != and up to the next ';', or the '}' or the
+			// end of the script that ends a statement without one; literals inside parentheses are
+			// skipped, e.g. in a function call argument.
 			if (t.Type == JSObfuscator.TokenType.Symbol)
 				if (t.Text == "=" || t.Text == "==" || t.Text == "!=")
 				{
@@ -400,7 +399,7 @@ namespace TELLAVEL.Turbo
 					for (int p = pos; ; p++)
 					{
 						JSObfuscator.Token literalToken = e.Peek(p);
-						if (literalToken.Type == JSObfuscator.TokenType.Symbol && literalToken.Text == ";")
+						if (literalToken == null || literalToken.Type == JSObfuscator.TokenType.Symbol && (literalToken.Text == ";" || literalToken.Text == "}" && parenthesisLevel == 0))
 							break;
 						else if (literalToken.Type == JSObfuscator.TokenType.Literal)
 						{
@@ -461,13 +460,13 @@ namespace TELLAVEL.Turbo
 		private void Obfuscate_CommentWhiteSpace(Context c, bool optimize, StringBuilder sb, Token token, Token lastToken)
 		{
 			// With optimize, whitespace and comments are dropped unless removing them would merge
-			// two selector parts, e.g. "div .a" must not become "div.a".
+			// two selector parts, e.g. "div .a" must not become "div.a", nor "div :hover" "div:hover".
 			if (optimize)
 			{
 				var nextToken = Peek(c, 0);
 				if (lastToken != null && nextToken != null)
-					if ((lastToken.Type.IsIdentifier() || lastToken.Type == TokenType.Symbol && lastToken.Text == "*")
-						&& (nextToken.Type.IsIdentifier() || nextToken.Type == TokenType.Symbol && (nextToken.Text == "." || nextToken.Text == "*" || nextToken.Text == "#")))
+					if ((lastToken.Type.IsIdentifier() || lastToken.Type == TokenType.Symbol && (lastToken.Text == "*" || lastToken.Text == "]" || lastToken.Text == ")"))
+						&& (nextToken.Type.IsIdentifier() || nextToken.Type == TokenType.Symbol && (nextToken.Text == "." || nextToken.Text == "*" || nextToken.Text == "#" || nextToken.Text == "[" || nextToken.Text == ":")))
 					{
 						// At least one white space required, else rule matching would fail
 						sb.Append(" ");

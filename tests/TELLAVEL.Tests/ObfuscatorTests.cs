@@ -76,5 +76,25 @@ namespace TELLAVEL.Tests
             }
             finally { HttpContext.Current = null; }
         }
+
+        [Fact]
+        public void StylesAndClassNamesKeepTheirMeaningInOddPlaces()
+        {
+            WebUtilsTests.EnsureHosted();
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null)) { Handler = new TPage { OptimizeStyles = true } };
+            try
+            {
+                var js = new JSObfuscator();
+                var css = new CSSObfuscator(js);
+                // a comment that ends in "**/"
+                Assert.Equal("b{}", css.Obfuscate("/* c **/ b { }", true));
+                // descendants that start with an attribute or a pseudo-class, or follow one
+                Assert.Equal("div [title],a :hover,[title] a,:not(p) b{}", css.Obfuscate("div [title], a :hover, [title] a, :not(p) b { }", true));
+                // a className statement without a semicolon, at the end of a block and of the script
+                Assert.Equal("function f(el){el.className=\"a\"}\nvar s='menu'", js.Obfuscate("function f(el) { el.className = 'menu' }\nvar s = 'menu'", false));
+                Assert.Equal("el.className=\"a\"", js.Obfuscate("el.className = 'menu'", false));
+            }
+            finally { HttpContext.Current = null; }
+        }
     }
 }
