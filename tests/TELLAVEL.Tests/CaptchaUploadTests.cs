@@ -96,6 +96,8 @@ namespace TELLAVEL.Tests
 
 	public class CaptchaKeyTests
 	{
+		static CaptchaKeyTests() { WebUtilsTests.EnsureHosted(); }
+
 		[Fact]
 		public void AsManyWrongGuessesAsKeysRemoveTheKeys()
 		{

@@ -15,7 +15,7 @@ public class FileUploadTests
 		readonly byte[] _body; readonly int _preloaded; int _pos;
 		// the client leaves, or a read fails, once this many bytes have been read
 		public int LeavesAt = int.MaxValue, FailsAt = int.MaxValue;
-		public Worker(byte[] body, int preloaded) : base("", "", null) { _body = body; _preloaded = _pos = preloaded; }
+		public Worker(byte[] body, int preloaded) : base("/", Path.Combine(Path.GetTempPath(), "tellavel-tests-app"), "", "", null) { _body = body; _preloaded = _pos = preloaded; }
 		public override string GetKnownRequestHeader(int index) { return index == HeaderContentLength ? _body.Length.ToString() : null; }
 		public override byte[] GetPreloadedEntityBody() { var a = new byte[_preloaded]; Array.Copy(_body, a, _preloaded); return a; }
 		public override bool IsClientConnected() { return _pos < LeavesAt; }

@@ -92,6 +92,8 @@ namespace TELLAVEL.Tests
 
 	public class ListValueTests
 	{
+		static ListValueTests() { WebUtilsTests.EnsureHosted(); }
+
 		[Fact]
 		public void DataBindCopiesAnEmptyFirstItem()
 		{

@@ -82,6 +82,7 @@ namespace TELLAVEL.Tests
 		[Fact]
 		public void AReferenceClonesAsItsOwnKind()
 		{
+			WebUtilsTests.EnsureHosted();
 			var clone = (GlobalControlReference)new GlobalControlReference { ControlId = "txt", Value = false }.Clone();
 			Assert.Equal(new object[] { "txt", false }, new object[] { clone.ControlId, clone.Value });
 		}
