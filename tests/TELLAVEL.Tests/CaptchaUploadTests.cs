@@ -94,21 +94,6 @@ namespace TELLAVEL.Tests
 		}
 	}
 
-	public class CaptchaKeyTests
-	{
-		static CaptchaKeyTests() { WebUtilsTests.EnsureHosted(); }
-
-		[Fact]
-		public void AsManyWrongGuessesAsKeysRemoveTheKeys()
-		{
-			var ip = IPAddress.Parse("127.0.0.11");
-			var key = TELLAVEL.Turbo.Controls.CaptchaManager.GetNewKey(ip, 8, new[] { new TELLAVEL.DotNetUtils.Range<char>('a', 'z') });
-			for (int i = 0; i < TELLAVEL.Turbo.Controls.CaptchaManager.NumKeysPerIPAddress; i++)
-				Assert.False(TELLAVEL.Turbo.Controls.CaptchaManager.Validate(ip, "0"));
-			Assert.False(TELLAVEL.Turbo.Controls.CaptchaManager.Validate(ip, key));
-		}
-	}
-
 	/// <summary>
 	/// FileUpload without JavaScript (Site/Upload/Plain.aspx): multipart posts of the page's form.
 	/// </summary>

@@ -27,6 +27,16 @@ namespace TELLAVEL.Tests
 		}
 
 		[Fact]
+		public void AsManyWrongGuessesAsKeysRemoveTheKeys()
+		{
+			var ip = IPAddress.Parse("127.0.0.11");
+			var key = CaptchaManager.GetNewKey(ip, 8, new[] { new Range<char>('a', 'z') });
+			for (int i = 0; i < CaptchaManager.NumKeysPerIPAddress; i++)
+				Assert.False(CaptchaManager.Validate(ip, "0"));
+			Assert.False(CaptchaManager.Validate(ip, key));
+		}
+
+		[Fact]
 		public void EqualSettingsShareOneKey()
 		{
 			var key = CaptchaManager.GetSettingsKey(new CaptchaSettings());

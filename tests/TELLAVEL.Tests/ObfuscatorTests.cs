@@ -73,19 +73,6 @@ namespace TELLAVEL.Tests
                 Assert.Equal("menu open", css.ClarifyValues("a  c"));
                 Assert.Equal(".menu #top{}", css.Clarify(".a #b{}"));
                 Assert.Throws<CSSSyntaxException>(() => css.Obfuscate("a { color: red; } 'x'", true));
-            }
-            finally { HttpContext.Current = null; }
-        }
-
-        [Fact]
-        public void StylesAndClassNamesKeepTheirMeaningInOddPlaces()
-        {
-            WebUtilsTests.EnsureHosted();
-            HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null)) { Handler = new TPage { OptimizeStyles = true } };
-            try
-            {
-                var js = new JSObfuscator();
-                var css = new CSSObfuscator(js);
                 // a comment that ends in "**/"
                 Assert.Equal("b{}", css.Obfuscate("/* c **/ b { }", true));
                 // descendants that start with an attribute or a pseudo-class, or follow one
