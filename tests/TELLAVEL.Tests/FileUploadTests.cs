@@ -49,7 +49,6 @@ public class FileUploadTests
 
 	static HttpContext Process(Worker wr)
 	{
-		WebUtilsTests.EnsureHosted();
 		var context = new HttpContext(wr);
 		var op = (FileUploadOperation)Activator.CreateInstance(typeof(FileUploadOperation), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { context, wr }, null);
 		typeof(FileUploadOperation).GetMethod("Process", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(op, null);

@@ -92,8 +92,6 @@ namespace TELLAVEL.Tests
 
 	public class ListValueTests
 	{
-		static ListValueTests() { WebUtilsTests.EnsureHosted(); }
-
 		[Fact]
 		public void DataBindCopiesAnEmptyFirstItem()
 		{

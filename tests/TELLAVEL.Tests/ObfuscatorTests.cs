@@ -61,7 +61,6 @@ namespace TELLAVEL.Tests
         [Fact]
         public void StylesheetAndScriptsShareShortenedClassesAndIds()
         {
-            WebUtilsTests.EnsureHosted();
             HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null)) { Handler = new TPage { OptimizeStyles = true } };
             try
             {

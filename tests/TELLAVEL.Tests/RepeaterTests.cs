@@ -168,8 +168,6 @@ namespace TELLAVEL.Tests
 
 	public class RepeaterEntriesTests
 	{
-		static RepeaterEntriesTests() { WebUtilsTests.EnsureHosted(); }
-
 		public class Boss { public string Name { get; set; } }
 		public class Person { public Boss Boss { get; set; } = new Boss(); public string Name { get; set; } }
 		class Bag : Dictionary<string, object>, IPropertiesContainer

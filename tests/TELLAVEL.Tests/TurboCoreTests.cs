@@ -19,7 +19,6 @@ namespace TELLAVEL.Tests
 		[Fact]
 		public void IncludesComeAfterTheirDependenciesOnceEach()
 		{
-			WebUtilsTests.EnsureHosted();
 			HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null));
 			try
 			{
@@ -47,7 +46,6 @@ namespace TELLAVEL.Tests
 		[Fact]
 		public void IncludesWriteResolvedUrls()
 		{
-			WebUtilsTests.EnsureHosted();
 			HttpContext.Current = new HttpContext(new System.Web.Hosting.SimpleWorkerRequest("", "", TextWriter.Null)) { Handler = new TPage { OptimizeScripts = true, AppRelativeVirtualPath = "~/a.aspx" } };
 			try
 			{
@@ -82,7 +80,6 @@ namespace TELLAVEL.Tests
 		[Fact]
 		public void AReferenceClonesAsItsOwnKind()
 		{
-			WebUtilsTests.EnsureHosted();
 			var clone = (GlobalControlReference)new GlobalControlReference { ControlId = "txt", Value = false }.Clone();
 			Assert.Equal(new object[] { "txt", false }, new object[] { clone.ControlId, clone.Value });
 		}
@@ -101,7 +98,6 @@ namespace TELLAVEL.Tests
 		[Fact]
 		public void ValueTypesRoundTripThroughJson()
 		{
-			WebUtilsTests.EnsureHosted();
 			HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null)) { Handler = new TPage() };
 			try { ValueTypesRoundTrip(); }
 			finally { HttpContext.Current = null; }

@@ -11,8 +11,6 @@ public class WebUtilsTests
 {
 	class NC : Panel, INamingContainer { }
 
-	static WebUtilsTests() { EnsureHosted(); }
-
 	/// <summary>
 	/// Runs before anything reads ASP.NET's configuration in this process (a page does too).
 	/// </summary>
