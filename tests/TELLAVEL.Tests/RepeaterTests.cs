@@ -31,12 +31,16 @@ namespace TELLAVEL.Tests
 		{
 			_b.Open(Page);
 			Assert.Equal("Apple 1|Banana 2|Cherry 3", Text("#rep_C p"));
+			// the repeater's value posted by a scenario reaches the server as the client holds it
+			_b.Find("#btnVal").Click();
+			Assert.True(_b.WaitFor("$('lblOut').textContent == 'posted: first 0, of 7, Apple1 Banana2 Cherry3'"), Text("#lblOut"));
 			Assert.Equal("<li><label id=\"pc_0_n\">[Kiwi]</label><input type=\"hidden\" id=\"pc_0_s\" name=\"pc$0$s\" value=\"4\"></li>",
 				_b.Script("return document.querySelector('#pc_C li').outerHTML;"));
 			_b.Script("$$('pc').set_SerializedValue({N: 1, F: 0, E: [{N: 'Mango', S: 5}]});");
 			Assert.Equal("<li><label id=\"pc_0_n\">[Mango]</label><input type=\"hidden\" id=\"pc_0_s\" name=\"pc$0$s\" value=\"5\"></li>",
 				_b.Script("return document.getElementById('pc_C').innerHTML;"));
 			Assert.Equal("{\"N\":1,\"F\":0,\"E\":[{\"N\":\"Mango\",\"S\":5}]}", _b.Script("return $$('pc').get_SerializedValue();"));
+			Assert.True(_b.SamePage);
 		}
 
 		[Fact]

@@ -487,6 +487,19 @@ namespace TELLAVEL.Turbo.Controls
         #region Overridden/shadowed members
 
         /// <summary>
+        /// A posted value is read into entries of the current value's kind, linked to this
+        /// repeater, which creates and reads each entry.
+        /// </summary>
+        protected override void DeserializeValue(IJsonReader jr)
+        {
+            var value = new RepeaterValue { _owner = this, Entries = (IRepeaterEntries)((ICloneable)this.Value.Entries).Clone() };
+            value.Entries.Clear();
+            jr.Read();
+            value.Deserialize(jr);
+            this.Value = value;
+        }
+
+        /// <summary>
         /// The templates' init scripts are written before fields, sorts and URL parameters, and the
         /// client script receives them in that order.
         /// </summary>
