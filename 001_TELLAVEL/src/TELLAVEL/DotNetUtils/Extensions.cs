@@ -42,38 +42,38 @@ using System.Linq;
 
         public static T[] GetActive<T>(this InclusionMode This, IEnumerable<T> list, IEnumerable<T> completeList)
         {
-            List<T> list2 = new List<T>();
+            List<T> active = new List<T>();
             switch (This)
             {
                 case InclusionMode.OnlyIncluded:
                     // The list is returned as given, with its order and duplicates kept, and
                     // completeList is not consulted.
-                    list2.AddRange(list);
+                    active.AddRange(list);
                     break;
                 case InclusionMode.AllExceptExcluded:
                     // Keeps completeList order and drops every item equal to one in list. Each
                     // item scans the whole list, so cost grows with the product of both sizes.
                     // Example: complete {a, b, c} with list {b} gives {a, c}.
-                    foreach (T local in completeList)
+                    foreach (T item in completeList)
                     {
-                        bool flag = false;
-                        foreach (T local2 in list)
+                        bool isExcluded = false;
+                        foreach (T excluded in list)
                         {
-                            if (object.Equals(local, local2))
+                            if (object.Equals(item, excluded))
                             {
-                                flag = true;
+                                isExcluded = true;
                                 break;
                             }
                         }
-                        if (!flag)
+                        if (!isExcluded)
                         {
-                            list2.Add(local);
+                            active.Add(item);
                         }
                     }
                     break;
             }
             // Any other mode returns an empty array.
-            return list2.ToArray();
+            return active.ToArray();
         }
     }}
 namespace TELLAVEL.DotNetUtils
