@@ -185,7 +185,7 @@ using System.Linq;
             long ret;
             // Same rules as int parsing over the 64-bit range; a value outside it gives null.
             if (long.TryParse(s, out ret))
-                return (long?)ret;
+                return ret;
             return null;
         }
     }
@@ -688,7 +688,7 @@ namespace TELLAVEL.DotNetUtils
             // leading sign but no group separators. "1,000", "2147483648", null and "" all give
             // null.
             if (int.TryParse(s, out ret))
-                return (int?)ret;
+                return ret;
             return null;
         }
     }
@@ -864,7 +864,7 @@ using System.Linq;
             // The current culture's separators apply, so whether "1,5" or "1.5" parses depends on
             // the thread culture.
             if (decimal.TryParse(s, out ret))
-                return (decimal?)ret;
+                return ret;
             return null;
         }
     }
