@@ -310,13 +310,13 @@ using System.Linq;
         private static char GetDelimiter(string path)
         {
             // Ends up true only when the path contains every delimiter, that is both '/' and '\'.
-            bool existOdds = true;
+            bool containsAll = true;
             foreach (char d in PossibleDelimiters)
             {
                 if (!path.Contains(d))
-                    existOdds = false;
+                    containsAll = false;
             }
-            if (existOdds)
+            if (containsAll)
                 throw new ArgumentException(string.Format("The path '{0}' contains more than one type of delimiters (ie., only '/' or '\\' - not both).", path));
             foreach (char d in PossibleDelimiters)
             {
