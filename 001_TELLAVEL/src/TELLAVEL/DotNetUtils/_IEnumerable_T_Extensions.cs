@@ -14,7 +14,7 @@ namespace TELLAVEL.DotNetUtils
         public static string GetJoinedString<T>(this IEnumerable<T> This, string delimiter, bool includeEmpties,
                                                        Func<T, string> toString)
         {
-            StringBuilder b = new StringBuilder();
+            StringBuilder result = new StringBuilder();
             bool first = true;
             foreach (T t in This)
             {
@@ -23,12 +23,12 @@ namespace TELLAVEL.DotNetUtils
                 {
                     // The delimiter goes before every kept item except the first, so dropped empty
                     // strings never leave doubled delimiters. An empty sequence gives "".
-                    if (!first) b.Append(delimiter);
+                    if (!first) result.Append(delimiter);
                     first = false;
-                    b.Append(s);
+                    result.Append(s);
                 }
             }
-            return b.ToString();
+            return result.ToString();
         }
 
         public static string GetJoinedString<T>(this IEnumerable<T> This, string delimiter, bool includeEmpties,
@@ -39,13 +39,13 @@ namespace TELLAVEL.DotNetUtils
             // getter's value.
             return GetJoinedString<T>(This, delimiter, includeEmpties, delegate(T t)
                                                                        {
-                                                                           ArrayList a = new ArrayList();
+                                                                           ArrayList args = new ArrayList();
                                                                            foreach (Func<T, Object> getter in getters)
                                                                            {
-                                                                               a.Add(getter(t));
+                                                                               args.Add(getter(t));
                                                                            }
                                                                            return string.Format(formatString,
-                                                                                                a.ToArray());
+                                                                                                args.ToArray());
                                                                        });
         }
 

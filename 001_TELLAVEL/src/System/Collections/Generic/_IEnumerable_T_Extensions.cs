@@ -15,7 +15,7 @@ namespace System.Collections.Generic
         public static string GetJoinedStrings<T>(this IEnumerable<T> This, string delimiter, bool includeEmpties, Func<T, string> toString)
         {
             StringBuilder result = new StringBuilder();
-            bool root = true;
+            bool first = true;
             string text;
             foreach (var item in This)
             {
@@ -24,11 +24,11 @@ namespace System.Collections.Generic
                 {
                     // The delimiter goes only before included items after the first, so skipped
                     // empties never leave doubled delimiters.
-                    if (!root)
+                    if (!first)
                     {
                         result.Append(delimiter);
                     }
-                    root = false;
+                    first = false;
                     result.Append(text);
                 }
             }
