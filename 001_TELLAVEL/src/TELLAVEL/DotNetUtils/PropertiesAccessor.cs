@@ -18,9 +18,9 @@ namespace TELLAVEL.DotNetUtils
         {
              if (fieldName.Contains("."))
              {
-                string subT = fieldName.Substring(0, fieldName.IndexOf("."));
+                string subName = fieldName.Substring(0, fieldName.IndexOf("."));
                 string remainder = fieldName.Substring(fieldName.IndexOf(".") + 1);
-                IPropertiesContainer subObject = (IPropertiesContainer)t.GetValue(subT);
+                IPropertiesContainer subObject = (IPropertiesContainer)t.GetValue(subName);
                 return GetValueInternal(subObject, remainder);
              }
              else
