@@ -425,9 +425,7 @@ public static class _StringExtensions {
                 result.Insert(0, "a");
         }
 
-        This = result.ToString();
-
-        return This;
+        return result.ToString();
     }
 
     /// <summary>
