@@ -16,7 +16,7 @@ namespace TELLAVEL.JSON
 		/// </summary>
 		public void Serialize(JsonWriter jw)
 		{
-			((IJsonSerializable)this).SerializeArray(jw);
+			this.SerializeArray(jw);
 		}
 		
 		/// <summary>
@@ -35,7 +35,7 @@ namespace TELLAVEL.JSON
 		/// </summary>
 		public void Deserialize(IJsonReader jr)
 		{
-			((IJsonDeserializable)this).DeserializeArray(jr);
+			this.DeserializeArray(jr);
 		}
 		
 		/// <summary>
