@@ -95,7 +95,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 				RegexOptions.IgnoreCase | RegexOptions.Singleline);
 		}
 
-		#region Init Part 1 (DoResolveUrl)
+		#region Init (DoResolveUrl)
 
 		public static string DoResolveUrl(string url) {
 			if(String.IsNullOrEmpty(url))
@@ -107,7 +107,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 
 		#endregion
 
-		#region Init Part 6 (Scripts)
+		#region Init (Scripts)
 
 		#region (includes and initialization)
 
@@ -207,19 +207,19 @@ for(var i = 0; i < allAnchors.length; ++i)
 
 		#endregion
 
-		#region Init Part 1 (Events)
+		#region Init (Events)
 
 		event EventHandler AdditionalPreInit;
 
 		#endregion
 
-		#region Init Part 3 (URL)
+		#region Init (URL)
 
 		internal string _url;
 
 		#endregion
 
-		#region Init Part 12 (Static Helper Functions)
+		#region Init (Static Helper Functions)
 
 		static Regex rgxGetPath = new Regex("^.*/");
 
@@ -1103,8 +1103,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 			var section = ConfigurationManager.GetSection("ta.turbo/pages") as PagesSection;
 			if(section == null)
 				section = new PagesSection();
-			var r = configLevel(section);
-			return r;
+			return configLevel(section);
 		}
 
 		void InitPage() {
@@ -1312,7 +1311,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 
 		#endregion
 
-		#region Init P1 - NamedAnchors
+		#region Init - NamedAnchors
 
 		void Init_NamedAnchors() {
 			if(NamedAnchorsNeeded) {
@@ -1328,7 +1327,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 
 		#endregion
 
-		#region Init P2 - Includes
+		#region Init - Includes
 
 		void Init_Includes() {
 			AddIncludes(Includes);
@@ -1357,7 +1356,7 @@ for(var i = 0; i < allAnchors.length; ++i)
 
 		#endregion
 
-		#region Init P?? - SaveForReset
+		#region Init - SaveForReset
 
 		void SaveForReset() {
 			foreach(string key in _controlState.Keys) {

@@ -17,9 +17,9 @@ namespace TELLAVEL.Turbo.Design
             base.AddIds(res, startingPoint);
             // "_psEmpty" is always offered first in the editor, even when no PostScenario control
             // has that ID, and it is never listed twice.
-            if (!res.Contains("_psEmpty"))
+            if (!res.Contains(TPage.EmptyPostScenarioId))
             {
-                res.Insert(0, "_psEmpty");
+                res.Insert(0, TPage.EmptyPostScenarioId);
             }
         }
 
