@@ -59,11 +59,11 @@ namespace TELLAVEL.Turbo
 		{
 			for(int i = 0; i < tokens.Length; i++)
 			{
-				var para = tokens[i];
+				var expected = tokens[i];
 				var token = GetLastTokenExcludingWhitespacesComments(position + i);
 		
 				// A null Text in an expected token matches any text; the type must always match.
-				if(token == null || !object.Equals(para.Type, token.Type) || (para.Text != null && !string.Equals(para.Text, token.Text)))
+				if(token == null || !object.Equals(expected.Type, token.Type) || (expected.Text != null && !string.Equals(expected.Text, token.Text)))
 				{
 					return false;
 				}

@@ -34,7 +34,7 @@ namespace TELLAVEL.Turbo
 			_jsObfuscator.TryObfuscate += _jsObfuscator_TryObfuscate;
 		}
 
-		protected override bool CanBeUsedAsId(string lastId)
+		protected override bool CanBeUsedAsId(string id)
 		{
 			return true;
 		}
@@ -335,10 +335,10 @@ namespace TELLAVEL.Turbo
 				if (JSObfuscate_Keyword_ClassName_Switch_Check_After(e))
 				{
 					JSObfuscator.Token t;
-					int c = 1;
+					int depth = 1;
 					// Walks the switch body, counting braces from the already-opened '{' at depth
 					// 1, and renames the first literal after each "case" until the matching '}'.
-					for (int j = 2; c > 0; j++)
+					for (int j = 2; depth > 0; j++)
 					{
 						t = e.Peek(j);
 						if (t.Type == JSObfuscator.TokenType.Keyword && t.Text == "case")
@@ -355,10 +355,10 @@ namespace TELLAVEL.Turbo
 							switch (t.Text)
 							{
 								case "{":
-									c++;
+									depth++;
 									break;
 								case "}":
-									c--;
+									depth--;
 									break;
 							}
 					}

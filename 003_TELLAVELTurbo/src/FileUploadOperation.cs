@@ -34,7 +34,7 @@ namespace TELLAVEL.Turbo
 		private NameValueCollection _nvcForm = (NameValueCollection)_ctorHttpValueCollection.Invoke(null);
 		private static readonly Type _tHttpValueCollection = Type.GetType("System.Web.HttpValueCollection, System.Web, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a") ?? typeof(HttpRequest).Assembly.GetType("System.Web.WebROCollection");
 		private static readonly System.Reflection.ConstructorInfo _ctorHttpValueCollection = _tHttpValueCollection.GetConstructor(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, System.Reflection.CallingConventions.Any, new Type[] { }, null);
-		private static readonly System.Reflection.FieldInfo _f_form = typeof(HttpRequest).GetField("_form", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance) ?? typeof(HttpRequest).GetField("form", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		private static readonly System.Reflection.FieldInfo _formField = typeof(HttpRequest).GetField("_form", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance) ?? typeof(HttpRequest).GetField("form", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
 		private List<UploadedFile> _files = new List<UploadedFile>();
 
@@ -124,7 +124,7 @@ namespace TELLAVEL.Turbo
 				//now add the normal form fields to the request object so they can be worked with in application code
 				//normal behavior for .NET
 
-				_f_form.SetValue(_context.Request, _nvcForm);
+				_formField.SetValue(_context.Request, _nvcForm);
 			}
 			catch (RequestCancelException)
 			{ }

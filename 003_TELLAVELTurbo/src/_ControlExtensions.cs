@@ -60,9 +60,9 @@ namespace TELLAVEL.Turbo {
         /// </summary>
         /// <param name="This"></param>
         public static void EnsureIdRendered(this Control This) {
-            var rider = This as ICanRenderIdAttribute;
-            if (rider != null) {
-                rider.RenderIdAttribute = true;
+            var idRenderer = This as ICanRenderIdAttribute;
+            if (idRenderer != null) {
+                idRenderer.RenderIdAttribute = true;
             }
         }
         #endregion

@@ -146,11 +146,11 @@ namespace TELLAVEL.Turbo.Design
 				IDesignerHost host = (IDesignerHost)Component.Site.GetService(typeof(IDesignerHost));
 
 				// Parses the content back into a template object.
-				ITemplate tempplate = ControlParser.ParseTemplate(host, content);
+				ITemplate template = ControlParser.ParseTemplate(host, content);
 
 				// Sets the template on the owner's property.
-				((DelayedLoadPanelRegion)region).PropertyDescriptor.SetValue(((DelayedLoadPanelRegion)region).Object, tempplate);
-				((DelayedLoadPanelRegion)region).Template = tempplate;
+				((DelayedLoadPanelRegion)region).PropertyDescriptor.SetValue(((DelayedLoadPanelRegion)region).Object, template);
+				((DelayedLoadPanelRegion)region).Template = template;
 			}
 		}
 

@@ -26,8 +26,8 @@ namespace TELLAVEL.Turbo.Design
             // Get the edit service object.
             _edSvc = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
 
-            System.Web.UI.Control cCast = context.Instance as System.Web.UI.Control;
-            if (_edSvc != null && cCast != null)
+            System.Web.UI.Control control = context.Instance as System.Web.UI.Control;
+            if (_edSvc != null && control != null)
             {
                 //create a surface to draw the list into (borrow from listbox)
                 System.Windows.Forms.ListBox lb = new System.Windows.Forms.ListBox();
@@ -36,7 +36,7 @@ namespace TELLAVEL.Turbo.Design
                 lb.SelectedIndexChanged += new EventHandler(lb_SelectedIndexChanged);
 
                 //populate listbox items from validation groups
-                lb.Items.AddRange(GetLister().GetValidationGroupList(cCast));
+                lb.Items.AddRange(GetLister().GetValidationGroupList(control));
 
                 _edSvc.DropDownControl(lb);
                 // Closing without a selection keeps the previous value.

@@ -21,9 +21,9 @@ namespace TELLAVEL.Turbo.Design
             };
 
             // Designer instances that are not Web controls get options with no list filled in.
-            System.Web.UI.Control cCast = context.Instance as System.Web.UI.Control;            
-            if(cCast != null)
-                so.Options = GetLister().GetValidationGroupList(cCast);
+            System.Web.UI.Control control = context.Instance as System.Web.UI.Control;            
+            if(control != null)
+                so.Options = GetLister().GetValidationGroupList(control);
 
             return so;
         }
