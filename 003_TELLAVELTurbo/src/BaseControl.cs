@@ -62,7 +62,7 @@ namespace TELLAVEL.Turbo
 			get
 			{
 				var mode = this.ClientIDMode;
-				var ctrl = this as Control;
+				Control ctrl = this;
 				while (mode == ClientIDMode.Inherit)
 				{
 					ctrl = ctrl.Parent;

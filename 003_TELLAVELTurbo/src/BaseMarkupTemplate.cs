@@ -51,11 +51,11 @@ namespace TELLAVEL.Turbo
 		public virtual void SerializeContents(JsonWriter jw)
 		{
 			jw.PropertyName("N");
-			jw.Value(this.Name, false, default(System.Nullable<TELLAVEL.JSON.StringQuoteType>));
+			jw.Value(this.Name);
 			jw.PropertyName("M");
-			jw.Value(this.Markup, false, default(System.Nullable<TELLAVEL.JSON.StringQuoteType>));
+			jw.Value(this.Markup);
 			jw.PropertyName("S");
-			jw.Value(this.Script, false, default(System.Nullable<TELLAVEL.JSON.StringQuoteType>));
+			jw.Value(this.Script);
 		}
 		public void Serialize(JsonWriter jw)
 		{

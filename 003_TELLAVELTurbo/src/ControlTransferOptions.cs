@@ -83,8 +83,7 @@ namespace TELLAVEL.Turbo
 		public object Clone() {
 			// MemberwiseClone shares the _properties list, so the clone and the original see each
 			// other's changes to Properties.
-			var res = (ControlTransferOptions) this.MemberwiseClone();
-			return res;
+			return this.MemberwiseClone();
 		}
 	}
 }

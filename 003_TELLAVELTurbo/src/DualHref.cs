@@ -81,7 +81,7 @@ namespace TELLAVEL.Turbo
 		{
 			// Only JSEnabled is written, and Deserialize reads only that value, so Default is not
 			// carried through JSON.
-			jw.Value(JSEnabled, false, default(StringQuoteType?));
+			jw.Value(JSEnabled);
 		}
 
 		/// <summary>

@@ -50,10 +50,9 @@ namespace TELLAVEL.Turbo
 
 				sb.Append(r);
 
-				var actionByteCount = _encoding.GetByteCount(r);
 				// Skips only the bytes of the text taken, leaving the line break to be handled
 				// after the loop.
-				_stream.Skip(actionByteCount);
+				_stream.Skip(_encoding.GetByteCount(r));
 			}
 			while (i == -1);
 
@@ -61,21 +60,18 @@ namespace TELLAVEL.Turbo
 			{
 				if (s[r.Length] == '\n')
 				{
-					var actionByteCount = _encoding.GetByteCount("\n");
-					_stream.Skip(actionByteCount);
+					_stream.Skip(_encoding.GetByteCount("\n"));
 				}
 				else if (s[r.Length] == '\r')
 				{
 					// either \r or \r\n
 					if (s.Length == r.Length + 1 || s[r.Length + 1] != '\n')
 					{
-						var actionByteCount = _encoding.GetByteCount("\r");
-						_stream.Skip(actionByteCount);	
+						_stream.Skip(_encoding.GetByteCount("\r"));
 					}
 					else
 					{
-						var actionByteCount = _encoding.GetByteCount("\r\n");
-						_stream.Skip(actionByteCount);
+						_stream.Skip(_encoding.GetByteCount("\r\n"));
 					}
 				}
 			}

@@ -57,7 +57,7 @@ namespace TELLAVEL.Turbo
 								throw new TurboException(string.Format("Control '{0}' found (looking from '{1}'), but it was a '{2}', instead of needed '{3}'.", id, _owner.UniqueID, ctrl.GetType().Name, typeof(T).Name));
 							// Clearing the ids after resolution makes the control list the only
 							// copy, so the same ids are never resolved twice.
-							controls.Add((T)tc);
+							controls.Add(tc);
 						}
 						// Once the ids are resolved they are dropped, so any later edits are made
 						// on the control list only.

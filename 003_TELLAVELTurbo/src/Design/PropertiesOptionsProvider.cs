@@ -16,9 +16,7 @@ namespace TELLAVEL.Turbo.Design
         {
             StringOptions so = new StringOptions();
 
-            TControl tc = null;
-            if(tc == null)
-                tc = context.Instance as TControl;
+            TControl tc = context.Instance as TControl;
             if(tc == null)
             {
                 IControlReference icr = context.Instance as IControlReference;
