@@ -94,8 +94,8 @@ namespace TELLAVEL.Turbo
 		{
 			_list.Remove(before);
 
-			int indexOf = _list.IndexOf(after);
-			_list.Insert(indexOf, before);
+			int index = _list.IndexOf(after);
+			_list.Insert(index, before);
 		}
 	}
 }

@@ -114,8 +114,8 @@ for(var i = 0; i < allAnchors.length; ++i)
 		internal const string StateHiddenFieldUniqueId = "_V";
 
 		static string Init_Scripts_MakeUrl(string contents) {
-			var ft = CombinedContent.Get(contents, "text/javascript");
-			return DoResolveUrl(String.Format("~/TurboResource.axd?k={0}", ft.Key));
+			var cc = CombinedContent.Get(contents, "text/javascript");
+			return DoResolveUrl(String.Format("~/TurboResource.axd?k={0}", cc.Key));
 		}
 
 		#endregion
@@ -318,8 +318,8 @@ for(var i = 0; i < allAnchors.length; ++i)
 		#region (styles)
 
 		static string Init_Styles_MakeUrl(string contents) {
-			var ft = CombinedContent.Get(contents, "text/css");
-			return DoResolveUrl(String.Format("~/TurboResource.axd?k={0}", ft.Key));
+			var cc = CombinedContent.Get(contents, "text/css");
+			return DoResolveUrl(String.Format("~/TurboResource.axd?k={0}", cc.Key));
 		}
 
 		void Init_Styles() {
@@ -338,8 +338,8 @@ for(var i = 0; i < allAnchors.length; ++i)
 				ServeStylesAsResources, 
 				(ib, contents) => {
 					var stb = (StylesBuilder)ib;
-					var ft = CombinedContent.Get(contents, "text/css");
-					return DoResolveUrl(String.Format("{1}TurboResource.axd?k={0}", ft.Key, stb._lastPath));
+					var cc = CombinedContent.Get(contents, "text/css");
+					return DoResolveUrl(String.Format("{1}TurboResource.axd?k={0}", cc.Key, stb._lastPath));
 				}
 			);
 			Init_Styles_Includes(builder);
