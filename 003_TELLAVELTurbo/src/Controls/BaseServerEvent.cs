@@ -53,7 +53,7 @@ namespace TELLAVEL.Turbo.Controls
 			{
 				if ((_postScenario == null) && !string.IsNullOrEmpty(this.PostScenarioId))
 				{
-					this._postScenario = this._c.FindControlGlobal(this.PostScenarioId) as PostScenario;
+					this._postScenario = this._owner.FindControlGlobal(this.PostScenarioId) as PostScenario;
 					if (_postScenario == null)
 					{
 						throw new InvalidOperationException(string.Format("The PostScenario with the Id '{0}' wasn't found.", this.PostScenarioId));

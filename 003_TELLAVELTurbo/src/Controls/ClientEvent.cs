@@ -28,9 +28,9 @@ namespace TELLAVEL.Turbo.Controls
 	/// </summary>
 	public class ClientEvent : SimpleClientEvent, ISubComponent<TControl>
 	{
-		internal TControl _c;
+		internal TControl _owner;
 		internal string _name;
-		TControl ISubComponent<TControl>.Owner { get { return _c; } }
+		TControl ISubComponent<TControl>.Owner { get { return _owner; } }
 
 		public void CopyFrom(ClientEvent source)
 		{

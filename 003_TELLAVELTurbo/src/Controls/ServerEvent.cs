@@ -47,11 +47,11 @@ namespace TELLAVEL.Turbo.Controls
 
     public void EnsureScenario(PostScenario scenario)
     {
-      if (_c.get_IsDesignMode()) return;
+      if (_owner.get_IsDesignMode()) return;
       PostScenario ps = PostScenario;
       if (ps == null) {
-        scenario.ID = _c.ClientID + "_" + _name;
-        _c.TPage.Scenarios.Add(scenario);
+        scenario.ID = _owner.ClientID + "_" + _name;
+        _owner.TPage.Scenarios.Add(scenario);
         PostScenario = scenario;
       }
       else
@@ -62,7 +62,7 @@ namespace TELLAVEL.Turbo.Controls
     {
       if (Active) {
         // The script posts the element's id or name as the trigger, so the element needs one.
-        _c.EnsureIdRendered();
+        _owner.EnsureIdRendered();
         string s = GetEventClientScript(argument);
         if (!string.IsNullOrEmpty(s))
           s = string.Format("function() {{ {0} }}", s);

@@ -203,7 +203,7 @@ namespace TELLAVEL.Turbo.Controls
 			ClientEvent e;
 			if (!_events.TryGetValue(name, out e))
 			{
-				e = new T() { _c = this, _name = name };
+				e = new T() { _owner = this, _name = name };
 				_events[name] = e;
 			}
 			return (T)e;
