@@ -88,11 +88,11 @@ namespace TELLAVEL.Turbo.Controls
         }
 
         static readonly Regex _rgxNonAlphaNumeric = new Regex(@"\W");
-        string GetSortButtonId(string p)
+        string GetSortButtonId(string templateName)
         {
             // Removes non-word characters from the id, e.g. "Name DESC" becomes
             // "btnHeaderNameDESC".
-            return "btn"+p+_rgxNonAlphaNumeric.Replace(SortExpression, "");
+            return "btn"+templateName+_rgxNonAlphaNumeric.Replace(SortExpression, "");
         }
 
         /// <summary>

@@ -764,8 +764,8 @@ namespace TELLAVEL.Turbo.Controls
                 else
                 {
                     // Example: Size 10, ActualPageIndex 2 and NumEntries 25 give the range 20..25.
-                    var a = this.Pager.Size * this.ActualPageIndex;
-                    return new IntRange(a, Math.Min(this.Value.NumEntries, this.Pager.Size * (this.ActualPageIndex + 1)));
+                    var start = this.Pager.Size * this.ActualPageIndex;
+                    return new IntRange(start, Math.Min(this.Value.NumEntries, this.Pager.Size * (this.ActualPageIndex + 1)));
                 }
             }
         }
@@ -783,8 +783,8 @@ namespace TELLAVEL.Turbo.Controls
                 }
                 else
                 {
-                    var a = this.Pager.Size * this.PageIndex;
-                    return new IntRange(a, this.Pager.Size * (this.PageIndex + 1));
+                    var start = this.Pager.Size * this.PageIndex;
+                    return new IntRange(start, this.Pager.Size * (this.PageIndex + 1));
                 }
             }
         }
