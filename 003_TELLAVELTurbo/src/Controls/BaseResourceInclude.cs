@@ -136,22 +136,22 @@ namespace TELLAVEL.Turbo.Controls
 				var replaces = new List<Tuple<StringPosition, string>>();
 				foreach (var m in parsedMatches)
 				{
-					var v = content.Substring(m.Item2);
+					var path = content.Substring(m.Item2);
 					var sDir = dirName;
 					// Each leading "../" climbs one directory; climbing past the root makes sDir
 					// null and the Replace below throws.
-					while (v.StartsWith("../"))
+					while (path.StartsWith("../"))
 					{
-						v = v.Substring("../".Length);
+						path = path.Substring("../".Length);
 						sDir = Path.GetDirectoryName(sDir);
 					}
 					// Turns the path back into a dotted resource name, e.g. "A/img.png" becomes
 					// "A.img.png".
-					var u = (sDir.Replace("\\", "/") + "/" + v)
+					var resourceName = (sDir.Replace("\\", "/") + "/" + path)
 						.Replace("/", ".");
 
 					var newValue = String.Format("'{0}TurboResource.axd?r={1}'",
-						VirtualPathUtility.ToAbsolute("~/"), u);
+						VirtualPathUtility.ToAbsolute("~/"), resourceName);
 					replaces.Add(new Tuple<StringPosition, string>(m.Item1, newValue));
 				}
 				return content.ReplaceCustom(replaces);

@@ -117,9 +117,9 @@ namespace TELLAVEL.Turbo.Controls
             {
                 // The random t parameter makes each frame URL different, so the browser does not
                 // reuse a cached frame.
-                string str;
-                lock (_rnd) str = _rnd.Next(0,Int32.MaxValue).ToString();
-                var url = ResolveUrl(String.Format("~/TurboFileUpload.axd?i={0}&t={1}", this.ClientID ,str));
+                string cacheBuster;
+                lock (_rnd) cacheBuster = _rnd.Next(0,Int32.MaxValue).ToString();
+                var url = ResolveUrl(String.Format("~/TurboFileUpload.axd?i={0}&t={1}", this.ClientID ,cacheBuster));
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Width, "220px");
                 writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "26px");
                 writer.AddAttribute("frameborder", "0");

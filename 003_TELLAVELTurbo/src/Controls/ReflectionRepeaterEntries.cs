@@ -56,33 +56,33 @@ namespace TELLAVEL.Turbo.Controls
     {
       jw.StartObject();
 
-      object tmp;
+      object value;
       IEnumerable asEnumerable;
 
       foreach (PropertyPair pp in fields)
       {
         // If the pair cannot resolve the value itself, the code falls back to evaluating the
         // property path on the entry.
-        if (!pp.TryResolve(entry, out tmp))
+        if (!pp.TryResolve(entry, out value))
         {
-          tmp = entry.Eval(pp.ObjectProperty);
+          value = entry.Eval(pp.ObjectProperty);
         }
 
         // Strings are IEnumerable but must be written as scalars, not as arrays of characters.
-        asEnumerable = (tmp is string) ? null : tmp as IEnumerable;
+        asEnumerable = (value is string) ? null : value as IEnumerable;
 
         jw.PropertyName(pp.JSONProperty);
 
         if (asEnumerable == null)
         {
           // A null value, or a field with no child mappings, is written as a plain value.
-          if (pp.Children.Count == 0 || tmp == null)
+          if (pp.Children.Count == 0 || value == null)
           {
-            jw.Value(tmp);
+            jw.Value(value);
           }
           else
           {
-            DoSerializeEntry_Recursive(jw, tmp, pp.Children);
+            DoSerializeEntry_Recursive(jw, value, pp.Children);
           }
         }
         else
@@ -125,8 +125,6 @@ namespace TELLAVEL.Turbo.Controls
       // The reader is expected to be positioned on the start of an object.
       jr.Read(JsonToken.StartObject);
 
-      object tmp;
-
       while (jr.TokenType != JsonToken.EndObject)
       {
         // The property name is captured before Read advances the reader past the name token.
@@ -141,10 +139,8 @@ namespace TELLAVEL.Turbo.Controls
 
           if (pp.Children.Count == 0)
           {
-            tmp = jr.Value;
-
             // Leaf values are stored back into the entry through the object property path.
-            entry.Store(pp.ObjectProperty, tmp);
+            entry.Store(pp.ObjectProperty, jr.Value);
           }
           else
           {
