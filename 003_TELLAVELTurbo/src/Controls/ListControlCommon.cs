@@ -38,11 +38,11 @@ namespace TELLAVEL.Turbo.Controls
             var menu = new Dictionary<string, ListItem>();
             foreach (object o in data)
             {
-                string category = string.IsNullOrEmpty(categoryField) ? "" : (((object)o.Eval(categoryField)) ?? "").ToString();
+                string category = string.IsNullOrEmpty(categoryField) ? "" : (o.Eval(categoryField) ?? "").ToString();
                 ListItem item = new ListItem()
                 {
-                    Value = (((object)o.Eval(valueField)) ?? o).ToString(),
-                    Text = (((object)o.Eval(textField)) ?? o).ToString()
+                    Value = (o.Eval(valueField) ?? o).ToString(),
+                    Text = (o.Eval(textField) ?? o).ToString()
                 };
 
                 if (string.IsNullOrEmpty(category))

@@ -137,7 +137,7 @@ namespace TELLAVEL.Turbo.Controls
 		/// </summary>
 		TControl IAddedSubComponent<TControl>.Owner {
 			set {
-				(this as IAddedSubComponent<ISubComponent<IListControl>>).Owner = (ISubComponent<IListControl>) (object) value;
+				(this as IAddedSubComponent<ISubComponent<IListControl>>).Owner = (ISubComponent<IListControl>) value;
 			}
 		}
 
