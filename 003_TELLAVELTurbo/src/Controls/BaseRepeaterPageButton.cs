@@ -47,8 +47,8 @@ namespace TELLAVEL.Turbo.Controls
 
             // process strings
             PagerElement.Text = ParseString(PagerElement.Text);
-            PagerElement.ImageSrc = (PagerElement.ImageSrc ?? "").Replace("##PageIndex##", index.ToString());
-            PagerElement.ImageAlt = (PagerElement.ImageAlt ?? "").Replace("##PageIndex##", index.ToString());
+            PagerElement.ImageSrc = (PagerElement.ImageSrc ?? "").Replace(Repeater.PageIndexToken, index.ToString());
+            PagerElement.ImageAlt = (PagerElement.ImageAlt ?? "").Replace(Repeater.PageIndexToken, index.ToString());
 
             // render
             AddAttributesToRender(writer);
@@ -72,7 +72,7 @@ namespace TELLAVEL.Turbo.Controls
         {
             switch (e.Placeholder)
             {
-                case "PageIndex":
+                case Repeater.PageIndexPlaceHolder:
                     e.Result = (Index + 1).ToString();
                     break;
             }

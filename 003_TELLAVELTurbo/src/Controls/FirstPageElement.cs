@@ -14,7 +14,7 @@ namespace TELLAVEL.Turbo.Controls
 		public FirstPageElement()
 		{
 			Text = DefaultText;
-			TextImageRelation = TextImageRelation.ImageBeforeText;
+			TextImageRelation = DefaultTextImageRelation;
 		}
 
 		[DefaultValue(DefaultText)]

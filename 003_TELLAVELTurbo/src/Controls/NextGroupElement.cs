@@ -15,7 +15,7 @@ namespace TELLAVEL.Turbo.Controls
 		public NextGroupElement()
 		{
 			Text = DefaultText;
-			TextImageRelation = TextImageRelation.TextBeforeImage;
+			TextImageRelation = DefaultTextImageRelation;
 		}
 
 		[DefaultValue(DefaultText)]

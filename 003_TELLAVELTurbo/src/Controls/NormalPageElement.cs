@@ -8,13 +8,13 @@ namespace TELLAVEL.Turbo.Controls
 {
   public class NormalPageElement : PagerElement
   {
-    private const string DefaultText               = "##PageIndex##";
+    private const string DefaultText               = Repeater.PageIndexToken;
     private const TextImageRelation DefaultTextImageRelation = TELLAVEL.Turbo.TextImageRelation.ImageBeforeText;
 
     public NormalPageElement() : base()
     {
       Text               = DefaultText;
-      TextImageRelation  = TELLAVEL.Turbo.TextImageRelation.ImageBeforeText;
+      TextImageRelation  = DefaultTextImageRelation;
     }
 
     [DefaultValue(DefaultText)]            public override string Text               {
