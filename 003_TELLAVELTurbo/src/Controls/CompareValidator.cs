@@ -167,14 +167,14 @@ namespace TELLAVEL.Turbo.Controls
         }
 
 
-        private String RemoveCurrencySymbols(String p)
+        private String RemoveCurrencySymbols(String text)
         {
-            return p.Replace("$", "");
+            return text.Replace("$", "");
         }
 
-        private String RemoveGroupingSymbols(String p)
+        private String RemoveGroupingSymbols(String text)
         {
-            return p.Replace(",", "");
+            return text.Replace(",", "");
         }
 
         /// <summary>
