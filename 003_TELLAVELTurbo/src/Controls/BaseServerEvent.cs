@@ -35,7 +35,7 @@ namespace TELLAVEL.Turbo.Controls
 
 				if (TPage.Current != null)
 				{
-					if (string.Equals(value, "_psEmpty"))
+					if (string.Equals(value, TPage.EmptyPostScenarioId))
 					{
 						TPage.Current.EmptyScenarioUsed = true;
 					}

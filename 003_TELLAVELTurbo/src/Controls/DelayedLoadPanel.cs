@@ -171,7 +171,7 @@ namespace TELLAVEL.Turbo.Controls
             // With no scenario set, the event falls back to the "_psEmpty" id instead of an empty
             // one.
             if(string.IsNullOrEmpty(Display.PostScenarioId))
-                Display.PostScenarioId="_psEmpty";
+                Display.PostScenarioId=TPage.EmptyPostScenarioId;
         }
         /// <summary>
         /// Registers all JavaScript includes.

@@ -45,7 +45,7 @@ namespace TELLAVEL.Turbo.Controls
 
                 // Only the exact id "_psEmpty" flags the page as using the empty scenario; the
                 // flag is never cleared here.
-                if (string.Equals(value, "_psEmpty"))
+                if (string.Equals(value, TPage.EmptyPostScenarioId))
                     TPage.Current.EmptyScenarioUsed = true;
             }
         }

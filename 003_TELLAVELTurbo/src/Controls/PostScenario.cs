@@ -741,7 +741,7 @@ namespace TELLAVEL.Turbo.Controls {
 			if (TPage != null) {
 				// The scenario with ID "_psEmpty" registers its scripts only when the page reports
 				// that it is used. Every other scenario always registers them.
-				if (!string.Equals(ID, "_psEmpty") || TPage.EmptyScenarioUsed) {
+				if (!string.Equals(ID, TPage.EmptyPostScenarioId) || TPage.EmptyScenarioUsed) {
 					TPage.Includes.Add(Script.Turbo);
 					if (PostMode == PostMode.Ajax) {
 						TPage.Includes.Add(Script.TurboAjax);
