@@ -73,13 +73,13 @@ namespace TELLAVEL.Turbo.Controls
         [DefaultValue(false)]
         public bool Displayed { get { return GetProperty<bool>("Displayed"); } set { 
             // do post only if show not from the beggining
-            bool previouslyDisplayed = !object.Equals(ViewState["Displayed"], value);
+            bool changed = !object.Equals(ViewState["Displayed"], value);
             // The setter stores the value first and then reads Displayed back, so the check below
             // sees the value just set.
             ViewState["Displayed"] = value; if (Displayed) { 
-            // previouslyDisplayed is true when the value really changed. Setting true again, or
+            // changed is true when the value really changed. Setting true again, or
             // showing the content in a non-Ajax post, does no partial update.
-            if(previouslyDisplayed&& TPage!=null&&TPage.CurrentScenario!=null&&TPage.CurrentScenario.PostMode==PostMode.Ajax)
+            if(changed&& TPage!=null&&TPage.CurrentScenario!=null&&TPage.CurrentScenario.PostMode==PostMode.Ajax)
             {
                 // This adds the wrapping UpdatePanel to the current Ajax scenario so the new
                 // Content markup is sent back. _upd is null if TPage_Init never ran.
