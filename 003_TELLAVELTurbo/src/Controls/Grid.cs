@@ -135,32 +135,32 @@ namespace TELLAVEL.Turbo.Controls
 		{
 			Init_Replace(this.Header.Container, ref _headerContainer);
 
-			System.Text.StringBuilder sbZero = new System.Text.StringBuilder();
+			System.Text.StringBuilder tableTag = new System.Text.StringBuilder();
 
-			sbZero.Append("<table");
+			tableTag.Append("<table");
 			if (this.Table.CellPadding != 1)
 			{
-				sbZero.AppendFormat(" cellpadding=\"{0}\"", this.Table.CellPadding);
+				tableTag.AppendFormat(" cellpadding=\"{0}\"", this.Table.CellPadding);
 			}
 			if (this.Table.CellSpacing != 2)
 			{
-				sbZero.AppendFormat(" cellspacing=\"{0}\"", this.Table.CellSpacing);
+				tableTag.AppendFormat(" cellspacing=\"{0}\"", this.Table.CellSpacing);
 			}
 			if (!string.IsNullOrEmpty(this.Table.Align))
 			{
-				sbZero.AppendFormat(" align=\"{0}\"", this.Table.Align);
+				tableTag.AppendFormat(" align=\"{0}\"", this.Table.Align);
 			}
 			if (!string.IsNullOrEmpty(this.Table.Style))
 			{
-				sbZero.AppendFormat(" style=\"{0}\"", this.Table.Style);
+				tableTag.AppendFormat(" style=\"{0}\"", this.Table.Style);
 			}
 			if (!string.IsNullOrEmpty(this.Table.CssClass))
 			{
-				sbZero.AppendFormat(" class=\"{0}\"", this.Table.CssClass);
+				tableTag.AppendFormat(" class=\"{0}\"", this.Table.CssClass);
 			}
-			sbZero.Append(">");
+			tableTag.Append(">");
 
-			this.Header.Container.AppendLiteral(sbZero.ToString());
+			this.Header.Container.AppendLiteral(tableTag.ToString());
 
 			if (this.HeaderOptions.Visible)
 			{
