@@ -71,13 +71,11 @@ namespace TELLAVEL.Turbo.Controls
             {
                 if (owner.ClientUrlSorting && !string.IsNullOrEmpty(owner.SortExpressionUrlParam) && !string.IsNullOrEmpty(owner.SortDirectionUrlParam))
                 {
-                    var lnk = new Link { ID = GetSortButtonId(templateName) };
-                    control = lnk;
+                    control = new Link { ID = GetSortButtonId(templateName) };
                 }
                 else
                 {
-                    var button = new LinkButton { ID = GetSortButtonId(templateName) };
-                    control = button;
+                    control = new LinkButton { ID = GetSortButtonId(templateName) };
                 }
                 container.Controls.Add(control);
                 // The element is then rendered inside the sort control, so clicking the header

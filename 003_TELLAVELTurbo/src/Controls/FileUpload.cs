@@ -31,9 +31,8 @@ namespace TELLAVEL.Turbo.Controls
                 UploadedFile file = null;
                 if (!String.IsNullOrEmpty(value))
                 {
-                    var operationId = value;
                     // find the file
-                    var op = FileUploadOperation.Get(HttpContext.Current, operationId);
+                    var op = FileUploadOperation.Get(HttpContext.Current, value);
                     if (op != null)
                     {
                         // we can only support one file

@@ -123,8 +123,7 @@ namespace TELLAVEL.Turbo.Controls
                 {
                     if (pp.Children.Count == 0)
                     {
-                        object var = jr.Value;
-                        entry.SetValue(pp.ObjectProperty, var);
+                        entry.SetValue(pp.ObjectProperty, jr.Value);
                     }
                     else
                         DoDeserializeEntry_Recursive(jr, (IPropertiesContainer)entry.GetValue(pp.ObjectProperty), pp.Children);

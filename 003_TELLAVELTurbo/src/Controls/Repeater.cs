@@ -1040,8 +1040,7 @@ namespace TELLAVEL.Turbo.Controls
                     {
                         // The URL page number is 1-based. Example: page=3 gives PageIndex 2. A
                         // value that is not a number throws FormatException.
-                        var pi = int.Parse(pageParam) - 1;
-                        this.PageIndex = pi;
+                        this.PageIndex = int.Parse(pageParam) - 1;
                     }
                     else
                     {
@@ -1089,8 +1088,7 @@ namespace TELLAVEL.Turbo.Controls
                     {
                         // The direction is an integer in the URL. The cast does not check that the
                         // value is a defined Direction.
-                        var sd = (Direction)(int.Parse(sdParam));
-                        this.SortDirection = sd;
+                        this.SortDirection = (Direction)(int.Parse(sdParam));
                     }
                     else
                     {
