@@ -764,8 +764,8 @@ namespace TELLAVEL.Turbo.Controls
                 else
                 {
                     // Example: Size 10, ActualPageIndex 2 and NumEntries 25 give the range 20..25.
-                    var a = this.Pager.Size * this.ActualPageIndex;
-                    return new IntRange(a, Math.Min(this.Value.NumEntries, this.Pager.Size * (this.ActualPageIndex + 1)));
+                    var start = this.Pager.Size * this.ActualPageIndex;
+                    return new IntRange(start, Math.Min(this.Value.NumEntries, this.Pager.Size * (this.ActualPageIndex + 1)));
                 }
             }
         }
@@ -783,8 +783,8 @@ namespace TELLAVEL.Turbo.Controls
                 }
                 else
                 {
-                    var a = this.Pager.Size * this.PageIndex;
-                    return new IntRange(a, this.Pager.Size * (this.PageIndex + 1));
+                    var start = this.Pager.Size * this.PageIndex;
+                    return new IntRange(start, this.Pager.Size * (this.PageIndex + 1));
                 }
             }
         }
@@ -1040,8 +1040,7 @@ namespace TELLAVEL.Turbo.Controls
                     {
                         // The URL page number is 1-based. Example: page=3 gives PageIndex 2. A
                         // value that is not a number throws FormatException.
-                        var pi = int.Parse(pageParam) - 1;
-                        this.PageIndex = pi;
+                        this.PageIndex = int.Parse(pageParam) - 1;
                     }
                     else
                     {
@@ -1089,8 +1088,7 @@ namespace TELLAVEL.Turbo.Controls
                     {
                         // The direction is an integer in the URL. The cast does not check that the
                         // value is a defined Direction.
-                        var sd = (Direction)(int.Parse(sdParam));
-                        this.SortDirection = sd;
+                        this.SortDirection = (Direction)(int.Parse(sdParam));
                     }
                     else
                     {
