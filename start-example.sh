@@ -12,11 +12,11 @@ run=$(mktemp -d /tmp/turbo-site.XXXXXX)
 chmod 755 "$run"
 
 if [ -z "$TURBO_NO_BUILD" ]; then
-	dotnet build 003_TELLAVELTurbo/TELLAVEL.Turbo.csproj -c Release -nologo -v q >/dev/null
+	dotnet build TELLAVEL.Turbo/TELLAVEL.Turbo.csproj -c Release -nologo -v q >/dev/null
 fi
 site=$(realpath "${TURBO_SITE:-example}")
 mkdir -p "$site/bin"
-cp 003_TELLAVELTurbo/bin/Release/net48/TELLAVEL*.dll "$site/bin/"
+cp TELLAVEL.Turbo/bin/Release/net48/TELLAVEL*.dll "$site/bin/"
 
 cat > "$run/nginx.conf" <<CONF
 daemon off;
